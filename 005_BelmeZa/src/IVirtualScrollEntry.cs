@@ -1,0 +1,11 @@
+namespace BelmeZa
+{
+    /// <summary>
+    /// Model of one list entry.
+    /// </summary>
+    public interface IVirtualScrollEntry
+    {
+        RData RData { get; }
+        object Data { get; }
+    }
+}

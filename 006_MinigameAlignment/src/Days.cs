@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct Days
+{
+    [SerializeField]
+    private float days;
+
+    public Days(float days)
+    {
+        this.days = days;
+    }
+
+    /// <summary>
+    /// Game days elapsed this frame: one day is 24 game hours.
+    /// </summary>
+    public static float DeltaTime()
+    {
+        return Hours.DeltaTime()/24f;
+    }
+
+    /// <summary>
+    /// Converts to the same unit as Hours.GetAsUnityTime, dividing by 24 rather than multiplying.
+    /// </summary>
+    public float GetAsUnityTime()
+    {
+        return days/24f;
+    }
+
+    public float GetDays()
+    {
+        return days;
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class DemoModeHandler : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        DemoManager.IsInDemo = false;
+        DemoManager.IsInPreview = false;
+        // Finds "DataHolder" by name, so it must exist when Start runs.
+        setDemoMode(false);
+	}
+
+	public void setDemoMode(bool isDemo) {
+        GameObject.Find("DataHolder").SendMessage("setDemoMode", isDemo);   
+	}
+
+    public void setDemoLocationTag()
+    {
+        GameObject.Find("DataHolder").SendMessage("setLocationTag", "athens");
+    }
+
+}

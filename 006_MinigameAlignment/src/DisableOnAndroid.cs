@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DisableOnAndroid : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// put this on anything you want to hide on Android platform builds.
+		this.gameObject.SetActive(false);
+	}
+}

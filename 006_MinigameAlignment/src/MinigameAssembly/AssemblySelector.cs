@@ -1,0 +1,8 @@
+using MinigameAlignment;
+
+namespace MinigameAssembly
+{
+    public class AssemblySelector : Selector
+    {
+    }
+}

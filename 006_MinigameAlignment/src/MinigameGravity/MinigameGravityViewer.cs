@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MinigameGravity
+{
+    /// <summary>
+    /// Minigame-specific Viewer type with no members of its own.
+    /// </summary>
+    public class MinigameGravityViewer : Viewer
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using BelmeZa;
+
+[Serializable]
+public class RDataAndSoundCategory : RDataAndEnum<SoundCategory>
+{
+    
+}

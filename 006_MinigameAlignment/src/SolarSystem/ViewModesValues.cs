@@ -1,0 +1,12 @@
+using BelmeZa;
+
+namespace SolarSystem
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class ViewModesValues : UnityBehaviour
+    {
+    
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SoundBtnInit : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		// Removes itself on the first frame.
+		Destroy(this);
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker type for overview sockets.
+/// </summary>
+public class ViewpointOverviewSocket : ViewpointSocket
+{
+}

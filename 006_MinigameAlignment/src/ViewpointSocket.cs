@@ -1,0 +1,8 @@
+using BelmeZa;
+
+/// <summary>
+/// Base marker type for viewpoint sockets.
+/// </summary>
+public abstract class ViewpointSocket : UnityBehaviour
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Vuforia
+{
+    /// <summary>
+    /// This class is just a stub needed for proper component deserialization
+    /// </summary>
+    public class CloudRecoBehaviour : CloudRecoAbstractBehaviour
+    {
+    }
+}

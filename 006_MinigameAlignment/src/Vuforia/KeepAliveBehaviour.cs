@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Vuforia
+{
+    /// <summary>
+    /// This class is just a stub needed for proper component deserialization
+    /// </summary>
+    [RequireComponent(typeof(VuforiaBehaviour))]
+    public class KeepAliveBehaviour : KeepAliveAbstractBehaviour
+    {
+    }
+}
