@@ -20,7 +20,7 @@ namespace BelmeZa
         private static Type mThisType = typeof(InternalLogWrapper);
 
         internal ILog Log { get; private set; }
-        internal ILogger Logger { get; private set; }
+        internal log4net.Core.ILogger Logger { get; private set; }
 
         /// <summary>
         /// Hidden so every instance goes through the ILog constructor and never has a null Log or

@@ -58,7 +58,7 @@ namespace BelmeZa
                 // The notice line is written before the fallback output, so the default renderer's
                 // text follows it on the next line.
                 aWriter.WriteLine("{0} can't render an object of type {1}. Using default renderer instead:", GetType(), aObj.GetType());
-                aRendererMap.DefaultRenderer.RenderObject(aRendererMap, aObj, aWriter);
+                RendererMap.DefaultRenderer.RenderObject(aRendererMap, aObj, aWriter);
                 return;
             }
 

@@ -4,7 +4,7 @@ using BelmeZa;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public static class GameObjectExtensions
+public static partial class GameObjectExtensions
 {
     #region Components
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Reflection;
 
-public static class GameObjectExtensions {
+public static partial class GameObjectExtensions {
     /// <summary>
     /// Walks up to the root and prepends each name, so a child "B" under root "A" gives "/A/B".
     /// </summary>

@@ -1,0 +1,72 @@
+// The start: a console program doing the engine's part and no more. It composes the first scene
+// (the spawner with its manager prefab), steps the frame loop, reads the device's input typed on
+// standard input (one command a line; "help" lists them) and prints the log.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        private const float FRAME = 1f / 30f;
+
+        private static readonly Dictionary<string, Action<string[]>> s_Commands = new Dictionary<string, Action<string[]>>
+        {
+            { "wait", a => Engine.Run(a.Length > 0 ? float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture) : 1f, FRAME) },
+            { "tree", a => PrintTree() },
+            { "quit", a => Application.Quit() },
+            { "help", a => Console.WriteLine("Commands: " + string.Join(", ", s_Commands.Keys)) },
+        };
+
+        public static int Main()
+        {
+            Scenes.Register();
+            Application.LoadLevel(0);
+            Engine.Run(1f, FRAME);
+            PrintTree();
+            string lLine;
+            while (!Application.isQuitting && (lLine = Console.ReadLine()) != null)
+            {
+                string[] lWords = lLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (lWords.Length == 0)
+                {
+                    continue;
+                }
+                Console.WriteLine("> " + lLine.Trim());
+                if (s_Commands.TryGetValue(lWords[0].ToLowerInvariant(), out Action<string[]> lCommand))
+                {
+                    lCommand(lWords.Skip(1).ToArray());
+                    Engine.Step(FRAME);
+                }
+                else
+                {
+                    Console.WriteLine("Unknown command '" + lWords[0] + "'. Commands: " + string.Join(", ", s_Commands.Keys));
+                }
+            }
+            Console.WriteLine("Quit.");
+            return 0;
+        }
+
+        /// <summary>Prints the scene's objects as the hierarchy window shows them.</summary>
+        private static void PrintTree()
+        {
+            Console.WriteLine("Scene '" + Application.loadedLevelName + "':");
+            foreach (GameObject lRoot in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
+            {
+                PrintTree(lRoot.transform, "  ");
+            }
+        }
+
+        private static void PrintTree(Transform aTransform, string aIndent)
+        {
+            string lComponents = string.Join(", ", aTransform.GetComponents<MonoBehaviour>().Select(c => c.GetType().Name));
+            Console.WriteLine(aIndent + aTransform.name + (lComponents.Length > 0 ? " [" + lComponents + "]" : ""));
+            foreach (Transform lChild in aTransform)
+            {
+                PrintTree(lChild, aIndent + "  ");
+            }
+        }
+    }
+}

@@ -1,0 +1,137 @@
+// Stand-in for the Unity engine's Resources: assets registered by the start program or a test
+// (prefabs), and the project's data files under its Resources/ folders, copied beside the build:
+// a .json file fills the asked ScriptableObject's serialized fields, any other file is a TextAsset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string aText)
+        {
+            text = aText;
+        }
+
+        public string text { get; private set; } = "";
+
+        public byte[] bytes
+        {
+            get { return System.Text.Encoding.UTF8.GetBytes(text); }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+
+        private static string Root
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        public static T Load<T>(string aPath) where T : Object
+        {
+            return Load(aPath, typeof(T)) as T;
+        }
+
+        public static Object Load(string aPath)
+        {
+            return Load(aPath, typeof(Object));
+        }
+
+        public static Object Load(string aPath, Type aType)
+        {
+            if (string.IsNullOrEmpty(aPath))
+            {
+                return null;
+            }
+            string lKey = aPath + "|" + aType.FullName;
+            if (s_Cache.TryGetValue(lKey, out Object lCached) && lCached != null)
+            {
+                return lCached;
+            }
+            Object lAsset = Find(aPath, aType);
+            if (lAsset != null)
+            {
+                s_Cache[lKey] = lAsset;
+            }
+            return lAsset;
+        }
+
+        private static Object Find(string aPath, Type aType)
+        {
+            Object lRegistered = Engine.Registered(aPath);
+            if (lRegistered != null)
+            {
+                return aType.IsInstanceOfType(lRegistered) ? lRegistered : null;
+            }
+            string lFolder = Path.GetDirectoryName(Path.Combine(Root, aPath));
+            if (!Directory.Exists(lFolder))
+            {
+                return null;
+            }
+            string lFile = Directory.GetFiles(lFolder, Path.GetFileName(aPath) + ".*").OrderBy(f => f).FirstOrDefault();
+            if (lFile == null)
+            {
+                return null;
+            }
+            string lText = File.ReadAllText(lFile);
+            if (lFile.EndsWith(".json") && typeof(ScriptableObject).IsAssignableFrom(aType) && !aType.IsAbstract)
+            {
+                ScriptableObject lObject = ScriptableObject.CreateInstance(aType);
+                lObject.name = Path.GetFileName(aPath);
+                using (JsonDocument lDocument = JsonDocument.Parse(lText))
+                {
+                    SerializedData.Fill(lObject, lDocument.RootElement);
+                }
+                return lObject;
+            }
+            if (aType.IsAssignableFrom(typeof(TextAsset)))
+            {
+                return new TextAsset(lText) { name = Path.GetFileName(aPath) };
+            }
+            return null;
+        }
+
+        public static T[] LoadAll<T>(string aPath) where T : Object
+        {
+            string lFolder = Path.Combine(Root, aPath);
+            if (!Directory.Exists(lFolder))
+            {
+                return new T[0];
+            }
+            return Directory.GetFiles(lFolder)
+                .Select(f => Load<T>(Path.Combine(aPath, Path.GetFileNameWithoutExtension(f))))
+                .Where(a => a != null)
+                .Distinct()
+                .ToArray();
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation { isDone = true, progress = 1f };
+        }
+
+        public static void UnloadAsset(Object aAsset)
+        {
+        }
+
+        internal static void ClearCache()
+        {
+            s_Cache.Clear();
+        }
+    }
+}
