@@ -33,7 +33,7 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork
     }
 
-    public static class Application
+    public static partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 

@@ -115,7 +115,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         [NonSerialized] internal bool m_Enabled = true;
 

@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public static class Engine
+    public static partial class Engine
     {
         #region State
 

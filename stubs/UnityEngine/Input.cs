@@ -35,7 +35,7 @@ namespace UnityEngine
         Mouse2 = 325
     }
 
-    public static class Input
+    public static partial class Input
     {
         private static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_WasHeld = new HashSet<KeyCode>();

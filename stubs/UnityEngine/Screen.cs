@@ -19,7 +19,7 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    public static class Screen
+    public static partial class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
