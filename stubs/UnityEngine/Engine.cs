@@ -131,6 +131,7 @@ namespace UnityEngine
             Input.ResetState();
             Screen.ResetState();
             PlayerPrefs.ResetState();
+            Devices.ResetState();
         }
 
         #endregion
@@ -600,7 +601,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            if (aOriginal is ScriptableObject)
+            if (!(aOriginal is GameObject) && !(aOriginal is Component))
             {
                 Object lCopy = (Object)Activator.CreateInstance(aOriginal.GetType(), true);
                 SerializedData.Copy(aOriginal, lCopy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));

@@ -63,7 +63,7 @@ namespace UnityEngine
             {
                 return lCached;
             }
-            Object lAsset = Find(aPath, aType);
+            Object lAsset = Find(aPath, aType) ?? Placeholders.Make(aPath, aType);
             if (lAsset != null)
             {
                 s_Cache[lKey] = lAsset;
@@ -87,6 +87,11 @@ namespace UnityEngine
             if (lFile == null)
             {
                 return null;
+            }
+            Object lArt = Placeholders.FromFile(lFile, aPath, aType);
+            if (lArt != null)
+            {
+                return lArt;
             }
             string lText = File.ReadAllText(lFile);
             if (lFile.EndsWith(".json") && typeof(ScriptableObject).IsAssignableFrom(aType) && !aType.IsAbstract)
