@@ -132,6 +132,7 @@ namespace UnityEngine
             Screen.ResetState();
             PlayerPrefs.ResetState();
             Physics.ResetState();
+            Devices.ResetState();
         }
 
         #endregion
@@ -601,7 +602,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            if (aOriginal is ScriptableObject)
+            if (!(aOriginal is GameObject) && !(aOriginal is Component))
             {
                 Object lCopy = (Object)Activator.CreateInstance(aOriginal.GetType(), true);
                 SerializedData.Copy(aOriginal, lCopy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
