@@ -656,9 +656,13 @@ namespace UnityEngine
             lClone.transform.m_LocalPosition = aSource.transform.m_LocalPosition;
             lClone.transform.m_LocalRotation = aSource.transform.m_LocalRotation;
             lClone.transform.m_LocalScale = aSource.transform.m_LocalScale;
+            HashSet<Component> lUsed = new HashSet<Component> { lClone.transform };
             foreach (Component lComponent in aSource.m_Components.Skip(1))
             {
-                Component lCopy = lClone.AddComponent(lComponent.GetType());
+                // A component that a [RequireComponent] already added stands for its original.
+                Component lCopy = lClone.m_Components.FirstOrDefault(c => c.GetType() == lComponent.GetType() && !lUsed.Contains(c))
+                                  ?? lClone.AddComponent(lComponent.GetType());
+                lUsed.Add(lCopy);
                 if (lComponent is Behaviour lBehaviour)
                 {
                     ((Behaviour)lCopy).m_Enabled = lBehaviour.m_Enabled;

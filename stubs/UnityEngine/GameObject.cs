@@ -85,6 +85,16 @@ namespace UnityEngine
 
         public Component AddComponent(Type aType)
         {
+            foreach (RequireComponent lRequire in aType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type lRequired in lRequire.m_Types)
+                {
+                    if (GetComponent(lRequired) == null)
+                    {
+                        AddComponent(lRequired);
+                    }
+                }
+            }
             Component lComponent = (Component)Activator.CreateInstance(aType, true);
             lComponent.m_GameObject = this;
             m_Components.Add(lComponent);

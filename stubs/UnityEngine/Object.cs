@@ -248,8 +248,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public RequireComponent(Type aType) { }
-        public RequireComponent(Type aType, Type aType2) { }
+        internal readonly Type[] m_Types;
+
+        public RequireComponent(Type aType) { m_Types = new[] { aType }; }
+        public RequireComponent(Type aType, Type aType2) { m_Types = new[] { aType, aType2 }; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
