@@ -131,6 +131,7 @@ namespace UnityEngine
             Input.ResetState();
             Screen.ResetState();
             PlayerPrefs.ResetState();
+            RaiseResetting();
         }
 
         #endregion
