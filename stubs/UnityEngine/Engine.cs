@@ -133,6 +133,7 @@ namespace UnityEngine
             PlayerPrefs.ResetState();
             Physics.ResetState();
             Devices.ResetState();
+            RaiseResetting();
         }
 
         #endregion
