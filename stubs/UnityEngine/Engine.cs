@@ -650,6 +650,8 @@ namespace UnityEngine
             lClone.layer = aSource.layer;
             lClone.m_ActiveSelf = aSource.m_ActiveSelf;
             aMap[aSource] = lClone;
+            lClone.AddComponent(aSource.transform.GetType());
+            aSource.transform.CopyLayoutTo(lClone.transform);
             aMap[aSource.transform] = lClone.transform;
             lClone.transform.m_LocalPosition = aSource.transform.m_LocalPosition;
             lClone.transform.m_LocalRotation = aSource.transform.m_LocalRotation;

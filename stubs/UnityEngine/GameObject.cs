@@ -85,6 +85,10 @@ namespace UnityEngine
 
         public Component AddComponent(Type aType)
         {
+            if (m_Components.Count > 0 && Transform.Promote(this, aType))
+            {
+                return transform;
+            }
             Component lComponent = (Component)Activator.CreateInstance(aType, true);
             lComponent.m_GameObject = this;
             m_Components.Add(lComponent);
