@@ -85,6 +85,10 @@ namespace UnityEngine
 
         public Component AddComponent(Type aType)
         {
+            if (m_Components.Count > 0 && Transform.Promote(this, aType))
+            {
+                return transform;
+            }
             foreach (RequireComponent lRequire in aType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type lRequired in lRequire.m_Types)
