@@ -58,25 +58,32 @@ namespace BelmeZa
 
         #region Screens
 
-        /// <summary>Replaces the screen of the first layer; a scene reference changes the level.</summary>
+        /// <summary>
+        /// Replaces the screen of the first layer. A scene reference loads that level as the new
+        /// screen, behind the loading screen.
+        /// </summary>
         public void ChangeScreen(RData aScreen)
         {
-            if (aScreen.type != typeof(GameObject))
-            {
-                ChangeLevel(aScreen.name);
-                return;
-            }
             Layer lLayer = m_Layers[0];
             RData lOld = lLayer.m_Screen != null ? lLayer.m_Screen.m_RData : null;
             if (OnScreenChangeBegin != null)
             {
                 OnScreenChangeBegin(lOld, aScreen);
             }
-            ShowScreen(aScreen, null, lLayer);
-            if (OnScreenChangeEnd != null)
+            Action lEnd = () =>
             {
-                OnScreenChangeEnd(lOld, aScreen);
+                if (OnScreenChangeEnd != null)
+                {
+                    OnScreenChangeEnd(lOld, aScreen);
+                }
+            };
+            if (aScreen.type != typeof(GameObject))
+            {
+                StartCoroutine(LoadLevelRoutine(aScreen.name, lEnd));
+                return;
             }
+            ShowScreen(aScreen, null, lLayer);
+            lEnd();
         }
 
         public UIScreen ShowScreen(RData aScreen, object aArgs, Layer aLayer)
@@ -146,15 +153,21 @@ namespace BelmeZa
 
         public void ChangeLevel(string aLevelName)
         {
-            StartCoroutine(ChangeLevelRoutine(aLevelName));
-        }
-
-        private IEnumerator ChangeLevelRoutine(string aLevelName)
-        {
             if (OnLevelChange != null)
             {
                 OnLevelChange(aLevelName);
             }
+            StartCoroutine(LoadLevelRoutine(aLevelName, () =>
+            {
+                if (OnLevelChanged != null)
+                {
+                    OnLevelChanged(aLevelName);
+                }
+            }));
+        }
+
+        private IEnumerator LoadLevelRoutine(string aLevelName, Action aOnLoaded)
+        {
             foreach (Layer lLayer in m_Layers)
             {
                 HideScreenLayer(lLayer);
@@ -177,10 +190,7 @@ namespace BelmeZa
                 lLoading.OnOutroDone();
                 HideScreenLayer(GetLayerByName(LOADING_LAYER));
             }
-            if (OnLevelChanged != null)
-            {
-                OnLevelChanged(aLevelName);
-            }
+            aOnLoaded();
         }
 
         #endregion

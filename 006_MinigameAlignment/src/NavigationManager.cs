@@ -107,9 +107,9 @@ public class NavigationManager : MonoSingleton<NavigationManager> {
             // Only entries of type GameObject or Object can be reloaded. Any other type is popped
             // and dropped with an error logged.
             if (previous.type == typeof(GameObject)) {
-                ESceneMap.Value.VrLoadScene(aData: previous);
+                ESceneMap.Value.VrLoadScene(rdata: previous);
             } else if (previous.type == typeof(UnityEngine.Object)) {
-                ESceneMap.Value.VrLoadScene(aData: previous);
+                ESceneMap.Value.VrLoadScene(rdata: previous);
             } else {
                 Debug.LogError(string.Format("Unsupported RData type ({0}) found in navigation history.", previous.type), this);
             }
