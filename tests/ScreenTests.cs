@@ -67,5 +67,23 @@ namespace Tests
             Assert.Equal(new[] { "first", "urgent", "first", "second", "none" }, lShown);
             Assert.False(lPopups.IsDisplayingPopup);
         }
+
+        [Fact]
+        public void TheSplashVideosEndLoadsTheMenuBehindTheCurtain()
+        {
+            Player.Scenes.Register();
+            Application.LoadLevel(0);
+            Engine.Run(Player.Scenes.SPLASH_VIDEO_LENGTH + 0.5f);
+
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Canvas lCurtain = Object.FindObjectOfType<SplashCurtain>().GetComponent<Canvas>();
+            Assert.True(lCurtain.enabled);
+            Assert.Null(Object.FindObjectOfType<SplashManager>());
+
+            Engine.Run(2f);
+
+            Assert.False(lCurtain.enabled);
+            Assert.Equal(0f, lCurtain.GetComponent<CanvasGroup>().alpha);
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Player
 
         private static readonly Dictionary<string, Action<string[]>> s_Commands = new Dictionary<string, Action<string[]>>
         {
-            { "wait", a => Engine.Run(a.Length > 0 ? float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture) : 1f, FRAME) },
+            { "wait", a => Run(a.Length > 0 ? float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture) : 1f) },
             { "tree", a => PrintTree() },
             { "quit", a => Application.Quit() },
             { "help", a => Console.WriteLine("Commands: " + string.Join(", ", s_Commands.Keys)) },
@@ -24,8 +24,7 @@ namespace Player
         {
             Scenes.Register();
             Application.LoadLevel(0);
-            Engine.Run(1f, FRAME);
-            PrintTree();
+            Run(1f);
             string lLine;
             while (!Application.isQuitting && (lLine = Console.ReadLine()) != null)
             {
@@ -38,7 +37,7 @@ namespace Player
                 if (s_Commands.TryGetValue(lWords[0].ToLowerInvariant(), out Action<string[]> lCommand))
                 {
                     lCommand(lWords.Skip(1).ToArray());
-                    Engine.Step(FRAME);
+                    Run(FRAME);
                 }
                 else
                 {
@@ -48,6 +47,23 @@ namespace Player
             Console.WriteLine("Quit.");
             return 0;
         }
+
+        /// <summary>Runs frames for aSeconds; prints the scene each time a level has loaded.</summary>
+        private static void Run(float aSeconds)
+        {
+            for (float lTime = 0f; lTime < aSeconds - 1e-4f; lTime += FRAME)
+            {
+                Engine.Step(FRAME);
+                if (Application.loadedLevelName != s_LevelName)
+                {
+                    s_LevelName = Application.loadedLevelName;
+                    Console.WriteLine("Level '" + s_LevelName + "' loaded.");
+                    PrintTree();
+                }
+            }
+        }
+
+        private static string s_LevelName = "";
 
         /// <summary>Prints the scene's objects as the hierarchy window shows them.</summary>
         private static void PrintTree()

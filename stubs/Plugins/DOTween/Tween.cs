@@ -98,7 +98,7 @@ namespace DG.Tweening
                 m_Started = true;
                 Startup();
             }
-            bool lDone = aTime >= Duration(true);
+            bool lDone = aTime >= Duration(true) - 1e-5f;
             float lPosition = 1f;
             if (m_Duration > 0f)
             {
