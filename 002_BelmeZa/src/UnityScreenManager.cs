@@ -23,7 +23,7 @@ namespace BelmeZa
             }
 
 			// disable/enable (fix UI état résiduel touch gnagnan)
-			var lSelectables = aScreen.m_UIScreen.GetComponentsInChildren<Selectable>();
+			var lSelectables = aScreen.m_UIScreen.GetComponentsInChildren<UnityEngine.UI.Selectable>();
 			// The filter toggles only already-enabled selectables, so controls that were disabled
 			// stay disabled after the refresh.
 			foreach (var lSelectable in lSelectables.Where(selectable => selectable.enabled))

@@ -100,6 +100,7 @@ namespace UnityEngine
                 }
             }
             Component lComponent = (Component)Activator.CreateInstance(aType, true);
+            Engine.CreateSerializedDefaults(lComponent, 0);
             lComponent.m_GameObject = this;
             m_Components.Add(lComponent);
             Engine.Register(lComponent);

@@ -33,7 +33,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Resources
+    public static partial class Resources
     {
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
