@@ -38,7 +38,7 @@ public class DisplayAppVersion : MonoBehaviour {
 	}
 
 	private void Refresh() {
-		var localizer = GetComponent<VMTextFieldLocalizer>();
+		var localizer = textfield.GetComponent<VMTextFieldLocalizer>();
 		localizer.SetKey("version_text");
 		string myText = localizer.GetText();
 		// Format is localized label, version, then build code in brackets, e.g. "Version 1.2
