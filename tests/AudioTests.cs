@@ -84,6 +84,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AMenuButtonClickPlaysAConfirmClipThroughTheSoundsPoolPrefab()
+        {
+            GameObject lPrefab = Engine.CreatePrefab("SoundsPool");
+            lPrefab.AddComponent<SoundsPool>();
+            Engine.RegisterResource("SoundsPool", lPrefab);
+            Compose<MenuButtonClick>("Button").GetComponent<Button>().onClick.Invoke();
+
+            AudioSource lPlaying = SoundsPool.instance.GetComponents<AudioSource>().Single(s => s.isPlaying);
+            Assert.StartsWith("confirm - button clicked_0", lPlaying.clip.name);
+            Assert.False(lPlaying.loop);
+        }
+
+        [Fact]
         public void TextsAreLocalisedAndTheVersionLineIsShown()
         {
             LocalizableString lString = new LocalizableString();
