@@ -8,7 +8,7 @@ namespace Tests
 {
     public class ScreenTests : EngineTest
     {
-        private static RData Screen(string aName, System.Type aScreenType)
+        private static RData ScreenPrefab(string aName, System.Type aScreenType)
         {
             GameObject lPrefab = Engine.CreatePrefab(aName);
             lPrefab.AddComponent(aScreenType);
@@ -21,13 +21,13 @@ namespace Tests
         public void AScreenOnAHigherLayerTakesTheInputUntilItIsHidden()
         {
             ScreenManager lManager = new GameObject("ScreenManager").AddComponent<UnityScreenManager>();
-            RData lMenu = Screen("Menu", typeof(UIScreen));
+            RData lMenu = ScreenPrefab("Menu", typeof(UIScreen));
             List<string> lChanges = new List<string>();
             ScreenManager.OnScreenChangeBegin += (aOld, aNew) => lChanges.Add(aOld + " > " + aNew.name);
 
             lManager.ChangeScreen(lMenu);
             GraphicRaycaster lMenuRaycaster = Object.FindObjectOfType<GraphicRaycaster>();
-            UIScreen lDialog = lManager.ShowScreen(Screen("Dialog", typeof(UIScreen)), null, lManager.GetLayerByName("Popup"));
+            UIScreen lDialog = lManager.ShowScreen(ScreenPrefab("Dialog", typeof(UIScreen)), null, lManager.GetLayerByName("Popup"));
 
             Assert.Equal(new[] { " > Menu" }, lChanges);
             Assert.False(lMenuRaycaster.enabled);
@@ -84,6 +84,45 @@ namespace Tests
 
             Assert.False(lCurtain.enabled);
             Assert.Equal(0f, lCurtain.GetComponent<CanvasGroup>().alpha);
+        }
+
+        [Fact]
+        public void ALoadedScenesThemeSetsTheOrientationAndTheCameras()
+        {
+            Player.Scenes.Register();
+            Engine.RegisterScene("Themed", () =>
+            {
+                Player.Scenes.Spawner();
+                CardboardTheme lTheme = new GameObject("Theme").AddComponent<CardboardTheme>();
+                lTheme.forceOrientation = true;
+                lTheme.orientation = DeviceManager.EScreenOrientation.LANDSCAPE;
+                lTheme.clearType = CardboardTheme.ClearType.Color;
+                lTheme.clearColor = Color.red;
+                GameObject lRig = new GameObject("Rig");
+                lRig.SetActive(false);
+                CardboardThemeSetter lSetter = lRig.AddComponent<CardboardThemeSetter>();
+                foreach (string lField in new[] { "mainCamera", "leftCamera", "rightCamera" })
+                {
+                    Engine.SetField(lSetter, lField, new GameObject(lField).AddComponent<Camera>());
+                }
+                lRig.SetActive(true);
+            });
+
+            Application.LoadLevel("MainMenu");
+            Engine.Step();
+            Assert.True(DeviceManager.Instance.IsPortrait);
+            Application.LoadLevel("Themed");
+            Engine.Step();
+
+            Assert.True(DeviceManager.Instance.IsLandscape);
+            Assert.False(Screen.autorotateToPortrait);
+            Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
+            foreach (Camera lCamera in Object.FindObjectsOfType<Camera>())
+            {
+                Assert.Equal(CameraClearFlags.SolidColor, lCamera.clearFlags);
+                Assert.Equal(Color.red, lCamera.backgroundColor);
+                Assert.Equal(5000f, lCamera.farClipPlane);
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace BelmeZa
 
         protected override void Append(LoggingEvent aLoggingEvent)
         {
-            string lMessage = RenderLoggingEvent(aLoggingEvent);
+            string lMessage = RenderLoggingEvent(aLoggingEvent).TrimEnd();
             LogMessageWithContext lWithContext = aLoggingEvent.MessageObject as LogMessageWithContext;
             UnityEngine.Object lContext = lWithContext != null ? lWithContext.Context : null;
             s_IsAppending = true;

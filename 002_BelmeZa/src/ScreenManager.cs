@@ -168,6 +168,7 @@ namespace BelmeZa
 
         private IEnumerator LoadLevelRoutine(string aLevelName, Action aOnLoaded)
         {
+            Debug.Log("Changing level to " + aLevelName);
             foreach (Layer lLayer in m_Layers)
             {
                 HideScreenLayer(lLayer);
@@ -176,6 +177,7 @@ namespace BelmeZa
             if (!RData.IsNullOrEmpty(m_LoadingScreen))
             {
                 lLoading = (UIScreenLoading)ShowScreen(m_LoadingScreen, null, GetLayerByName(LOADING_LAYER));
+                Debug.Log("Loading screen shown");
                 lLoading.m_PreviousScreen = new RData(string.Empty, Application.loadedLevelName, typeof(Object));
                 lLoading.m_NextScreen = new RData(string.Empty, aLevelName, typeof(Object));
                 yield return lLoading.StartIntro();
@@ -185,6 +187,7 @@ namespace BelmeZa
                 }
             }
             yield return Application.LoadLevelAsync(aLevelName);
+            Debug.Log("Level " + aLevelName + " loaded");
             if (lLoading != null)
             {
                 lLoading.OnOutroDone();

@@ -35,21 +35,21 @@ public class NavigationManager : MonoSingleton<NavigationManager> {
 
     private void OnLevelChange(string aNewLevelName) {
         Debug.Log("OnLevelChange");
-        // A change started by GoBack must not push the scene it returns to, or the history would
-        // grow again on every back step.
+        // The scene being left is pushed, as for screens. A change started by GoBack must not push
+        // it, or the history would grow again on every back step.
         if (!mIsGoingBack && !String.IsNullOrEmpty(aNewLevelName)) {
             RData currentRData = null;
             // Looks the level up by name across every EScene. A name that is in no map entry is
             // logged and not recorded.
             foreach (EScene e in Enum.GetValues(typeof(EScene))) {
-                if (ESceneMap.GetValue(e).name == aNewLevelName) {
+                if (ESceneMap.GetValue(e).name == Application.loadedLevelName) {
                     currentRData = ESceneMap.GetValue(e);
                     break;
                 }
             }
             
             if (currentRData == null) {
-                Debug.LogWarning("Scene " + aNewLevelName + " not found in ESceneMap!");
+                Debug.LogWarning("Scene " + Application.loadedLevelName + " not found in ESceneMap!");
             } else {
                 mNavigationHistory.Add(currentRData);    
             }

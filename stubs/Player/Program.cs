@@ -14,8 +14,13 @@ namespace Player
 
         private static readonly Dictionary<string, Action<string[]>> s_Commands = new Dictionary<string, Action<string[]>>
         {
-            { "wait", a => Run(a.Length > 0 ? float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture) : 1f) },
+            { "wait", a => Run(a.Length > 0 ? Number(a, 0) : 1f) },
             { "tree", a => PrintTree() },
+            { "click", a => Click(string.Join(" ", a)) },
+            { "landscape", a => Input.deviceOrientation = DeviceOrientation.LandscapeLeft },
+            { "portrait", a => Input.deviceOrientation = DeviceOrientation.Portrait },
+            { "trigger", a => Cardboard.SDK.PressTrigger() },
+            { "look", a => Cardboard.SDK.SetHeadRotation(Number(a, 0), Number(a, 1)) },
             { "quit", a => Application.Quit() },
             { "help", a => Console.WriteLine("Commands: " + string.Join(", ", s_Commands.Keys)) },
         };
@@ -46,6 +51,24 @@ namespace Player
             }
             Console.WriteLine("Quit.");
             return 0;
+        }
+
+        private static float Number(string[] aWords, int aIndex)
+        {
+            return aWords.Length > aIndex ? float.Parse(aWords[aIndex], System.Globalization.CultureInfo.InvariantCulture) : 0f;
+        }
+
+        /// <summary>A touch on the named button: the event system delivers it as a pointer click.</summary>
+        private static void Click(string aName)
+        {
+            UnityEngine.UI.Button lButton = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == aName);
+            if (lButton == null)
+            {
+                Console.WriteLine("No button '" + aName + "'.");
+                return;
+            }
+            UnityEngine.EventSystems.ExecuteEvents.Execute(lButton.gameObject,
+                new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
         }
 
         /// <summary>Runs frames for aSeconds; prints the scene each time a level has loaded.</summary>

@@ -41,6 +41,8 @@ namespace Player
                             new RData("Screens", "Loading", typeof(GameObject)))),
                         Manager<DeviceManager>("DeviceManager", null),
                         Manager<PopupManager>("PopupManager", m => m.m_PopupPrefab = new RData("Screens", "Popup", typeof(GameObject))),
+                        Manager<NavigationManager>("NavigationManager", null),
+                        Manager<AudioManager>("AudioManager", null),
                     });
                 }
                 return s_ManagerPrefab;
@@ -73,6 +75,10 @@ namespace Player
             lScreen.m_ButtonList = new List<UIButton>();
             lScreen.m_ButtonLabelList = new List<UILabel>();
             Engine.RegisterResource("Screens/Popup", lPopup);
+
+            GameObject lSoundsPool = Engine.CreatePrefab("SoundsPool");
+            lSoundsPool.AddComponent<SoundsPool>();
+            Engine.RegisterResource("SoundsPool", lSoundsPool);
         }
 
         /// <summary>Every scene holds a spawner that creates the ApplicationManager once per run.</summary>
@@ -120,6 +126,30 @@ namespace Player
                 Child<Image>(g, "Black").color = Color.black;
                 g.AddComponent<SplashCurtain>();
             });
+            Compose(new GameObject("MainMenu"), g =>
+            {
+                g.AddComponent<Canvas>();
+                g.AddComponent<GraphicRaycaster>();
+                MainMenu lMenu = g.AddComponent<MainMenu>();
+                lMenu.m_ScreenCameras.Add(Child<Camera>(g, "MenuCamera"));
+                CardboardHead lHead = Child<CardboardHead>(g, "CardboardHead");
+                lHead.gameObject.AddComponent<Camera>();
+                lHead.gameObject.SetActive(false);
+                GameObject lButtons = new GameObject("Buttons");
+                lButtons.transform.SetParent(g.transform, false);
+                MenuButton(lButtons, "SolarSystem", lMenu.OnSolarSystemClicked);
+                MenuButton(lButtons, "Skydome", lMenu.OnSkydomeClicked);
+                MenuButton(lButtons, "Museum", lMenu.OnMuseumClicked);
+                MenuButton(lButtons, "AR", lMenu.OnARMenuClicked);
+                Engine.SetField(lMenu, "m_CardboardHead", lHead);
+                Engine.SetField(lMenu, "m_MenuButtonsContainer", lButtons);
+                Engine.SetField(lMenu, "m_PlaceInViewerText", Child<Text>(g, "PlaceInViewer"));
+            });
+        }
+
+        private static void MenuButton(GameObject aContainer, string aName, UnityEngine.Events.UnityAction aOnClick)
+        {
+            Child<Button>(aContainer, aName).onClick.AddListener(aOnClick);
         }
     }
 }

@@ -1,0 +1,59 @@
+using BelmeZa;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class NavigationTests : EngineTest
+    {
+        public NavigationTests()
+        {
+            Player.Scenes.Register();
+        }
+
+        [Fact]
+        public void TheMenusTriggerInLandscapeLoadsTheChosenSceneBehindTheLoadingScreen()
+        {
+            Application.LoadLevel("MainMenu");
+            Engine.Step();
+            Object.FindObjectOfType<MainMenu>().OnMuseumClicked();
+            Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
+            Engine.Step();
+            Assert.True(DeviceManager.Instance.IsLandscape);
+            Assert.True(Cardboard.SDK.VRModeEnabled);
+
+            Cardboard.SDK.PressTrigger();
+            Engine.Run(1f);
+            Assert.NotNull(Object.FindObjectOfType<Loading>());
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Engine.Run(5f);
+
+            Assert.Equal("Museum", Application.loadedLevelName);
+            Assert.Null(Object.FindObjectOfType<Loading>());
+            Assert.False(NavigationManager.Instance.IsNavigating);
+        }
+
+        [Fact]
+        public void BackReturnsToTheSceneLeftAndHomeClearsTheHistory()
+        {
+            Application.LoadLevel("SolarSystem");
+            Engine.Step();
+            ESceneMap.Value.VrLoadScene(EScene.MinigameGravity);
+            Engine.Run(6f);
+            Assert.Equal("MinigameGravity", Application.loadedLevelName);
+
+            NavigationManager.Instance.GoBack();
+            Engine.Run(6f);
+            Assert.Equal("SolarSystem", Application.loadedLevelName);
+            Assert.False(NavigationManager.Instance.CanGoBack);
+
+            ESceneMap.Value.VrLoadScene(EScene.Museum);
+            Engine.Run(6f);
+            NavigationManager.Instance.GoHome();
+            Engine.Run(6f);
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.True(DeviceManager.Instance.IsPortrait);
+            Assert.False(NavigationManager.Instance.CanGoBack);
+        }
+    }
+}
