@@ -31,7 +31,7 @@ public class IAP_Manager : MonoBehaviour {
 				MelteViaAnalytics.RecordMonetizationEvent(priceDouble, product.priceCurrencyCode, "succeeded", product.SKU);
 				
 		    } catch (System.FormatException) {
-		        Debug.Log("Format exception: " + product.Price);
+		        Debug.Log("Format exception: " + product.price);
 		    }
 
 		//the unlockIAP would be executed as the smae way by the TouchCode (see on BUY_CONTENT game object)
@@ -46,7 +46,7 @@ public class IAP_Manager : MonoBehaviour {
 			MelteViaAnalytics.RecordMonetizationEvent(double.Parse(product.price), product.priceCurrencyCode, "canceled", product.SKU);
 				
 		} catch (System.FormatException) {
-			Debug.Log("Format exception: " + product.Price);
+			Debug.Log("Format exception: " + product.price);
 		}
 
 		menuManager.SendMessage("contentPackPurchaseFailed");
@@ -60,7 +60,7 @@ public class IAP_Manager : MonoBehaviour {
 			MelteViaAnalytics.RecordMonetizationEvent(double.Parse(product.price), product.priceCurrencyCode, "failed", product.SKU);
 				
 		} catch (System.FormatException) {
-			Debug.Log("Format exception: " + product.Price);
+			Debug.Log("Format exception: " + product.price);
 		}
 
 		menuManager.SendMessage("contentPackPurchaseFailed");

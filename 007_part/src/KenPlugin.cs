@@ -12,13 +12,13 @@ public class StoreKitProduct
     public string description;
     
     /// Product identifier.
-    public string productIdentifier;
+    public string identifier;
     
     /// Region's locale identifier.
     public string localeIdentifier;
     
     /// Product price in current region.
-    public string price;
+    public string localPrice;
 }
 
 /// Notifies wheither product information has been loaded.

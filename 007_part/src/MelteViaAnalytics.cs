@@ -11,7 +11,8 @@ public class MelteViaAnalytics : MonoBehaviour {
 	public enum TouchcodeUnlockMode{
 		demo,
 		card,
-		iap
+		iap,
+		SucceededTouchcodeScan = card
 	};
 	
 

@@ -217,7 +217,7 @@ public class SaveController : MonoBehaviour
         touchcodeState = 0;
         unlockVersion = null;
         iapPurchased = false;
-        OnResetTouchCode.Invoke();
+        OnResetTouchCode?.Invoke();
     }
 
     public void TouchCodeSuccess()

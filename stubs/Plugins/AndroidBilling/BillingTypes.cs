@@ -40,9 +40,6 @@ public class GoogleProductTemplate
     /// <summary>The price as the store shows it, e.g. "0.99".</summary>
     public string price;
     public string priceCurrencyCode;
-
-    /// <summary>The price as a number.</summary>
-    public float Price { get; set; }
 }
 
 /// <summary>A purchase of one product.</summary>

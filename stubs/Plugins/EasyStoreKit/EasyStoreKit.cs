@@ -69,7 +69,7 @@ public static class EasyStoreKit
     /// <summary>Raises productsLoadedEvent with the store's products whose identifiers were assigned.</summary>
     public static void LoadProducts()
     {
-        StoreKitProduct[] lProducts = s_Catalogue.FindAll(p => s_Identifiers.Contains(p.productIdentifier)).ToArray();
+        StoreKitProduct[] lProducts = s_Catalogue.FindAll(p => s_Identifiers.Contains(p.identifier)).ToArray();
         productsLoadedEvent?.Invoke(lProducts);
     }
 
@@ -79,7 +79,7 @@ public static class EasyStoreKit
     /// </summary>
     public static bool BuyProductWithIdentifier(string aIdentifier, int aQuantity)
     {
-        if (!s_Identifiers.Contains(aIdentifier) || s_Catalogue.Find(p => p.productIdentifier == aIdentifier) == null)
+        if (!s_Identifiers.Contains(aIdentifier) || s_Catalogue.Find(p => p.identifier == aIdentifier) == null)
         {
             return false;
         }
