@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// What the 2D menu's MenuManager does with IAP_Manager's messages (008_part/src/MenuManager.cs:
+    /// contentPackPurchaseSuccesful → unlockIap → SaveController.IAPPurchaseSuccess), until that
+    /// issue brings MenuManager into the build. It acts only on the message of a paid purchase.
+    /// </summary>
+    public class MenuManagerMessages : MonoBehaviour
+    {
+        public int failed;
+
+        private void contentPackPurchaseSuccesful()
+        {
+            SaveController.instance.IAPPurchaseSuccess();
+        }
+
+        private void contentPackPurchaseFailed()
+        {
+            failed++;
+        }
+    }
+
+    public class UnlockTests : EngineTest
+    {
+        private static SaveController Save
+        {
+            get { return SaveController.instance; }
+        }
+
+        private static Upsight.Record[] Events(string aName)
+        {
+            return Upsight.Records.Where(r => r.call == "recordCustomEvent" && (string)r.args["eventName"] == aName).ToArray();
+        }
+
+        private static object Property(Upsight.Record aEvent, string aName)
+        {
+            return ((Dictionary<string, object>)aEvent.args["properties"])[aName];
+        }
+
+        private static object[] Resolutions()
+        {
+            return Upsight.Records.Where(r => r.call == "recordMonetizationEvent").Select(r => (object)r.args["resolution"]).ToArray();
+        }
+
+        private static void Restart()
+        {
+            string lSaves = Application.persistentDataPath;
+            Engine.Reset();
+            Application.persistentDataPath = lSaves;
+        }
+
+        private static T Compose<T>(string aName, params (string, object)[] aFields) where T : Component
+        {
+            GameObject lObject = new GameObject(aName);
+            lObject.SetActive(false);
+            T lComponent = lObject.AddComponent<T>();
+            foreach ((string lField, object lValue) in aFields)
+            {
+                Engine.SetField(lComponent, lField, lValue);
+            }
+            lObject.SetActive(true);
+            return lComponent;
+        }
+
+        [Fact]
+        public void UnlocksAndSoundAreReadBackAndATemporaryUnlockIsRevertedByANewBundleVersion()
+        {
+            Save.IAPPurchaseSuccess();
+            Save.TouchCodeSuccess();
+            Save.SetSoundOn(false);
+            Restart();
+            Assert.True(Save.iapPurchased && Save.touchcodeScanned && !Save.soundOn);
+
+            Save.ResetTouch();
+            Assert.False(Save.contentUnlocked);
+            Save.TouchCodeTemporarySuccess();
+            Assert.True(Save.contentUnlocked && Save.IsTemporaryTCUnlock());
+
+            // The same file as saved by the previous build.
+            string lFile = Application.persistentDataPath + "/vmBlobInfo.dat";
+            string lBytes = Encoding.Latin1.GetString(File.ReadAllBytes(lFile));
+            File.WriteAllBytes(lFile, Encoding.Latin1.GetBytes(lBytes.Replace(CurrentBundleVersion.bundleVersion, "0.0.1")));
+            Restart();
+            Assert.False(Save.contentUnlocked);
+            Assert.Equal(0, Save.touchcodeState);
+            Assert.Single(Events("soft_unlock.app_update_revert"));
+            Assert.Equal("demo", Upsight.GetUserAttributeString("unlock_method"));
+        }
+
+        [Fact]
+        public void OnlyAPaidPurchaseUnlocksTheContentAndDisablesTheBuyButton()
+        {
+            AndroidInAppPurchaseManager lStore = SA_Singleton<AndroidInAppPurchaseManager>.instance;
+            lStore.AddStoreProduct(new GoogleProductTemplate { SKU = "content_pack", price = "1.99", priceCurrencyCode = "EUR" });
+            MenuManagerMessages lMenu = Compose<MenuManagerMessages>("MenuManager");
+            Button lBuy = Compose<Button>("BuyContent");
+            lBuy.gameObject.AddComponent<ButtonIapPurchaseState>();
+            IAP_Manager lIap = Compose<IAP_Manager>("IAP_Manager", ("menuManager", lMenu.gameObject),
+                ("buyContentButton", lBuy.gameObject), ("productID", "content_pack"));
+            Engine.Run(0.1f);
+            Assert.True(MelteviaBillingManager.isInited);
+
+            lIap.BuyContentPack();
+            Engine.Step();
+            Assert.Equal("content_pack", lStore.pendingPurchase);
+            Assert.False(Save.contentUnlocked);
+            lStore.FailPendingPurchase(BillingResponse.UserCanceled);
+            Engine.Step();
+            lIap.BuyContentPack();
+            Engine.Step();
+            lStore.FailPendingPurchase(BillingResponse.Error);
+            Engine.Run(0.1f);
+            Assert.Equal(2, lMenu.failed);
+            Assert.False(Save.contentUnlocked || MelteviaBillingManager.userHasProduct("content_pack"));
+            Assert.True(lBuy.interactable);
+
+            lIap.BuyContentPack();
+            Engine.Step();
+            lStore.CompletePendingPurchase();
+            Engine.Run(0.1f);
+            Assert.True(Save.contentUnlocked && Save.iapPurchased);
+            Assert.False(lBuy.interactable);
+            Assert.Equal(new object[] { UpsightPurchaseResolution.Cancel, UpsightPurchaseResolution.Fraud, UpsightPurchaseResolution.Buy },
+                Resolutions());
+            Assert.Equal(1.99, Upsight.Records.Last(r => r.call == "recordMonetizationEvent").args["totalPrice"]);
+        }
+
+        private static TouchCodeReader Reader(out Button aUnlockButton)
+        {
+            new GameObject("SoundsPool").AddComponent<SoundsPool>();
+            new GameObject(TouchCodeDevice.ResponderName).AddComponent<TouchDecode>();
+            aUnlockButton = Compose<Button>("TouchCodeBtn");
+            TouchCodeReader lReader = Compose<TouchCodeReader>("TouchCodeReader",
+                ("dataset", Resources.Load<TouchCodeDataSet>("TouchCodeDataSet")),
+                ("outputText", Compose<Text>("Instructions")), ("touchCodeBtn", aUnlockButton.gameObject));
+            Engine.Step();
+            lReader.EnableTouchCode();
+            return lReader;
+        }
+
+        [Fact]
+        public void AnUnknownCardIsRefusedAndACardOfTheDataSetUnlocks()
+        {
+            TouchCodeReader lReader = Reader(out Button lUnlock);
+            int lClicks = 0;
+            lUnlock.onClick.AddListener(() => lClicks++);
+
+            TouchCodeDevice.FeedCaptured();
+            TouchCodeDevice.FeedResult("unknown-card");
+            Assert.False(Save.contentUnlocked);
+            Assert.Equal(0, lClicks);
+            Assert.Single(Events("touchcode.incorrect"));
+
+            // A code that exists only in this test.
+            TouchCodeCode lCode = new TouchCodeCode();
+            Engine.SetField(lCode, "android", "test-only-card");
+            lCode.doesThisUnlockContent = true;
+            TouchCodeDataSet lDataSet = ScriptableObject.CreateInstance<TouchCodeDataSet>();
+            lDataSet.dataset = new[] { lCode };
+            lReader.dataset = lDataSet;
+            TouchCodeDevice.FeedCaptured();
+            TouchCodeDevice.FeedResult("test-only-card");
+            Assert.True(Save.touchcodeScanned && !Save.IsTemporaryTCUnlock());
+            Assert.Equal(1, lClicks);
+            Assert.Equal(2, Property(Events("touchcode.success").Single(), "session_attempt_count"));
+            Assert.Equal("card", Upsight.GetUserAttributeString("unlock_method"));
+        }
+
+        private static void FailScans(int aCount)
+        {
+            for (int i = 0; i < aCount; i++)
+            {
+                TouchCodeDevice.FeedCaptured();
+                TouchCodeDevice.FeedLost();
+            }
+        }
+
+        [Fact]
+        public void AfterTheMostFailedScansTheSettingsAllowTheAlternativeLogicGrantsATemporaryUnlock()
+        {
+            Random.InitState(7);
+            TouchCodeReader lReader = Reader(out Button lUnlock);
+            Button lToggle = Compose<Button>("ToggleLogic");
+            Text lLabel = new GameObject("Label").AddComponent<Text>();
+            lLabel.text = "Alternative logic";
+            lLabel.transform.SetParent(lToggle.transform);
+            lToggle.gameObject.AddComponent<TouchCodeLogicToggler>();
+            Engine.Step();
+
+            lToggle.onClick.Invoke();
+            Assert.Equal("Alternative logic OFF", lLabel.text);
+            FailScans(10);
+            Assert.False(Save.contentUnlocked);
+
+            lToggle.onClick.Invoke();
+            Assert.True(Save.useAlternativeTCLogic);
+            FailScans(7);
+            Assert.False(Save.contentUnlocked);
+            FailScans(1);
+            Assert.True(Save.contentUnlocked && Save.IsTemporaryTCUnlock());
+            Assert.Equal(18, Events("touchcode.fail").Length);
+            Assert.Equal(8, Property(Events("soft_unlock.granted").Single(), "scan_count"));
+        }
+    }
+}
