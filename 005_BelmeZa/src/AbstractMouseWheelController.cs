@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace BelmeZa
 {
-    public abstract class AbstractMouseWheelController : UnityBehaviour, IMouseWheelController, IVirtualScrollListComponent
+    public abstract class AbstractMouseWheelController : UnityBehaviour, IMouseWheelController, IVirtualScrollListComponent, IScrollHandler
     {
         protected IVirtualScrollListConfig m_Config;
 

@@ -576,9 +576,9 @@ namespace BelmeZa
         /// <param name="aItem">IVirtualScrollItemInfo to Load</param>
         protected virtual void LoadItem(IVirtualScrollItemInfo aItem)
         {
-            // Only Unloaded items are queued; Loading and Displayed items are skipped, so repeated
+            // Only Hidden items are queued; Loading and Displayed items are skipped, so repeated
             // refreshes never queue one item twice.
-            if (aItem.State != VirtualScrollListEnum.EScrollItemInfoState.Unloaded) return;
+            if (aItem.State != VirtualScrollListEnum.EScrollItemInfoState.Hidden) return;
 
             m_ItemContainer.AddChild(aItem);
             m_DisplayList.Add(aItem);

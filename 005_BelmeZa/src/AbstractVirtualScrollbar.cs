@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 namespace BelmeZa
 {
-    public abstract class AbstractVirtualScrollbar : UnityBehaviour, IVirtualScrollbar, IVirtualScrollListComponent
+    public abstract class AbstractVirtualScrollbar : UnityBehaviour, IVirtualScrollbar, IVirtualScrollListComponent,
+        IBeginDragHandler, IEndDragHandler, IPointerDownHandler, IPointerUpHandler
     {
         public virtual void OnBeginDrag(PointerEventData aEventData) { IsScrolling = true; }
 
