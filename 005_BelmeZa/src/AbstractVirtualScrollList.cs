@@ -521,6 +521,7 @@ namespace BelmeZa
             // The item can be unloaded while its prefab loads; a Hidden state means it left the
             // view, so the new target goes straight back to the pool instead of being shown.
             if (aObject.State == VirtualScrollListEnum.EScrollItemInfoState.Hidden) {
+                aObject.SetTarget(item);
                 UnloadItem(aObject);
             } else {
                 aObject.SetTarget(item);
@@ -534,16 +535,14 @@ namespace BelmeZa
         /// <param name="aObject"></param>
         protected virtual void PoolObject(IVirtualScrollItemInfo aObject)
         {
-            // Items still in the load queue have no target yet; nothing is pooled for them and
-            // their state is left as is.
+            // Mark Hidden first, even for an item still loading with no target yet, so a pending
+            // UnPoolObject for it pools its result instead of showing it.
+            aObject.State = VirtualScrollListEnum.EScrollItemInfoState.Hidden;
             if (aObject.Target == null) return;
 
             if (!m_PooledTransform.ContainsKey(aObject.Entry.RData))
                 m_PooledTransform.Add(aObject.Entry.RData, new List<IVirtualScrollItem>());
 
-            // Mark Hidden before pooling so a pending UnPoolObject for this item pools its result
-            // instead of showing it.
-            aObject.State = VirtualScrollListEnum.EScrollItemInfoState.Hidden;
             aObject.Target.Pool();
 
             m_PooledTransform[aObject.Entry.RData].Add(aObject.Target);

@@ -56,9 +56,11 @@ namespace BelmeZa
         public virtual void SetHandleValue(float aValue)
         {
             // Setting value from code raises onValueChanged; the flag drops that one callback so a
-            // programmatic move is not sent back out as user scroll.
+            // programmatic move is not sent back out as user scroll. An unchanged value raises no
+            // callback, so the flag is cleared after, or it would drop the user's next scroll.
             m_BypassNextScroll = true;
             m_ScrollBar.value = aValue;
+            m_BypassNextScroll = false;
         }
 
         #endregion
