@@ -99,7 +99,7 @@ namespace Crosshair
                 {
                     var temporaryCrosshair = state.TemporaryCrosshairType.Value;
                     temporaryCrosshairType = temporaryCrosshair.CrosshairType;
-                    temporaryTypeDuration = state.TemporaryCrosshairType.Value.Time;
+                    temporaryCrosshairDuration = state.TemporaryCrosshairType.Value.Time;
                 }
             }
 

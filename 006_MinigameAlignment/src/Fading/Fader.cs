@@ -59,7 +59,7 @@ namespace Fading
         /// Each half takes totalTime / 2, e.g. 3 seconds gives 1.5 s in and 1.5 s out; onMidPoint
         /// runs right after the fade out starts.
         /// </summary>
-        public void FadeInThenFadeOut(float totalTime, Action<Fader> onDone, Action<Fader> onMidPoint)
+        public void FadeInThenFadeOut(float totalTime, Action<Fader> onDone = null, Action<Fader> onMidPoint = null)
         {
             Action<Fader> fadeOut = fader => 
             {
@@ -69,7 +69,7 @@ namespace Fading
             FadeIn(totalTime / 2f, fadeOut);
         }
 
-        public void Fade(bool state, float time, Action<Fader> onDone)
+        public void Fade(bool state, float time, Action<Fader> onDone = null)
         {
             if (state)
             {
@@ -87,7 +87,7 @@ namespace Fading
         /// the call is ignored.
         /// <param name="time">The time it will take to reach a 1 alpha.</param>
         /// </summary>
-        public void FadeIn(float time, Action<Fader> onDone)
+        public void FadeIn(float time, Action<Fader> onDone = null)
         {
             // A zero time skips the fade modes and calls onDone immediately, in the same call.
             if (time == 0.0f)
@@ -109,7 +109,7 @@ namespace Fading
         /// the call is ignored.
         /// <param name="time">The time it will take to reach a 0 alpha.</param>
         /// </summary>
-        public void FadeOut(float time, Action<Fader> onDone)
+        public void FadeOut(float time, Action<Fader> onDone = null)
         {
             // A zero time skips the fade modes and calls onDone immediately, in the same call.
             if (time == 0.0f)

@@ -7,7 +7,7 @@ namespace Museum
     /// <summary>
     /// Owns the museum states and switches between them; at most one state is active.
     /// </summary>
-    public class Museum : BelmeZa.UnityBehaviour
+    public partial class Museum : BelmeZa.UnityBehaviour
     {
         [SerializeField, SerializationOptions(FindAll = true, RequireNotNull = true)]
         List<MuseumSceneState> states;
@@ -32,16 +32,6 @@ namespace Museum
 
         Optional<MuseumSceneState> state;
         Optional<MuseumSceneState> currentTransition;
-        /// <summary>
-        /// Static, so a model chosen elsewhere survives the scene load and is consumed once in
-        /// Start.
-        /// </summary>
-        static ArModelType? minigameSource = null;
-
-        public static void SetMinigameSource(ArModelType? modelType)
-        {
-            minigameSource = modelType;
-        }
 
         void Start()
         {

@@ -8,6 +8,9 @@ namespace UnityEngine.EventSystems
     /// <summary>The base of the engine's UI components.</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
+        protected virtual void Start()
+        {
+        }
     }
 
     public partial class EventSystem : UIBehaviour
