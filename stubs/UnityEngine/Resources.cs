@@ -94,6 +94,12 @@ namespace UnityEngine
                 return lArt;
             }
             string lText = File.ReadAllText(lFile);
+            if (lFile.EndsWith(".json") && !typeof(ScriptableObject).IsAssignableFrom(aType))
+            {
+                // An asset asked for by path alone names its class, as an asset file's m_Script does.
+                Type lScript = ScriptType(lText);
+                aType = lScript != null && aType.IsAssignableFrom(lScript) ? lScript : aType;
+            }
             if (lFile.EndsWith(".json") && typeof(ScriptableObject).IsAssignableFrom(aType) && !aType.IsAbstract)
             {
                 ScriptableObject lObject = ScriptableObject.CreateInstance(aType);
@@ -109,6 +115,19 @@ namespace UnityEngine
                 return new TextAsset(lText) { name = Path.GetFileName(aPath) };
             }
             return null;
+        }
+
+        private static Type ScriptType(string aJson)
+        {
+            using (JsonDocument lDocument = JsonDocument.Parse(aJson))
+            {
+                if (!lDocument.RootElement.TryGetProperty("m_Script", out JsonElement lName))
+                {
+                    return null;
+                }
+                return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(lName.GetString()))
+                    .FirstOrDefault(t => t != null && typeof(ScriptableObject).IsAssignableFrom(t));
+            }
         }
 
         public static T[] LoadAll<T>(string aPath) where T : Object

@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using BelmeZa;
+using Crosshair;
+using Fading;
+using Plate;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ShellTests : EngineTest
+    {
+        /// <summary>A scene part that asks the crosshair for a temporary type for one frame.</summary>
+        private class Feedback : MonoBehaviour, CrosshairVisibility
+        {
+            public TemporaryCrosshair? Pending;
+
+            public CrosshairState CrosshairState
+            {
+                get
+                {
+                    CrosshairState lState = new CrosshairState { TemporaryCrosshairType = Pending };
+                    Pending = null;
+                    return lState;
+                }
+            }
+        }
+
+        private static GameObject Child(GameObject aParent, string aName)
+        {
+            GameObject lChild = new GameObject(aName);
+            lChild.transform.parent = aParent.transform;
+            return lChild;
+        }
+
+        private static T Add<T>(GameObject aParent, string aName) where T : Component
+        {
+            return Child(aParent, aName).AddComponent<T>();
+        }
+
+        /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
+        private static Viewer Shell(out PlateAdapter aPlate)
+        {
+            GameObject lPlate = new GameObject("Plate");
+            lPlate.SetActive(false);
+            PlateUi lUi = lPlate.AddComponent<PlateUi>();
+            aPlate = lPlate.AddComponent<PlateAdapter>();
+            List<PlateButton> lButtons = new List<PlateButton>();
+            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
+            {
+                AlphaButton lButton = Add<AlphaButton>(lPlate, "Button" + i);
+                lButton.targetGraphic = lButton.GetComponent<Image>();
+                PlateButton lPlateButton = new PlateButton { Icon = Add<Image>(lButton.gameObject, "Icon") };
+                Engine.SetField(lPlateButton, "button", lButton);
+                lButtons.Add(lPlateButton);
+            }
+            Engine.SetField(lUi, "buttons", lButtons);
+            Engine.SetField(lUi, "stateResolver", lPlate.AddComponent<ButtonStateResolver>());
+            Engine.SetField(lUi, "fader", lPlate.AddComponent<CanvasGroupFader>());
+            Engine.SetField(lPlate.GetComponent<CanvasGroupFader>(), "canvasGroup", Add<CanvasGroup>(lPlate, "Canvas"));
+            Engine.SetField(lUi, "rotator", Child(lPlate, "Rotator").transform);
+            Engine.SetField(lUi, "icons", new List<PlateIcon> { Add<PlateIcon>(lPlate, "Icon") });
+            CenterTooltip lTooltip = Add<CenterTooltip>(lPlate, "Tooltip");
+            Engine.SetField(lTooltip, "plate", aPlate);
+            Engine.SetField(lTooltip, "tooltip", lTooltip.gameObject.AddComponent<Text>());
+            Engine.SetField(lUi, "centerTooltips", lTooltip);
+            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>() });
+            Engine.SetField(aPlate, "defaultTemplate", Resources.Load<Template>("Plate/DefaultTemplate"));
+            Engine.SetField(aPlate, "palettes", new List<PaletteMapItem>
+            {
+                new PaletteMapItem { Type = PaletteType.Default, palette = Resources.Load<Palette>("Plate/DefaultPalette") }
+            });
+            Engine.SetField(aPlate, "defaultActions", lPlate.AddComponent<DefaultPlateActions>());
+            Engine.SetField(aPlate, "localization", Resources.Load<PlateButtonLocalization>("Plate/ButtonLocalization"));
+
+            GameObject lRig = new GameObject("Viewer");
+            lRig.SetActive(false);
+            lRig.tag = "MainCamera";
+            lRig.AddComponent<Camera>();
+            lRig.AddComponent<CardboardHead>();
+            lRig.AddComponent<EventSystem>();
+            lRig.AddComponent<ViewerInteraction>();
+            Selector lSelector = lRig.AddComponent<Selector>();
+            lSelector.GetComponent<BoxCollider>().isTrigger = true;
+            lSelector.GetComponent<Rigidbody>().isKinematic = true;
+            lRig.AddComponent<CardboardSurrogate>();
+            Viewer lViewer = lRig.AddComponent<Viewer>();
+            Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
+            Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
+            Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
+            lRig.SetActive(true);
+            lPlate.SetActive(true);
+            return lViewer;
+        }
+
+        [Fact]
+        public void TheCrosshairFollowsTheInteractionModeAndATemporaryTypeReverts()
+        {
+            Viewer lViewer = Shell(out PlateAdapter _);
+            GameObject lRoot = new GameObject("Crosshair");
+            lRoot.SetActive(false);
+            Feedback lFeedback = lRoot.AddComponent<Feedback>();
+            CrosshairAdapter lAdapter = lRoot.AddComponent<CrosshairAdapter>();
+            CrosshairUi lUi = Add<CrosshairUi>(lRoot, "Reticle");
+            Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
+            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
+            Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
+            Engine.SetField(lAdapter, "palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes"));
+            Engine.SetField(lAdapter, "viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>
+            {
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Selection, CrosshairType = CrosshairType.Crosshair },
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Information, CrosshairType = CrosshairType.Eye }
+            });
+            lRoot.SetActive(true);
+            Image lImage = lUi.GetComponent<Image>();
+            Animator lAnimator = lUi.GetComponent<Animator>();
+
+            Engine.Run(0.6f);
+            Assert.Equal("Crosshair", lImage.sprite.name);
+            Assert.Equal(1f, lImage.color.a);
+
+            lViewer.InteractionType = ViewerInteractionType.Information;
+            Engine.Step();
+            Assert.True(lAnimator.GetBool("Change"));
+            lUi.ChangeSprite(); // the change clip's animation events
+            lUi.OnAnimationFinished();
+            Assert.Equal("Eye", lImage.sprite.name);
+
+            lViewer.InteractionType = ViewerInteractionType.Viewing; // no type of its own: Eye stays
+            lFeedback.Pending = new TemporaryCrosshair { CrosshairType = CrosshairType.PositiveFeedback, Time = 1f };
+            Engine.Step();
+            lUi.ChangeSprite();
+            lUi.OnAnimationFinished();
+            Assert.Equal("PositiveFeedback", lImage.sprite.name);
+            lAnimator.ResetTrigger("Change");
+            Engine.Run(1.1f);
+            Assert.True(lAnimator.GetBool("Change"));
+            lUi.ChangeSprite();
+            Assert.Equal("Eye", lImage.sprite.name);
+        }
+
+        [Fact]
+        public void PlateButtonsRaiseTheirEventAndMuteHelpAndHomeAct()
+        {
+            new GameObject("ScreenManager").AddComponent<UnityScreenManager>();
+            Shell(out PlateAdapter lPlate);
+            List<string> lPressed = new List<string>();
+            lPlate.ButtonPressed += aArgs => lPressed.Add(aArgs.ButtonType.ToString());
+            bool lMutePressed = false;
+            lPlate.MutePressed += () => lMutePressed = true;
+            List<string> lLevels = new List<string>();
+            System.Action<string> lOnLevel = aLevel => lLevels.Add(aLevel);
+            ScreenManager.OnLevelChange += lOnLevel;
+            Engine.Step();
+
+            lPlate.OnButtonPressed(2);
+            lPlate.OnButtonPressed(1); // help with no panel in the scene: logged, nothing shown
+            lPlate.OnButtonPressed(0);
+            ScreenManager.OnLevelChange -= lOnLevel;
+
+            Assert.Equal(new[] { "Mute", "Help", "Home" }, lPressed);
+            Assert.True(lMutePressed);
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.Equal(new[] { ESceneMap.Value[EScene.VRMenu].name }, lLevels);
+            Assert.False(Object.FindObjectOfType<ViewerInteraction>().Enabled);
+        }
+
+        [Fact]
+        public void HelpShowsThePanelPagedUntilTheNextTriggerAndDontShowAgainIsRemembered()
+        {
+            Viewer lViewer = Shell(out PlateAdapter lPlate);
+            GameObject lRoot = new GameObject("Panel");
+            lRoot.SetActive(false);
+            GenericInformationPanel lPanel = lRoot.AddComponent<GenericInformationPanel>();
+            Engine.SetField(lPanel, "CardboardSurrogate", lViewer.GetComponent<CardboardSurrogate>());
+            Engine.SetField(lPanel, "fader", lRoot.AddComponent<CanvasGroupFader>());
+            CanvasGroup lCanvas = Add<CanvasGroup>(lRoot, "Canvas");
+            Engine.SetField(lRoot.GetComponent<CanvasGroupFader>(), "canvasGroup", lCanvas);
+            Text lContent = Add<Text>(lCanvas.gameObject, "Content");
+            Engine.SetField(lPanel, "title", Add<Text>(lCanvas.gameObject, "Title"));
+            Engine.SetField(lPanel, "content", lContent);
+            Toggle lDontShow = Add<Toggle>(lCanvas.gameObject, "DontShowAgain");
+            Engine.SetField(lPanel, "dontShowAgainCheckbox", lDontShow);
+            Engine.SetField(lPanel, "rotator", lCanvas.transform);
+            Engine.SetField(lPanel, "crosshairUiHovers", new List<CrosshairUiHover> { Add<CrosshairUiHover>(lRoot, "Hover") });
+            SceneHelpSource lHelp = lRoot.AddComponent<SceneHelpSource>();
+            InformationPanelData lData = new InformationPanelData();
+            LocalizableString lTitle = new LocalizableString();
+            Engine.SetField(lTitle, "id", "PANEL_HELP_TITLE");
+            LocalizablePages lPages = new LocalizablePages();
+            Engine.SetField(lPages, "id", "PANEL_HELP_CONTENT");
+            Engine.SetField(lData, "title", lTitle);
+            Engine.SetField(lData, "content", new LocalizableString());
+            Engine.SetField(lData, "pages", lPages);
+            Engine.SetField(lData, "canBeDismissedForever", true);
+            Engine.SetField(lHelp, "panelData", lData);
+            lRoot.SetActive(true);
+            Engine.Step();
+
+            lPlate.OnButtonPressed(1);
+            Engine.Run(0.6f);
+            Assert.True(lPanel.IsShown);
+            Assert.Equal(1f, lCanvas.alpha);
+            Assert.Equal(Localization.Get("PANEL_HELP_CONTENT_00"), lContent.text);
+            lPanel.NextPage();
+            Assert.Equal(Localization.Get("PANEL_HELP_CONTENT_01"), lContent.text);
+            Assert.True(lDontShow.gameObject.activeSelf);
+            lDontShow.isOn = true;
+
+            Cardboard.SDK.PressTrigger();
+            Engine.Run(0.6f);
+
+            Assert.False(lPanel.IsShown);
+            Assert.False(lCanvas.gameObject.activeSelf);
+            Assert.True(GenericInformationPanel.IsDimissedForever(lHelp.Key));
+        }
+
+        [Fact]
+        public void FadesReachTheirValuesAndCallBack()
+        {
+            FloatFader lFader = new GameObject("Fader").AddComponent<FloatFader>();
+            List<string> lCalls = new List<string>();
+
+            lFader.FadeIn(1f, aFader => lCalls.Add("in " + aFader.GetFloat()));
+            Engine.Run(0.5f);
+            Assert.InRange(lFader.GetFloat(), 0.4f, 0.6f);
+            Engine.Run(0.6f);
+            lFader.FadeOut(0.5f, aFader => lCalls.Add("out " + aFader.GetFloat()));
+            Engine.Run(0.6f);
+            lFader.FadeInThenFadeOut(1f, aFader => lCalls.Add("done " + aFader.GetFloat()), aFader => lCalls.Add("mid " + aFader.GetFloat()));
+            Engine.Run(1.1f);
+
+            Assert.Equal(new[] { "in 1", "out 0", "mid 1", "done 0" }, lCalls);
+        }
+    }
+}
