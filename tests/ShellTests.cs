@@ -28,82 +28,15 @@ namespace Tests
             }
         }
 
-        private static GameObject Child(GameObject aParent, string aName)
-        {
-            GameObject lChild = new GameObject(aName);
-            lChild.transform.parent = aParent.transform;
-            return lChild;
-        }
-
-        private static T Add<T>(GameObject aParent, string aName) where T : Component
-        {
-            return Child(aParent, aName).AddComponent<T>();
-        }
-
-        /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
-        private static Viewer Shell(out PlateAdapter aPlate)
-        {
-            GameObject lPlate = new GameObject("Plate");
-            lPlate.SetActive(false);
-            PlateUi lUi = lPlate.AddComponent<PlateUi>();
-            aPlate = lPlate.AddComponent<PlateAdapter>();
-            List<PlateButton> lButtons = new List<PlateButton>();
-            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
-            {
-                AlphaButton lButton = Add<AlphaButton>(lPlate, "Button" + i);
-                lButton.targetGraphic = lButton.GetComponent<Image>();
-                PlateButton lPlateButton = new PlateButton { Icon = Add<Image>(lButton.gameObject, "Icon") };
-                Engine.SetField(lPlateButton, "button", lButton);
-                lButtons.Add(lPlateButton);
-            }
-            Engine.SetField(lUi, "buttons", lButtons);
-            Engine.SetField(lUi, "stateResolver", lPlate.AddComponent<ButtonStateResolver>());
-            Engine.SetField(lUi, "fader", lPlate.AddComponent<CanvasGroupFader>());
-            Engine.SetField(lPlate.GetComponent<CanvasGroupFader>(), "canvasGroup", Add<CanvasGroup>(lPlate, "Canvas"));
-            Engine.SetField(lUi, "rotator", Child(lPlate, "Rotator").transform);
-            Engine.SetField(lUi, "icons", new List<PlateIcon> { Add<PlateIcon>(lPlate, "Icon") });
-            CenterTooltip lTooltip = Add<CenterTooltip>(lPlate, "Tooltip");
-            Engine.SetField(lTooltip, "plate", aPlate);
-            Engine.SetField(lTooltip, "tooltip", lTooltip.gameObject.AddComponent<Text>());
-            Engine.SetField(lUi, "centerTooltips", lTooltip);
-            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>() });
-            Engine.SetField(aPlate, "defaultTemplate", Resources.Load<Template>("Plate/DefaultTemplate"));
-            Engine.SetField(aPlate, "palettes", new List<PaletteMapItem>
-            {
-                new PaletteMapItem { Type = PaletteType.Default, palette = Resources.Load<Palette>("Plate/DefaultPalette") }
-            });
-            Engine.SetField(aPlate, "defaultActions", lPlate.AddComponent<DefaultPlateActions>());
-            Engine.SetField(aPlate, "localization", Resources.Load<PlateButtonLocalization>("Plate/ButtonLocalization"));
-
-            GameObject lRig = new GameObject("Viewer");
-            lRig.SetActive(false);
-            lRig.tag = "MainCamera";
-            lRig.AddComponent<Camera>();
-            lRig.AddComponent<CardboardHead>();
-            lRig.AddComponent<EventSystem>();
-            lRig.AddComponent<ViewerInteraction>();
-            Selector lSelector = lRig.AddComponent<Selector>();
-            lSelector.GetComponent<BoxCollider>().isTrigger = true;
-            lSelector.GetComponent<Rigidbody>().isKinematic = true;
-            lRig.AddComponent<CardboardSurrogate>();
-            Viewer lViewer = lRig.AddComponent<Viewer>();
-            Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
-            Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
-            Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
-            lRig.SetActive(true);
-            lPlate.SetActive(true);
-            return lViewer;
-        }
-
         [Fact]
         public void TheCrosshairFollowsTheInteractionModeAndATemporaryTypeReverts()
         {
-            Viewer lViewer = Shell(out PlateAdapter _);
+            Viewer lViewer = Rigs.Shell(out PlateAdapter _);
             GameObject lRoot = new GameObject("Crosshair");
             lRoot.SetActive(false);
             Feedback lFeedback = lRoot.AddComponent<Feedback>();
             CrosshairAdapter lAdapter = lRoot.AddComponent<CrosshairAdapter>();
-            CrosshairUi lUi = Add<CrosshairUi>(lRoot, "Reticle");
+            CrosshairUi lUi = Rigs.Add<CrosshairUi>(lRoot, "Reticle");
             Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
             Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
             Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
@@ -145,7 +78,7 @@ namespace Tests
         public void PlateButtonsRaiseTheirEventAndMuteHelpAndHomeAct()
         {
             new GameObject("ScreenManager").AddComponent<UnityScreenManager>();
-            Shell(out PlateAdapter lPlate);
+            Rigs.Shell(out PlateAdapter lPlate);
             List<string> lPressed = new List<string>();
             lPlate.ButtonPressed += aArgs => lPressed.Add(aArgs.ButtonType.ToString());
             bool lMutePressed = false;
@@ -170,21 +103,21 @@ namespace Tests
         [Fact]
         public void HelpShowsThePanelPagedUntilTheNextTriggerAndDontShowAgainIsRemembered()
         {
-            Viewer lViewer = Shell(out PlateAdapter lPlate);
+            Viewer lViewer = Rigs.Shell(out PlateAdapter lPlate);
             GameObject lRoot = new GameObject("Panel");
             lRoot.SetActive(false);
             GenericInformationPanel lPanel = lRoot.AddComponent<GenericInformationPanel>();
             Engine.SetField(lPanel, "CardboardSurrogate", lViewer.GetComponent<CardboardSurrogate>());
             Engine.SetField(lPanel, "fader", lRoot.AddComponent<CanvasGroupFader>());
-            CanvasGroup lCanvas = Add<CanvasGroup>(lRoot, "Canvas");
+            CanvasGroup lCanvas = Rigs.Add<CanvasGroup>(lRoot, "Canvas");
             Engine.SetField(lRoot.GetComponent<CanvasGroupFader>(), "canvasGroup", lCanvas);
-            Text lContent = Add<Text>(lCanvas.gameObject, "Content");
-            Engine.SetField(lPanel, "title", Add<Text>(lCanvas.gameObject, "Title"));
+            Text lContent = Rigs.Add<Text>(lCanvas.gameObject, "Content");
+            Engine.SetField(lPanel, "title", Rigs.Add<Text>(lCanvas.gameObject, "Title"));
             Engine.SetField(lPanel, "content", lContent);
-            Toggle lDontShow = Add<Toggle>(lCanvas.gameObject, "DontShowAgain");
+            Toggle lDontShow = Rigs.Add<Toggle>(lCanvas.gameObject, "DontShowAgain");
             Engine.SetField(lPanel, "dontShowAgainCheckbox", lDontShow);
             Engine.SetField(lPanel, "rotator", lCanvas.transform);
-            Engine.SetField(lPanel, "crosshairUiHovers", new List<CrosshairUiHover> { Add<CrosshairUiHover>(lRoot, "Hover") });
+            Engine.SetField(lPanel, "crosshairUiHovers", new List<CrosshairUiHover> { Rigs.Add<CrosshairUiHover>(lRoot, "Hover") });
             SceneHelpSource lHelp = lRoot.AddComponent<SceneHelpSource>();
             InformationPanelData lData = new InformationPanelData();
             LocalizableString lTitle = new LocalizableString();
