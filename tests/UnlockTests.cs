@@ -8,26 +8,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// What the 2D menu's MenuManager does with IAP_Manager's messages (008_part/src/MenuManager.cs:
-    /// contentPackPurchaseSuccesful → unlockIap → SaveController.IAPPurchaseSuccess), until that
-    /// issue brings MenuManager into the build. It acts only on the message of a paid purchase.
-    /// </summary>
-    public class MenuManagerMessages : MonoBehaviour
-    {
-        public int failed;
-
-        private void contentPackPurchaseSuccesful()
-        {
-            SaveController.instance.IAPPurchaseSuccess();
-        }
-
-        private void contentPackPurchaseFailed()
-        {
-            failed++;
-        }
-    }
-
     public class UnlockTests : EngineTest
     {
         private static SaveController Save
@@ -100,34 +80,33 @@ namespace Tests
         {
             AndroidInAppPurchaseManager lStore = SA_Singleton<AndroidInAppPurchaseManager>.instance;
             lStore.AddStoreProduct(new GoogleProductTemplate { SKU = "content_pack", price = "1.99", priceCurrencyCode = "EUR" });
-            MenuManagerMessages lMenu = Compose<MenuManagerMessages>("MenuManager");
-            Button lBuy = Compose<Button>("BuyContent");
+            MenuManager lMenu = Menu2DScene.Compose();
+            Button lBuy = GameObject.Find("BuyContent").GetComponent<Button>();
             lBuy.gameObject.AddComponent<ButtonIapPurchaseState>();
-            IAP_Manager lIap = Compose<IAP_Manager>("IAP_Manager", ("menuManager", lMenu.gameObject),
-                ("buyContentButton", lBuy.gameObject), ("productID", "content_pack"));
+            Compose<IAP_Manager>("IAP_Manager", ("menuManager", lMenu.gameObject), ("buyContentButton", lBuy.gameObject),
+                ("storeButton", GameObject.Find("StoreBtn")), ("productID", "content_pack"));
             Engine.Run(0.1f);
             Assert.True(MelteviaBillingManager.isInited);
 
-            lIap.BuyContentPack();
+            lMenu.buyContentPack();
             Engine.Step();
             Assert.Equal("content_pack", lStore.pendingPurchase);
             Assert.False(Save.contentUnlocked);
             lStore.FailPendingPurchase(BillingResponse.UserCanceled);
             Engine.Step();
-            lIap.BuyContentPack();
+            lMenu.buyContentPack();
             Engine.Step();
             lStore.FailPendingPurchase(BillingResponse.Error);
             Engine.Run(0.1f);
-            Assert.Equal(2, lMenu.failed);
             Assert.False(Save.contentUnlocked || MelteviaBillingManager.userHasProduct("content_pack"));
             Assert.True(lBuy.interactable);
 
-            lIap.BuyContentPack();
+            lMenu.buyContentPack();
             Engine.Step();
             lStore.CompletePendingPurchase();
             Engine.Run(0.1f);
             Assert.True(Save.contentUnlocked && Save.iapPurchased);
-            Assert.False(lBuy.interactable);
+            Assert.False(lBuy.interactable || GameObject.Find("StoreBtn").GetComponent<Button>().interactable);
             Assert.Equal(new object[] { UpsightPurchaseResolution.Cancel, UpsightPurchaseResolution.Fraud, UpsightPurchaseResolution.Buy },
                 Resolutions());
             Assert.Equal(1.99, Upsight.Records.Last(r => r.call == "recordMonetizationEvent").args["totalPrice"]);

@@ -358,7 +358,8 @@ public class MenuManager : MonoBehaviour
 
     public virtual void startUrlOpen(string url)
     {
-        this.openUrl(url);
+        this.urlToOpen = url;
+        this.moveToBumperPage();
     }
 
     public virtual void completeUrlOpen()

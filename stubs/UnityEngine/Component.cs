@@ -164,7 +164,12 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string aMethodName, object aValue)
         {
             object lResult = Engine.Call(this, aMethodName, aValue);
-            return StartCoroutine((IEnumerator)lResult);
+            Coroutine lCoroutine = StartCoroutine((IEnumerator)lResult);
+            if (lCoroutine != null)
+            {
+                lCoroutine.m_MethodName = aMethodName;
+            }
+            return lCoroutine;
         }
 
         public void StopCoroutine(IEnumerator aRoutine)

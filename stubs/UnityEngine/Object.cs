@@ -166,9 +166,13 @@ namespace UnityEngine
             return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         }
 
+        /// <summary>The array is of the asked type, so it can be cast to, e.g., MenuScreen[].</summary>
         public static Object[] FindObjectsOfType(Type aType)
         {
-            return Engine.FindAll(aType, false).ToArray();
+            List<Object> lFound = Engine.FindAll(aType, false).ToList();
+            Object[] lResult = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(aType) ? aType : typeof(Object), lFound.Count);
+            lFound.CopyTo(lResult);
+            return lResult;
         }
 
         #endregion
