@@ -86,13 +86,13 @@ public abstract class MinigameSequenceState : UnityBehaviour
     }
 
     /// <summary>
-    /// Only the movie, idle and none modes start a screen transition; the argument is not read,
-    /// only the new m_ModeState.
+    /// Only the entrance, movie and none modes, the ones SequenceTransition animates, start a
+    /// screen transition; the argument is not read, only the new m_ModeState.
     /// </summary>
     protected void UpdateTransitionDir(ModeState aState)
     {
         if (m_ModeState == ModeState.MOVIE_PLAYING ||
-            m_ModeState == ModeState.IDLE ||
+            m_ModeState == ModeState.ENTRANCE ||
             m_ModeState == ModeState.NONE)
         {
             m_Sequence.Transition.Transition();

@@ -56,7 +56,7 @@ public class StartEngine : MinigameSequenceState {
     protected override void OnFadeOutFinished(ModeState aModeState) {
         base.OnFadeOutFinished(aModeState);
 
-        if (aModeState == ModeState.PRESENTATION) {
+        if (aModeState == ModeState.ENTRANCE) {
             DestroyLastVideo();
             PlayMusic();
             PrepareScene();

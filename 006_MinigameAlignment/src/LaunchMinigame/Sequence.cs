@@ -89,7 +89,7 @@ namespace LaunchMinigame {
         protected override void OnFadeInFinished(ModeState aModeState) {
             base.OnFadeInFinished(aModeState);
 
-            if (aModeState == ModeState.PRESENTATION) {
+            if (aModeState == ModeState.ENTRANCE) {
                 ChangeModeState(ModeState.SHOWING_TUTORIAL);
             }
         }
@@ -101,7 +101,7 @@ namespace LaunchMinigame {
         protected override void OnFadeOutFinished(ModeState aModeState) {
             base.OnFadeOutFinished(aModeState);
 
-            if (aModeState == ModeState.PRESENTATION) {
+            if (aModeState == ModeState.ENTRANCE) {
                 DestroyLastVideo();
                 PlayMusic();
 
