@@ -272,5 +272,31 @@ namespace Tests
             Cardboard.SDK.PressTrigger();
             Until(() => Application.loadedLevelName == m_Museum, 2f);
         }
+
+        [Fact]
+        public void EachWrongPadCostsATryAndTheLastTryShowsTheFailPanelWhoseTriggerLeadsToTheMuseum()
+        {
+            Compose(true);
+            MovieLeadsTo(m_Memory);
+            List<TakeoffPad> lSequence = Learn();
+            for (int i = 2; i >= 0; i--)
+            {
+                Enter(lSequence.Take(1).ToList());
+                Until(() => m_Memory.ModeState == ModeState.ENTER_SEQUENCE, 1f);
+                Press(m_Tones.First(p => p != lSequence[1]));
+                Assert.False(m_Energy[i].gameObject.activeSelf);
+                if (i > 0)
+                {
+                    Assert.Equal(lSequence, Learn());
+                }
+            }
+            Assert.Equal(ModeState.FEEDBACK, m_Memory.ModeState);
+            Assert.Equal("Fail2", Engine.GetField<InformationPanelData>(m_Panel, "panelData").Title);
+            Assert.True(m_Panel.IsShown);
+            Assert.Equal(Color.red, Engine.GetField<PointLight>(m_Memory, "failureLight").GetComponent<Light>().color);
+
+            Cardboard.SDK.PressTrigger();
+            Until(() => Application.loadedLevelName == m_Museum, 2f);
+        }
     }
 }
