@@ -46,16 +46,14 @@ namespace Tests
             return On<TogglableHelpSource>(Rigs.Child(aParent, aTitle), ("panelData", lData));
         }
 
-        private static T Pad<T>(GameObject aHolder, float aYaw, float aPitch, List<T> aPads) where T : PadObject
+        private static void Pad<T>(GameObject aHolder, float aYaw, float aPitch, List<T> aPads) where T : PadObject
         {
             GameObject lPad = Rigs.Child(aHolder, typeof(T).Name + aPads.Count);
             lPad.transform.position = Quaternion.Euler(-aPitch, aYaw, 0f) * Vector3.forward * 10f;
             lPad.AddComponent<BoxCollider>().size = Vector3.one;
             Light lLight = lPad.AddComponent<Light>();
             lLight.enabled = false;
-            T lObject = On<T>(lPad, ("m_Light", lLight));
-            aPads.Add(lObject);
-            return lObject;
+            aPads.Add(On<T>(lPad, ("m_Light", lLight)));
         }
 
         /// <summary>The launch scene: the viewer rig, the stages in a row (aSkipToMemory: the intro leads to the memory stage), the shuttle and its pads.</summary>
@@ -235,14 +233,19 @@ namespace Tests
             Engine.Run(0.5f);
             Press(m_EnginePads[1]); // out of order: nothing
             Assert.False(m_EnginePads[1].IsOff);
+            bool lNextFlashed = false;
             foreach (StartEnginePad lPad in m_EnginePads)
             {
                 Look(lPad);
-                Engine.Step();
                 Assert.True(lPad.IsOff);
+                for (int i = 0; i < 40 && lPad == m_EnginePads[0]; i++) // the activated pad stays lit while the next one flashes
+                {
+                    Engine.Step();
+                    Assert.True(lPad.GetComponent<Light>().enabled && lPad.GetComponent<Light>().color == Color.blue);
+                    lNextFlashed |= m_EnginePads[1].GetComponent<Light>().enabled;
+                }
             }
-            Engine.Run(1f);
-            Assert.All(m_EnginePads, p => Assert.True(p.GetComponent<Light>().enabled && p.GetComponent<Light>().color == Color.blue));
+            Assert.True(lNextFlashed);
             Assert.Equal(ModeState.FEEDBACK, m_Engines.ModeState);
 
             MovieLeadsTo(m_Memory);
