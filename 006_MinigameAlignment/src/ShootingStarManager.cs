@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BelmeZa;
-using BelmeZa.Assertions;
 using Skydome;
 using UnityEngine;
 

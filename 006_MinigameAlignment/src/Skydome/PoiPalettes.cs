@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BelmeZa.Assertions;
 using AllalorTools;
 using AllalorTools.Annotations;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using BelmeZa;
-using BelmeZa.Assertions;
 using AllalorTools.Annotations;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using BelmeZa;
-using BelmeZa.Assertions;
 using UnityEngine;
 
 namespace Skydome

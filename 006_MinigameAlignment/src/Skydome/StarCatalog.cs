@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BelmeZa;
-using BelmeZa.Assertions;
 using UnityEngine;
 using UnityEngine.Serialization;
 

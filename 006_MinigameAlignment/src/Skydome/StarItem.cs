@@ -1,13 +1,12 @@
 using System;
 using BelmeZa;
-using BelmeZa.Assertions;
 using UnityEngine;
 
 namespace Skydome
 {
     /// <summary>
     /// One star object: placed on the dome from its data, raising input and hover events only for
-    /// gaze interaction.
+    /// the selection interaction.
     /// </summary>
     public class StarItem : StaticInstances<StarItem>, InputOverrider, Selectable
     {
@@ -86,7 +85,7 @@ namespace Skydome
         public Optional<InputOverrider> OnInput(InteractionInfo interactionInfo)
         {
             var viewer = interactionInfo.Viewer.GetComponent<SkydomeViewer>();
-            if (IsSelectable && viewer.InteractionType == SkydomeInteractionData.SkydomeInteractionType.Gaze)
+            if (IsSelectable && viewer.InteractionType == ViewerInteractionType.Selection)
             {
                 FunctionUtil.SafeInvoke(Inputted);
             }
@@ -102,15 +101,15 @@ namespace Skydome
         public void OnHover(InteractionInfo interactionInfo)
         {
             var viewer = interactionInfo.Viewer.GetComponent<SkydomeViewer>();
-            if (IsSelectable && viewer.InteractionType == SkydomeInteractionData.SkydomeInteractionType.Gaze)
+            if (IsSelectable && viewer.InteractionType == ViewerInteractionType.Selection)
             {
                 FunctionUtil.SafeInvoke(Hovered);
             }
         }
 
         /// <summary>
-        /// Raised for any interaction type, although Hovered is raised only for gaze, so listeners
-        /// can get a loss without a hover.
+        /// Raised for any interaction type, although Hovered is raised only for selection, so
+        /// listeners can get a loss without a hover.
         /// </summary>
         public void OnHoverLost(InteractionInfo interactionInfo)
         {
