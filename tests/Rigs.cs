@@ -26,6 +26,12 @@ namespace Tests
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
         public static Viewer Shell(out PlateAdapter aPlate)
         {
+            return Shell<Viewer>(out aPlate);
+        }
+
+        /// <summary>The rig with a scene's own viewer; aCompose adds to the rig before its fields are injected.</summary>
+        public static TViewer Shell<TViewer>(out PlateAdapter aPlate, System.Action<GameObject> aCompose = null) where TViewer : Viewer
+        {
             GameObject lPlate = new GameObject("Plate");
             lPlate.SetActive(false);
             PlateUi lUi = lPlate.AddComponent<PlateUi>();
@@ -69,13 +75,30 @@ namespace Tests
             lSelector.GetComponent<BoxCollider>().isTrigger = true;
             lSelector.GetComponent<Rigidbody>().isKinematic = true;
             lRig.AddComponent<CardboardSurrogate>();
-            Viewer lViewer = lRig.AddComponent<Viewer>();
+            TViewer lViewer = lRig.AddComponent<TViewer>();
             Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
+            aCompose?.Invoke(lRig);
             Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
             Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
             lRig.SetActive(true);
             lPlate.SetActive(true);
             return lViewer;
+        }
+
+        /// <summary>The information panel (fader, title, content, pages), inactive until the caller activates aRoot.</summary>
+        public static GenericInformationPanel Panel(GameObject aRoot, Viewer aViewer)
+        {
+            GenericInformationPanel lPanel = aRoot.AddComponent<GenericInformationPanel>();
+            Engine.SetField(lPanel, "CardboardSurrogate", aViewer.GetComponent<CardboardSurrogate>());
+            Engine.SetField(lPanel, "fader", aRoot.AddComponent<CanvasGroupFader>());
+            CanvasGroup lCanvas = Add<CanvasGroup>(aRoot, "Canvas");
+            Engine.SetField(aRoot.GetComponent<CanvasGroupFader>(), "canvasGroup", lCanvas);
+            Engine.SetField(lPanel, "title", Add<Text>(lCanvas.gameObject, "Title"));
+            Engine.SetField(lPanel, "content", Add<Text>(lCanvas.gameObject, "Content"));
+            Engine.SetField(lPanel, "dontShowAgainCheckbox", Add<Toggle>(lCanvas.gameObject, "DontShowAgain"));
+            Engine.SetField(lPanel, "rotator", lCanvas.transform);
+            Engine.SetField(lPanel, "crosshairUiHovers", new List<Crosshair.CrosshairUiHover> { Add<Crosshair.CrosshairUiHover>(aRoot, "Hover") });
+            return lPanel;
         }
     }
 }
