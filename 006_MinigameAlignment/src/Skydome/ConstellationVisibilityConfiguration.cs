@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AllalorTools;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,4 +1,3 @@
-using AllalorTools;
 using UnityEngine;
 
 namespace Skydome {
