@@ -1,6 +1,6 @@
 /// <summary>
-/// The bodies the gravity minigame can be played on; the value is also the body's index in the
-/// solar system's planet viewpoint list.
+/// One per body the solar system viewer can stand on, from the sun outward; the value is the
+/// body's index in SolarSystemViewer's planet viewpoint list, which follows this order.
 /// </summary>
 public enum PlanetType
 {

@@ -60,6 +60,11 @@ namespace UnityEngine
             set { m_SubMeshes = new List<int[]> { value == null ? new int[0] : (int[])value.Clone() }; }
         }
 
+        public int vertexCount
+        {
+            get { return m_Vertices.Length; }
+        }
+
         public int subMeshCount
         {
             get { return m_SubMeshes.Count; }

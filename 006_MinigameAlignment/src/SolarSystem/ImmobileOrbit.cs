@@ -1,6 +1,5 @@
 using UnityEngine;
 using BelmeZa;
-using BelmeZa.Core;
 
 namespace SolarSystem
 {

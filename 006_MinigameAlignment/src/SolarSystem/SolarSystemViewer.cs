@@ -9,7 +9,7 @@ namespace SolarSystem
     /// Owns the active viewpoint and drives it each frame: the viewpoint picks the next one, then
     /// the head and viewer are moved to its position, then the UI reads the result.
     /// </summary>
-    public partial class SolarSystemViewer : Viewer
+    public class SolarSystemViewer : Viewer
     {
         [SerializeField, SerializationOptions(RequireNotNull = true)] Viewpoint currentViewpoint;
         [SerializeField, SerializationOptions(RequireNotNull = true)] SolarSystemViewerUi viewerUi;
@@ -19,6 +19,12 @@ namespace SolarSystem
         CrosshairTooltip tooltip;
         [SerializeField, SerializationOptions(RequireNotNull = true)]
         List<Viewpoint> planetViewpoints;
+
+        /// <summary>
+        /// Static so it outlives a scene load; set before this scene starts and consumed once in
+        /// Start.
+        /// </summary>
+        static PlanetType? minigameSource;
 
         public event Action<ViewpointChangedArgs> ViewpointChanged;
 
@@ -68,6 +74,11 @@ namespace SolarSystem
         public void SetTooltip(string text)
         {
             tooltip.SetText(text);
+        }
+
+        public static void SetMinigameSource(PlanetType? planetType)
+        {
+            minigameSource = planetType;
         }
 
         /// <summary>

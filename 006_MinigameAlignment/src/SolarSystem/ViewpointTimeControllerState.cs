@@ -21,7 +21,7 @@ namespace SolarSystem
         {
             if (this.viewer.CurrentViewpoint.IsTimeControllerActive == true)
             {
-                this.timeController.TimeControllerState = TimeControllerState.Normal;
+                this.timeController.TimeControllerState = TimeControllerState.Enabled;
             }
             else
             {
