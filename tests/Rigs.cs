@@ -26,6 +26,13 @@ namespace Tests
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
         public static Viewer Shell(out PlateAdapter aPlate)
         {
+            return Shell<Viewer, ViewerInteraction>(out aPlate, null);
+        }
+
+        /// <summary>The rig with a scene's own viewer and interaction; aCompose sets the viewer's fields before it wakes.</summary>
+        public static TViewer Shell<TViewer, TInteraction>(out PlateAdapter aPlate, System.Action<TViewer> aCompose)
+            where TViewer : Viewer where TInteraction : ViewerInteraction
+        {
             GameObject lPlate = new GameObject("Plate");
             lPlate.SetActive(false);
             PlateUi lUi = lPlate.AddComponent<PlateUi>();
@@ -49,7 +56,7 @@ namespace Tests
             Engine.SetField(lTooltip, "plate", aPlate);
             Engine.SetField(lTooltip, "tooltip", lTooltip.gameObject.AddComponent<Text>());
             Engine.SetField(lUi, "centerTooltips", lTooltip);
-            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>() });
+            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>(), lPlate.AddComponent<StandingPlate>() });
             Engine.SetField(aPlate, "defaultTemplate", Resources.Load<Template>("Plate/DefaultTemplate"));
             Engine.SetField(aPlate, "palettes", new List<PaletteMapItem>
             {
@@ -64,13 +71,14 @@ namespace Tests
             lRig.AddComponent<Camera>();
             lRig.AddComponent<CardboardHead>();
             lRig.AddComponent<EventSystem>();
-            lRig.AddComponent<ViewerInteraction>();
+            lRig.AddComponent<TInteraction>();
             Selector lSelector = lRig.AddComponent<Selector>();
             lSelector.GetComponent<BoxCollider>().isTrigger = true;
             lSelector.GetComponent<Rigidbody>().isKinematic = true;
             lRig.AddComponent<CardboardSurrogate>();
-            Viewer lViewer = lRig.AddComponent<Viewer>();
+            TViewer lViewer = lRig.AddComponent<TViewer>();
             Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
+            aCompose?.Invoke(lViewer);
             Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
             Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
             lRig.SetActive(true);

@@ -112,12 +112,12 @@ namespace SolarSystem
             float delta = 0.0f;
             do
             {
-                delta = e_next - (e_next - (e * Mathf.Sin(e_next)) - M) / (1.0f - e * Mathf.Cos(e_next));
-                e_next = delta;
+                delta = e_next;
+                e_next = delta - (delta - (e * Mathf.Sin(delta)) - M) / (1.0f - e * Mathf.Cos(delta));
             }
-            while (Math.Abs(e_next - delta) > 1);
+            while (Math.Abs(e_next - delta) > 1e-5f);
 
-            e1 = delta;
+            e1 = e_next;
             e0 = e1;
 
             // Converts eccentric anomaly to true anomaly; acos only returns [0, π].

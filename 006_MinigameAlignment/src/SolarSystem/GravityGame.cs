@@ -32,6 +32,9 @@ namespace SolarSystem
         public override void LaunchMinigame()
         {
             SolarSystemViewer.SetMinigameSource(planetType);
+            // The solar system's own load already counted down; the minigame load is the one to
+            // survive.
+            this.surviveLevelLoads = 1;
             ESceneMap.Value.VrLoadScene(EScene.MinigameGravity);
 
             // Detached first because DontDestroyOnLoad applies only to root objects.

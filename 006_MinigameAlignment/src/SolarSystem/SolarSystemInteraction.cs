@@ -11,8 +11,9 @@ namespace SolarSystem
 
         protected override bool AllowInput(GameObject viewer)
         {
-            // The viewer object must have a SolarSystemViewer component.
-            return viewerComponent.Component(viewer).AllowInput;
+            // The viewer object must have a SolarSystemViewer component; it is known from the
+            // viewer's first LateUpdate on, so the first frame takes no input.
+            return viewer != null && viewerComponent.Component(viewer).AllowInput;
         }
     }
 }
