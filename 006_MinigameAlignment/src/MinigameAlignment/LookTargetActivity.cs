@@ -36,7 +36,7 @@ public class LookTarget : TargetActivity
 
 	public ActivityType ActivityType
 	{
-		get { return ActivityType.LookTarget; }
+		get { return ActivityType.LookingTarget; }
 	}
 	
 	public LookTargetConfig Config

@@ -70,7 +70,7 @@ namespace MinigameAlignment
 
 		public void SetupFadeoutState(Target target)
 		{
-			if (objective.Triggersound != MinigameAlignmentSounds.Sounds.NONE)
+			if (objective.Triggersound != MinigameAlignmentSounds.Sounds.None)
 			{
 				AudioController.Play(objective.Triggersound.ToString());
 			}
