@@ -33,12 +33,12 @@ public class FuelMeter : InteriorModuleUi
 	public override void UpdateGoingDown()
 	{
 		// The ratio is taken before the decrement and is not clamped. After the fuel runs out it
-		// goes negative, and Lerp clamps it to rotationFullFuel.
+		// goes negative, and Lerp clamps it to rotationNoFuel.
 		var durationRatio = currentFuelTime / totalDepleteTime;
 		currentFuelTime -= Time.deltaTime;
 		// A ratio of 1 gives rotationFullFuel. As the ratio falls toward 0 the needle heads to
 		// rotationNoFuel. A totalDepleteTime of 0 divides by zero.
-		var rotation = Mathf.Lerp(rotationFullFuel, rotationNoFuel, durationRatio);
+		var rotation = Mathf.Lerp(rotationNoFuel, rotationFullFuel, durationRatio);
 		mask.transform.localRotation = Quaternion.Euler(0, 0, rotation);
 	}
 }

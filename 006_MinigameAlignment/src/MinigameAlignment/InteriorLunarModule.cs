@@ -53,6 +53,7 @@ public class InteriorLunarModule : UnityBehaviour
 
 	public void UpdateStartState()
 	{
+		uis.ForEach(x => x.UpdateStartState());
 	}
 	
 	public void OnStartGoingDown()

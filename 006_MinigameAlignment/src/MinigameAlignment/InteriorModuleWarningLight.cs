@@ -30,9 +30,10 @@ public class InteriorModuleWarningLight : UnityBehaviour
 
 	public void SetWarningLight(bool aIsActivated)
 	{
-		// While active, the alarm is re-triggered every frame that UpdateGoingDown runs.
+		// The alarm sounds when the light comes on, not again while it stays on.
+		bool wasActivated = cachedAnimator.Component(this).GetBool(warnName);
 		cachedAnimator.Component(this).SetBool(warnName, aIsActivated);
-		if (aIsActivated)
+		if (aIsActivated && !wasActivated)
 		{
 			MinigameAlignmentSounds.PlayAlarm();
 		}

@@ -40,6 +40,10 @@ namespace MinigameAlignment
 		private InteriorModuleWarningLight interiorModuleWarningLight;
 
 		[SerializeField]
+		[SerializationOptions(AutoInject = true, RequireNotNull = true)]
+		private InteriorLunarModule interiorModule;
+
+		[SerializeField]
 		private LocalizableString instruction;
 
 		[SerializeField]
@@ -100,6 +104,7 @@ namespace MinigameAlignment
 
 		public override void UpdateSelectedState(Minigame minigame)
 		{
+			interiorModule.UpdateGoingDown();
 			// Order matters: completion wins, then a perfect angle, then target hits, and the
 			// timeout is checked last.
 			if (tiltController.IsTiltSectionCompleted)

@@ -44,6 +44,10 @@ namespace MinigameAlignment
 		[SerializationOptions(AutoInject = true, RequireNotNull = true)]
 		private TiltController tiltController;
 
+		[SerializeField]
+		[SerializationOptions(AutoInject = true, RequireNotNull = true)]
+		private NormalPlayerScore score;
+
 		private Target target;
 
 		/// <summary>
@@ -70,6 +74,7 @@ namespace MinigameAlignment
 			// Resetting here snaps the module level without animation and restores the full tilt
 			// count for a new run.
 			tiltController.ResetTiltController();
+			score.ResetCurrentScore();
 			// The spawned target is kept so UpdateSelectedState can poll it; it must be set before
 			// the first update.
 			target = spawner.SpawnMinigameStartObjective();

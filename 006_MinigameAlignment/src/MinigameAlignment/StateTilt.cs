@@ -21,6 +21,14 @@ namespace MinigameAlignment
 		private TiltController tiltController;
 
 		[SerializeField]
+		[SerializationOptions(AutoInject = true, RequireNotNull = true)]
+		private InteriorLunarModule interiorModule;
+
+		[SerializeField]
+		[SerializationOptions(AutoInject = true, RequireNotNull = true)]
+		private NormalPlayerScore score;
+
+		[SerializeField]
 		private StateTiltSide tiltSide;
 
 		[SerializeField]
@@ -49,6 +57,11 @@ namespace MinigameAlignment
 					ShowErrorTooltip(isLeverGood);
 					break;
 			}
+			// A lever on the other side of the tilt levels the module (the tilt is not applied).
+			if (tiltSide != StateTiltSide.AUTOMATIC && isLeverGood == false)
+			{
+				score.AddPointsForLeverPressed();
+			}
 		}
 
 		/// <summary>
@@ -70,6 +83,7 @@ namespace MinigameAlignment
 
 		public override void UpdateSelectedState(Minigame minigame)
 		{
+			interiorModule.UpdateGoingDown();
 			// Waits for the tilt animation to settle before choosing the next state.
 			if (tiltController.IsAnimationCompleted)
 			{
