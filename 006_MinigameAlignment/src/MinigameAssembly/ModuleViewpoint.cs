@@ -56,7 +56,7 @@ namespace MinigameAssembly
 
         private void DoSelection(AssemblyViewer assemblyViewer, Module module)
         {
-            if (assemblyViewer.InteractionType == InteractionType.Click)
+            if (assemblyViewer.InteractionType == ViewerInteractionType.Selection)
             {
                 // Selection always works on the root of the clicked module, so clicking a child
                 // part focuses its whole assembly.
