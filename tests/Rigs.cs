@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Crosshair;
 using Fading;
 using Plate;
 using UnityEngine;
@@ -23,8 +24,31 @@ namespace Tests
             return Child(aParent, aName).AddComponent<T>();
         }
 
+        /// <summary>The crosshair (adapter on aRoot, one reticle), as a scene holds it; aRoot is activated by the caller.</summary>
+        public static CrosshairUi Crosshair(GameObject aRoot)
+        {
+            CrosshairAdapter lAdapter = aRoot.AddComponent<CrosshairAdapter>();
+            CrosshairUi lUi = Add<CrosshairUi>(aRoot, "Reticle");
+            Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
+            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
+            Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
+            Engine.SetField(lAdapter, "palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes"));
+            Engine.SetField(lAdapter, "viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>
+            {
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Selection, CrosshairType = CrosshairType.Crosshair },
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Information, CrosshairType = CrosshairType.Eye }
+            });
+            return lUi;
+        }
+
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
         public static Viewer Shell(out PlateAdapter aPlate)
+        {
+            return Shell<Viewer>(out aPlate);
+        }
+
+        /// <summary>The rig with a scene's own viewer; aCompose adds to the rig before its fields are injected.</summary>
+        public static TViewer Shell<TViewer>(out PlateAdapter aPlate, System.Action<GameObject> aCompose = null) where TViewer : Viewer
         {
             GameObject lPlate = new GameObject("Plate");
             lPlate.SetActive(false);
@@ -49,7 +73,7 @@ namespace Tests
             Engine.SetField(lTooltip, "plate", aPlate);
             Engine.SetField(lTooltip, "tooltip", lTooltip.gameObject.AddComponent<Text>());
             Engine.SetField(lUi, "centerTooltips", lTooltip);
-            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>() });
+            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>(), lPlate.AddComponent<StandingPlate>() });
             Engine.SetField(aPlate, "defaultTemplate", Resources.Load<Template>("Plate/DefaultTemplate"));
             Engine.SetField(aPlate, "palettes", new List<PaletteMapItem>
             {
@@ -69,8 +93,9 @@ namespace Tests
             lSelector.GetComponent<BoxCollider>().isTrigger = true;
             lSelector.GetComponent<Rigidbody>().isKinematic = true;
             lRig.AddComponent<CardboardSurrogate>();
-            Viewer lViewer = lRig.AddComponent<Viewer>();
+            TViewer lViewer = lRig.AddComponent<TViewer>();
             Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
+            aCompose?.Invoke(lRig);
             Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
             Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
             lRig.SetActive(true);

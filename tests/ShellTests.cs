@@ -35,17 +35,7 @@ namespace Tests
             GameObject lRoot = new GameObject("Crosshair");
             lRoot.SetActive(false);
             Feedback lFeedback = lRoot.AddComponent<Feedback>();
-            CrosshairAdapter lAdapter = lRoot.AddComponent<CrosshairAdapter>();
-            CrosshairUi lUi = Rigs.Add<CrosshairUi>(lRoot, "Reticle");
-            Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
-            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
-            Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
-            Engine.SetField(lAdapter, "palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes"));
-            Engine.SetField(lAdapter, "viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>
-            {
-                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Selection, CrosshairType = CrosshairType.Crosshair },
-                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Information, CrosshairType = CrosshairType.Eye }
-            });
+            CrosshairUi lUi = Rigs.Crosshair(lRoot);
             lRoot.SetActive(true);
             Image lImage = lUi.GetComponent<Image>();
             Animator lAnimator = lUi.GetComponent<Animator>();

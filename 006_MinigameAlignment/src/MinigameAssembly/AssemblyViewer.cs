@@ -149,9 +149,12 @@ namespace MinigameAssembly
 
                 if (idleTimer >= idleTimout)
                 {
-                    // The idle hint points to the module of the first pick's sibling, so
-                    // FirstConnector must hold a value when the timer expires.
-                    viewerUi.ShowArrow(FirstConnector.Value.Sibling.Parent);
+                    // The idle hint points to the module of the first pick's sibling; with no pick
+                    // left (the minigame is done) there is nothing to point at.
+                    if (FirstConnector.HasValue)
+                    {
+                        viewerUi.ShowArrow(FirstConnector.Value.Sibling.Parent);
+                    }
                     StopIdleTimer();
                 }
             }
