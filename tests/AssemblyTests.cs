@@ -163,7 +163,6 @@ namespace Tests
             Connector lFirst = m_Viewer.FirstConnector.Value;
             Assert.Same(m_Parts[1], lFirst.Root); // the first pick is on the viewed part
             Module lOther = lFirst.Sibling.Root;
-            Vector3 lStart = lOther.Position;
 
             Pick(lOther.Position); // to the sibling's part
             Engine.Run(1.5f);
@@ -171,9 +170,12 @@ namespace Tests
             Pick(lFirst.Sibling.Position);
             Assert.IsType<FadeTransition>(m_Viewer.CurrentViewpoint);
             Assert.False(m_Viewer.FirstConnector.HasValue);
-            Engine.Run(4.5f); // fade, then the part waits 3 s and slides for 2 s
+            Engine.Run(2f); // fade, then the part waits 3 s at the socket and slides in for 2 s
             Assert.IsType<ModuleConnectionViewpoint>(m_Viewer.CurrentViewpoint);
-            Assert.NotEqual(lStart, m_Parts[1].Position);
+            float lAtSocket = (lFirst.Position - lFirst.Sibling.Position).magnitude;
+            Engine.Run(2.5f);
+            float lSliding = (lFirst.Position - lFirst.Sibling.Position).magnitude;
+            Assert.True(lSliding > 0.01f && lSliding < lAtSocket);
             Engine.Run(1f);
 
             Assert.Equal(1, lCompleted);
@@ -197,6 +199,66 @@ namespace Tests
             Assert.All(Object.FindObjectsOfType<Connector>(), aConnector => Assert.True(aConnector.IsConnected));
             Assert.All(m_Parts, aPart => Assert.Same(m_Parts[0].Root, aPart.Root));
             Engine.Run(6f); // the idle timer runs out with no pick left
+        }
+
+        [Fact]
+        public void APickOnAPartWithoutTheSiblingHidesThatPartAndClearsTheSecondPick()
+        {
+            Scene();
+            Connector lFirst = m_Viewer.FirstConnector.Value;
+            Module lWrong = lFirst.Sibling.Root == m_Parts[0] ? m_Parts[2] : m_Parts[0];
+
+            Pick(lWrong.Position);
+            Engine.Run(1.5f);
+            Pick(lWrong.GetComponentInChildren<Connector>().Position);
+
+            Assert.False(lWrong.gameObject.activeSelf);
+            Assert.False(m_Viewer.SecondConnector.HasValue);
+            Assert.Same(lFirst, m_Viewer.FirstConnector.Value);
+        }
+
+        [Fact]
+        public void GazeAndTriggerMoveToAPartAndATriggerOnTheViewedPartExaminesIt()
+        {
+            Scene();
+            Module lPart = m_Parts[0];
+            Pick(lPart.Position);
+            Assert.IsType<ModuleTransition>(m_Viewer.CurrentViewpoint);
+            Engine.Run(1.5f);
+            Assert.Same(Viewpoint.GetModuleViewpoint(lPart), m_Viewer.CurrentViewpoint);
+            Assert.True((m_Viewer.transform.position - lPart.Socket.transform.position).magnitude < 0.01f);
+
+            Pick(lPart.transform.TransformPoint(new Vector3(0.28f, 0.28f, 0f))); // the part, beside its connector
+            Assert.True(m_Viewer.CurrentViewpoint.IsExamining);
+            Quaternion lBefore = lPart.transform.rotation;
+            Look(lPart.Position + Vector3.right);
+            Engine.Step(); // the head's turn of the last frame
+            Assert.NotEqual(lBefore, lPart.transform.rotation); // the head turns the part
+            Cardboard.SDK.PressTrigger();
+            Engine.Step();
+            Assert.False(m_Viewer.CurrentViewpoint.IsExamining);
+        }
+
+        [Fact]
+        public void TheHintArrowShowsForASecondOnceTheViewerIdles()
+        {
+            Scene();
+            Engine.Run(4f);
+            Assert.Equal(0f, m_Arrow.GetFloat());
+            Engine.Run(1.6f);
+            Assert.Equal(1f, m_Arrow.GetFloat());
+            Engine.Run(1.5f);
+            Assert.Equal(0f, m_Arrow.GetFloat());
+        }
+
+        [Fact]
+        public void ExitLoadsTheMuseum()
+        {
+            Player.Scenes.Register();
+            Scene();
+            m_Plate.OnButtonPressed(5);
+            Engine.Step();
+            Assert.Equal("Museum", Application.loadedLevelName);
         }
     }
 }
