@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Crosshair;
 using Fading;
 using Plate;
 using UnityEngine;
@@ -21,6 +22,23 @@ namespace Tests
         public static T Add<T>(GameObject aParent, string aName) where T : Component
         {
             return Child(aParent, aName).AddComponent<T>();
+        }
+
+        /// <summary>The crosshair (adapter on aRoot, one reticle), as a scene holds it; aRoot is activated by the caller.</summary>
+        public static CrosshairUi Crosshair(GameObject aRoot)
+        {
+            CrosshairAdapter lAdapter = aRoot.AddComponent<CrosshairAdapter>();
+            CrosshairUi lUi = Add<CrosshairUi>(aRoot, "Reticle");
+            Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
+            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
+            Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
+            Engine.SetField(lAdapter, "palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes"));
+            Engine.SetField(lAdapter, "viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>
+            {
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Selection, CrosshairType = CrosshairType.Crosshair },
+                new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Information, CrosshairType = CrosshairType.Eye }
+            });
+            return lUi;
         }
 
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
