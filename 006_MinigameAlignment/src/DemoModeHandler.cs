@@ -6,17 +6,17 @@ public class DemoModeHandler : MonoBehaviour {
 	void Start () {
         DemoManager.IsInDemo = false;
         DemoManager.IsInPreview = false;
-        // Finds "DataHolder" by name, so it must exist when Start runs.
+        // Tells the scene's "DataHolder", if it has one.
         setDemoMode(false);
 	}
 
 	public void setDemoMode(bool isDemo) {
-        GameObject.Find("DataHolder").SendMessage("setDemoMode", isDemo);   
+        GameObject.Find("DataHolder")?.SendMessage("setDemoMode", isDemo);   
 	}
 
     public void setDemoLocationTag()
     {
-        GameObject.Find("DataHolder").SendMessage("setLocationTag", "athens");
+        GameObject.Find("DataHolder")?.SendMessage("setLocationTag", "athens");
     }
 
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Timers;
-using BelmeZa.Core;
 using UnityEngine.EventSystems;
 
 public class DemoModeHandlerButton : MonoBehaviour, IPointerClickHandler, ISubmitHandler

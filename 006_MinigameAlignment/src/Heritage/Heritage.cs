@@ -150,13 +150,15 @@ namespace Heritage
         }
 
         /// <summary>
-        /// The history must be non-empty, because Stack.Pop throws InvalidOperationException on an
-        /// empty stack.
+        /// Does nothing in the first state (empty history) or during a fade, so no entry is lost.
         /// </summary>
         public void GoBack()
         {
-            // keepHistory is false, so going back does not push the current state again.
-            ChangeStateFadeToBlack(history.Pop(), false);
+            if (history.Count > 0 && !IsInStateTransition())
+            {
+                // keepHistory is false, so going back does not push the current state again.
+                ChangeStateFadeToBlack(history.Pop(), false);
+            }
         }
     }
 

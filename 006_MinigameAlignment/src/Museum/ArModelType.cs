@@ -6,7 +6,7 @@ namespace Museum
     public enum ArModelType
     {
         Apollo,
-        ISS,
-        Columbia
+        Columbia,
+        ISS
     }
 }

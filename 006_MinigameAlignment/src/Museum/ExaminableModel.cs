@@ -104,7 +104,7 @@ namespace Museum
 
         void DoSelection(MuseumViewer museumViewer)
         {
-            if (museumViewer.InteractionType == ViewerInteractionType.Select)
+            if (museumViewer.InteractionType == ViewerInteractionType.Selection)
             {
                 examination.Component(this).Toggle();
             }

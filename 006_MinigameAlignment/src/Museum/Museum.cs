@@ -7,7 +7,7 @@ namespace Museum
     /// <summary>
     /// Owns the museum states and switches between them; at most one state is active.
     /// </summary>
-    public partial class Museum : BelmeZa.UnityBehaviour
+    public class Museum : BelmeZa.UnityBehaviour
     {
         [SerializeField, SerializationOptions(FindAll = true, RequireNotNull = true)]
         List<MuseumSceneState> states;
@@ -32,6 +32,16 @@ namespace Museum
 
         Optional<MuseumSceneState> state;
         Optional<MuseumSceneState> currentTransition;
+        /// <summary>
+        /// Static, so a model chosen elsewhere survives the scene load and is consumed once in
+        /// Start.
+        /// </summary>
+        static ArModelType? minigameSource = null;
+
+        public static void SetMinigameSource(ArModelType? modelType)
+        {
+            minigameSource = modelType;
+        }
 
         void Start()
         {
@@ -81,11 +91,11 @@ namespace Museum
             if (!IsInStateTransition())
             {
                 currentTransition = new Optional<MuseumSceneState>(newState);
-                fader.FadeInThenFadeOut(FadeValues.Instance.FadeToBlackTime, onFadedOut: unused =>
+                fader.FadeInThenFadeOut(FadeValues.Instance.FadeToBlackTime, onMidPoint: unused =>
                 {
                     // Cleared before the change, so the new state may start another transition at
                     // once.
-                    currentTransition = null;
+                    currentTransition = default(Optional<MuseumSceneState>);
                     ChangeState(newState);
                 });
             }

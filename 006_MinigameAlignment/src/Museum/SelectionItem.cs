@@ -1,4 +1,3 @@
-using Minigame;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,12 +63,12 @@ namespace Museum
             }
 
             // Returning nothing keeps no input override after the tap.
-            return null;
+            return default(Optional<InputOverrider>);
         }
 
         public Optional<InputOverrider> OnInputOverride(InteractionInfo interactionInfo)
         {
-            return null;
+            return default(Optional<InputOverrider>);
         }
 
         public void OnHover(InteractionInfo interactionInfo)

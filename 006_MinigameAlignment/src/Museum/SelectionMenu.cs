@@ -8,10 +8,10 @@ namespace Museum
     {
         #region SerializedFields
 
-        [UnityEngine.SerializeField] [global::BelmeZa.SerializationOptions(AutoInject = true, RequireNotNull = true)]
+        [UnityEngine.SerializeField] [global::SerializationOptions(AutoInject = true, RequireNotNull = true)]
         private CardboardHead head;
 
-        [global::BelmeZa.SerializationOptions(RequireNotNull = true)] [UnityEngine.SerializeField] 
+        [global::SerializationOptions(RequireNotNull = true)] [UnityEngine.SerializeField] 
         private System.Collections.Generic.List<UnityEngine.GameObject> items;
 
         [UnityEngine.SerializeField]
