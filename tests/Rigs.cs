@@ -26,6 +26,12 @@ namespace Tests
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
         public static Viewer Shell(out PlateAdapter aPlate)
         {
+            return Shell<Viewer>(out aPlate);
+        }
+
+        /// <summary>The rig with a scene's own viewer; aCompose fills the viewer's own fields before the check.</summary>
+        public static T Shell<T>(out PlateAdapter aPlate, System.Action<T> aCompose = null) where T : Viewer
+        {
             GameObject lPlate = new GameObject("Plate");
             lPlate.SetActive(false);
             PlateUi lUi = lPlate.AddComponent<PlateUi>();
@@ -49,7 +55,7 @@ namespace Tests
             Engine.SetField(lTooltip, "plate", aPlate);
             Engine.SetField(lTooltip, "tooltip", lTooltip.gameObject.AddComponent<Text>());
             Engine.SetField(lUi, "centerTooltips", lTooltip);
-            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>() });
+            Engine.SetField(lUi, "implementations", new List<PlateUiImpl> { lPlate.AddComponent<FloorPlate>(), lPlate.AddComponent<StandingPlate>() });
             Engine.SetField(aPlate, "defaultTemplate", Resources.Load<Template>("Plate/DefaultTemplate"));
             Engine.SetField(aPlate, "palettes", new List<PaletteMapItem>
             {
@@ -69,8 +75,9 @@ namespace Tests
             lSelector.GetComponent<BoxCollider>().isTrigger = true;
             lSelector.GetComponent<Rigidbody>().isKinematic = true;
             lRig.AddComponent<CardboardSurrogate>();
-            Viewer lViewer = lRig.AddComponent<Viewer>();
+            T lViewer = lRig.AddComponent<T>();
             Engine.SetField(lRig.GetComponent<CommonViewerUi>(), "plateUi", lUi);
+            aCompose?.Invoke(lViewer);
             Assert.Equal(0, SerializationOptionsInjector.Apply(lRig));
             Assert.Equal(0, SerializationOptionsInjector.Apply(lPlate));
             lRig.SetActive(true);
