@@ -14,6 +14,7 @@ namespace Tests
         {
             Engine.Reset();
             Engine.RethrowExceptions = true;
+            UnityEngine.Random.InitState(3);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         }
 

@@ -46,7 +46,7 @@ namespace Tests
             Assert.False(lStart.IsDone); // triggered, still fading out
             Engine.Run(0.3f);
             Assert.True(lStart.IsDone);
-            Assert.Equal("Waiting", Current);
+            Assert.Equal("Waiting", m_States[1]);
 
             for (int i = 0; i < 2000 && Current != "BeforeLanding"; i++)
             {
