@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BelmeZa;
-using BelmeZa.Debug;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,0 +1,12 @@
+namespace MinigameGravity
+{
+    /// <summary>
+    /// A rotation or vector axis.
+    /// </summary>
+    public enum Axis
+    {
+        X,
+        Y,
+        Z
+    }
+}
