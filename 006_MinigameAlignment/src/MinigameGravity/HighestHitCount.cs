@@ -91,11 +91,11 @@ namespace MinigameGravity
         }
 
         /// <summary>
-        /// A round starts at zero on Start and the best score is saved on Observation.
+        /// A round starts at zero on WaitForFire and the best score is saved on Observation.
         /// </summary>
         private void MinigameOnStateChanged(MinigameGravityState minigameGravityState)
         {
-            if (minigameGravityState == MinigameGravityState.Start)
+            if (minigameGravityState == MinigameGravityState.WaitForFire)
             {
                 Reset();
             }

@@ -168,7 +168,7 @@ namespace MinigameGravity
 
         private void MinigameOnStateChanged(MinigameGravityState minigameGravityState)
         {
-            if (minigameGravityState == MinigameGravityState.Start) // On minigame start
+            if (minigameGravityState == MinigameGravityState.WaitForFire) // On round start
             {
                 IsLauncherUseable = true;
                 isWaitingForFire = true;

@@ -190,8 +190,8 @@ namespace MinigameGravity {
       /// </summary>
       /// <param name="minigameGravityState"></param>
       private void MinigameOnStateChanged(MinigameGravityState minigameGravityState) {
-         if (minigameGravityState == MinigameGravityState.Loading) {
-            // Each Loading state throws away the old round before starting a fresh one.
+         if (minigameGravityState == MinigameGravityState.WaitForFire) {
+            // Each round start throws away the old round before starting a fresh one.
             DestroyTargets();
             StartSpawning();
          }
