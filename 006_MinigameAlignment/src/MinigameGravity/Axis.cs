@@ -1,10 +1,12 @@
-// A vector component picked by name, for GravityMath and the rotation bindings.
 namespace MinigameGravity
 {
-	public enum Axis
-	{
-		X,
-		Y,
-		Z
-	}
+    /// <summary>
+    /// A rotation or vector axis.
+    /// </summary>
+    public enum Axis
+    {
+        X,
+        Y,
+        Z
+    }
 }
