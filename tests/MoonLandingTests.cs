@@ -6,7 +6,6 @@ using System.Reflection;
 using BelmeZa;
 using Fading;
 using MinigameAlignment;
-using MinigameGravity;
 using Plate;
 using UnityEngine;
 using UnityEngine.UI;
@@ -300,11 +299,11 @@ namespace Tests
             Engine.SetField(lMinigame, "planeFader", lFader2);
             Engine.SetField(lMinigame, "helpSource", Rigs.Add<TogglableHelpSource>(lRoot, "Help"));
             Engine.SetField(lMinigame, "adapter", m_Plate);
-            foreach (string lName in new[] { "viewerLookat", "Outside", "FlagSpot", "HeadShake" })
+            foreach (string lName in new[] { "viewerLookat", "Outside", "FlagSpot", "MinigameGravity.HeadShake" })
             {
                 Point(lRoot, lName, new Vector3(0f, 0f, -5f));
             }
-            lRoot.transform.Find("HeadShake").gameObject.AddComponent<HeadShake>();
+            lRoot.transform.Find("MinigameGravity.HeadShake").gameObject.AddComponent<MinigameGravity.HeadShake>();
 
             CrosshairTooltip lTooltip = Rigs.Add<CrosshairTooltip>(lRoot, "Tooltip");
             Engine.SetField(lTooltip, "leftText", Rigs.Add<Text>(lTooltip.gameObject, "L"));
@@ -337,7 +336,7 @@ namespace Tests
             Engine.SetField(lMinigame, "startState", lStart);
             Engine.SetField(lWon, "startState", lStart);
             Engine.SetField(lLost, "startState", lStart);
-            Engine.SetField(lTakeOff, "headShake", lRoot.transform.Find("HeadShake").GetComponent<HeadShake>());
+            Engine.SetField(lTakeOff, "headShake", lRoot.transform.Find("MinigameGravity.HeadShake").GetComponent<MinigameGravity.HeadShake>());
             Engine.SetField(lTakeOff, "interiorLunarModule", m_Interior);
             Engine.SetField(lInside, "exteriorModule", lExterior);
             foreach (StateEnding lEnding in new[] { lWon, lLost })
