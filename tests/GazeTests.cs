@@ -82,18 +82,6 @@ namespace Tests
             return lObject.AddComponent<T>();
         }
 
-        private static void Look(float aYaw)
-        {
-            Cardboard.SDK.SetHeadRotation(aYaw, 0f);
-            Engine.Step();
-        }
-
-        private static void Trigger()
-        {
-            Cardboard.SDK.PressTrigger();
-            Engine.Step();
-        }
-
         [Fact]
         public void GazeHoversTheSelectableAndTheTriggerGoesToItOrToItsOverrider()
         {
@@ -104,12 +92,12 @@ namespace Tests
             Viewer();
             m_Selector.ColliderSettings.UseThisAlgorithm = true;
 
-            Look(0f);
-            Trigger();
-            Look(30f);
-            Trigger();
-            Trigger();
-            Look(90f);
+            Rigs.Look(0f);
+            Rigs.Trigger();
+            Rigs.Look(30f);
+            Rigs.Trigger();
+            Rigs.Trigger();
+            Rigs.Look(90f);
             Engine.Step();
 
             Assert.Equal(new[] { "hover", "hover", "input Normal", "lost" }, lFront.Calls);
@@ -132,11 +120,11 @@ namespace Tests
             m_Selector.KdSettings.UseThisAlgorithm = aAlgorithm == "kd";
             m_Selector.KdSettings.ExtraRotation = Quaternion.identity;
 
-            Look(29f);
+            Rigs.Look(29f);
             Assert.Equal(aAt29, (m_Selector.SelectBest().Value as Component)?.name);
-            Look(10f);
+            Rigs.Look(10f);
             Assert.Equal(aAt10, (m_Selector.SelectBest().Value as Component)?.name);
-            Look(-60f);
+            Rigs.Look(-60f);
             Assert.False(m_Selector.SelectBest().HasValue);
         }
     }

@@ -148,31 +148,6 @@ namespace Tests
 
         #region Input
 
-        private static void Look(float aYaw)
-        {
-            Cardboard.SDK.SetHeadRotation(aYaw, 0f);
-            Engine.Step();
-        }
-
-        private static void Trigger()
-        {
-            Cardboard.SDK.PressTrigger();
-            Engine.Step();
-        }
-
-        private void Press(ButtonType aType)
-        {
-            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
-            {
-                if (m_Plate.Template.GetButtonType(i, 0) == aType)
-                {
-                    m_Plate.OnButtonPressed(i);
-                    return;
-                }
-            }
-            Assert.Fail(aType + " is not on the plate");
-        }
-
         #endregion
 
         [Fact]
@@ -184,30 +159,30 @@ namespace Tests
             Assert.Equal(8.66f, m_Items[1].transform.position.x, 2);
             Assert.Equal(-5f, m_Items[2].transform.position.z, 2);
             Assert.Equal("Space Shuttle Columbia", m_Items[1].GetComponentInChildren<Text>().text);
-            Look(120f);
-            Trigger();
+            Rigs.Look(120f);
+            Rigs.Trigger();
             Engine.Run(1f);
             Assert.True(m_Models[1].gameObject.activeInHierarchy);
             Assert.False(m_Models[0].gameObject.activeInHierarchy);
             Assert.False(m_Items[1].IsSelectable);
 
-            Trigger();
+            Rigs.Trigger();
             Assert.True(m_Models[1].IsExaminationActive());
-            Look(150f);
+            Rigs.Look(150f);
             Engine.Run(0.1f);
             Assert.Equal(30f, m_Models[1].transform.Find("Rotator").eulerAngles.y, 1);
             Assert.Equal(new Vector3(0f, 0f, -5f), Object.FindObjectOfType<CardboardSurrogate>().transform.position);
-            Trigger();
+            Rigs.Trigger();
             Assert.False(m_Models[1].IsExaminationActive());
 
-            Press(ButtonType.Exit);
+            Rigs.Press(m_Plate, ButtonType.Exit);
             Engine.Run(1f);
             Assert.True(m_Items[0].IsSelectable);
             Assert.False(m_Models[1].gameObject.activeInHierarchy);
-            Trigger(); // the viewer is turned back to Apollo, straight ahead
+            Rigs.Trigger(); // the viewer is turned back to Apollo, straight ahead
             Engine.Run(1f);
             Assert.True(m_Models[0].gameObject.activeInHierarchy);
-            Press(ButtonType.Minigame);
+            Rigs.Press(m_Plate, ButtonType.Minigame);
             Engine.Run(6f);
             Assert.Equal("MinigameAlignment", Application.loadedLevelName);
         }
@@ -220,7 +195,7 @@ namespace Tests
 
             Assert.True(m_Models[2].gameObject.activeInHierarchy);
             Assert.False(m_Models[0].gameObject.activeInHierarchy);
-            Press(ButtonType.ViewInAr);
+            Rigs.Press(m_Plate, ButtonType.ViewInAr);
             Engine.Run(6f);
 
             Assert.Equal(ArModelType.ISS, new SavedArModel().GetModel());
@@ -281,26 +256,26 @@ namespace Tests
                 "heritageViewer", lViewer);
             Activate(lRoot);
 
-            Trigger();
+            Rigs.Trigger();
             Engine.Run(1f);
             Assert.True(lPhotos.gameObject.activeSelf);
             Assert.Equal("The launch pad", lItems[1].GetComponentInChildren<Text>().text);
-            Look(180f);
-            Trigger();
+            Rigs.Look(180f);
+            Rigs.Trigger();
             Engine.Run(1f);
             Assert.Equal("Photo2Right(Clone)", lRight.GetComponent<MeshRenderer>().material.mainTexture.name);
-            Trigger();
+            Rigs.Trigger();
             Assert.Equal("Photo1Left(Clone)", lLeft.GetComponent<MeshRenderer>().material.mainTexture.name);
-            Trigger();
+            Rigs.Trigger();
             Assert.Equal("Photo2Left(Clone)", lLeft.GetComponent<MeshRenderer>().material.mainTexture.name);
 
-            Press(ButtonType.Exit);
-            Press(ButtonType.Exit); // during the fade: ignored, the history keeps the sections
+            Rigs.Press(m_Plate, ButtonType.Exit);
+            Rigs.Press(m_Plate, ButtonType.Exit); // during the fade: ignored, the history keeps the sections
             Engine.Run(1f);
             Assert.True(lPhotos.gameObject.activeSelf);
-            Press(ButtonType.Exit);
+            Rigs.Press(m_Plate, ButtonType.Exit);
             Engine.Run(1f);
-            Press(ButtonType.Exit); // in the first state: nothing to go back to
+            Rigs.Press(m_Plate, ButtonType.Exit); // in the first state: nothing to go back to
             Engine.Run(1f);
             Assert.True(lSections.gameObject.activeSelf);
             Assert.False(lExamination.gameObject.activeSelf);
@@ -331,7 +306,7 @@ namespace Tests
             Activate(lRoot);
             Assert.Equal("Node", lSphere.mainTexture.name);
 
-            Trigger();
+            Rigs.Trigger();
             Engine.Run(1f);
 
             Assert.True(lModules[1].gameObject.activeSelf);
@@ -357,7 +332,7 @@ namespace Tests
             lRoot.AddComponent<VrSelectionMenu>();
             Activate(lRoot);
 
-            Trigger();
+            Rigs.Trigger();
             Assert.Equal(LocationServiceStatus.Initializing, Input.location.status);
             Engine.Run(6f);
 

@@ -125,5 +125,32 @@ namespace Tests
             Engine.SetField(lPanel, "crosshairUiHovers", new List<Crosshair.CrosshairUiHover> { Add<Crosshair.CrosshairUiHover>(aRoot, "Hover") });
             return lPanel;
         }
+
+        /// <summary>Turns the head (degrees) and runs the frame that applies it.</summary>
+        public static void Look(float aYaw, float aPitch = 0f)
+        {
+            Cardboard.SDK.SetHeadRotation(aYaw, aPitch);
+            Engine.Step();
+        }
+
+        public static void Trigger()
+        {
+            Cardboard.SDK.PressTrigger();
+            Engine.Step();
+        }
+
+        /// <summary>Presses the plate's button of that type on its first page.</summary>
+        public static void Press(PlateAdapter aPlate, ButtonType aType)
+        {
+            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
+            {
+                if (aPlate.Template.GetButtonType(i, 0) == aType)
+                {
+                    aPlate.OnButtonPressed(i);
+                    return;
+                }
+            }
+            Assert.Fail(aType + " is not on the plate");
+        }
     }
 }

@@ -142,19 +142,13 @@ namespace Tests
             Engine.Step();
         }
 
-        private static void Trigger()
-        {
-            Cardboard.SDK.PressTrigger();
-            Engine.Step();
-        }
-
         /// <summary>Looks down 40° at the globe and commits: latitude 40 N, then the sky of that place.</summary>
         private void GoObserve()
         {
             Cardboard.SDK.SetHeadRotation(0f, -40f);
             Engine.Step();
             Engine.Step();
-            Trigger();
+            Rigs.Trigger();
             Engine.Run(0.6f);
         }
 
@@ -196,7 +190,7 @@ namespace Tests
             Assert.Equal("Cassiopeia", Engine.GetField<Text>(Object.FindObjectOfType<CrosshairTooltip>(), "leftText").text);
             for (int i = 0; i < 3; i++)
             {
-                Trigger();
+                Rigs.Trigger();
                 lNote();
             }
             Look(-lNavi.Position);
@@ -221,7 +215,7 @@ namespace Tests
             Assert.True(m_Panel.IsShown);
             Assert.Equal(ViewerInteractionType.Viewing, m_Viewer.InteractionType);
 
-            Trigger();
+            Rigs.Trigger();
             Engine.Run(0.6f);
             Assert.False(m_Panel.IsShown);
             Assert.Equal(ViewerInteractionType.Information, m_Viewer.InteractionType);

@@ -211,17 +211,6 @@ namespace Tests
             }
         }
 
-        private void Press(ButtonType aType)
-        {
-            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
-            {
-                if (m_Plate.Template.GetButtonType(i, 0) == aType)
-                {
-                    m_Plate.OnButtonPressed(i);
-                }
-            }
-        }
-
         [Fact]
         public void GazeAndTriggerTravelBetweenBodiesAndExitReturnsToTheOverview()
         {
@@ -255,7 +244,7 @@ namespace Tests
             Assert.Same(m_Viewpoints["Mars"], m_Viewer.CurrentViewpoint);
             Assert.False(lMoonOrbit.enabled);
 
-            Press(ButtonType.Exit);
+            Rigs.Press(m_Plate, ButtonType.Exit);
             Engine.Run(0.5f);
             Assert.Same(m_Overview, m_Viewer.CurrentViewpoint);
             Assert.True(lMoonOrbit.enabled);
@@ -326,12 +315,12 @@ namespace Tests
             Application.LoadLevel("SolarSystem");
             Engine.Step();
             Engine.Step();
-            Press(ButtonType.Minigame); // no game at the sun
+            Rigs.Press(m_Plate, ButtonType.Minigame); // no game at the sun
             Assert.Same(m_Overview, m_Viewer.CurrentViewpoint);
             GazeAndTrigger("Mars");
             Engine.Run(0.5f);
 
-            Press(ButtonType.Minigame);
+            Rigs.Press(m_Plate, ButtonType.Minigame);
             Engine.Run(6f);
 
             Assert.Equal("MinigameGravity", Application.loadedLevelName);
