@@ -53,7 +53,7 @@ public class MelteViaTrackableEventHandler : MonoBehaviour, Vuforia.ITrackableEv
                     MelteViaAnalytics.ReportEvent("soft_unlock.ar_scan.conversion");
                 }
             }
-            else if (SoftUnlockSettings.Instance.DoesTrackableUnlock( mTrackableBehaviour.TrackableName )) {
+            else if (SoftUnlockSettings.Instance.IsTrackableDemoReel( mTrackableBehaviour.TrackableName )) {
                 
                 MelteViaAnalytics.ReportEvent("soft_unlock.ar_scan.demo");
             }
