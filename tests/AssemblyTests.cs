@@ -56,7 +56,7 @@ namespace Tests
             Engine.SetField(lArrow, "leftFader", m_Arrow);
             Engine.SetField(lArrow, "rightFader", Fader(lUi, "Right"));
             Engine.SetField(lArrow, "defaultTarget", lUi);
-            Engine.SetField(lUi.AddComponent<PlateStateHandler>(), "template", Resources.Load<Template>("Plate/DefaultTemplate"));
+            Engine.SetField(lUi.AddComponent<MinigameAssembly.PlateStateHandler>(), "template", Resources.Load<Template>("Plate/DefaultTemplate"));
             Rigs.Crosshair(lUi);
 
             m_Viewer = Rigs.Shell<AssemblyViewer>(out m_Plate, aRig =>

@@ -100,7 +100,7 @@ namespace Tests
                 "startState", Set(lRoot.AddComponent<LauncherReloadState>(), "spawnTransform", m_Spawn, "soccerBallPrefab", lBall.GetComponent<SoccerBall>()));
             m_Shots = lRoot.AddComponent<LowestShotCount>();
             lRoot.AddComponent<HighestHitCount>();
-            Set(lRoot.AddComponent<PlateStateHandler>(), "adapter", m_Plate);
+            Set(lRoot.AddComponent<MinigameGravity.PlateStateHandler>(), "adapter", m_Plate);
             m_Remaining = Rigs.Add<Text>(lRoot, "Remaining");
             Set(lRoot.AddComponent<RemainingTargetsLeftUi>(), "RemainingTargetCountText", m_Remaining);
             m_Plate.Template = Set(ScriptableObject.CreateInstance<Template>(), "buttonMap",

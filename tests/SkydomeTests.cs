@@ -104,7 +104,7 @@ namespace Tests
                 "leftImageRenderer", Rigs.Add<MeshRenderer>(lImage, "Left"), "rightImageRenderer", Rigs.Add<MeshRenderer>(lImage, "Right"));
             PoiAdapter lPois = Set(lRoot.AddComponent<PoiAdapter>(), "palettes", Resources.Load<PoiPalettes>("Skydome/PoiPalettes"), "poiPrefab", lPoi,
                 "container", Rigs.Child(lRoot, "Pois").transform, "skydomeImage", lSkyImage, "tooltip", lTooltip);
-            PlateStateHandler lHandler = Set(lRoot.AddComponent<PlateStateHandler>(), "timeControllerUi", lTimeUi.GetComponent<TimeControllerUi>(),
+            Skydome.PlateStateHandler lHandler = Set(lRoot.AddComponent<Skydome.PlateStateHandler>(), "timeControllerUi", lTimeUi.GetComponent<TimeControllerUi>(),
                 "earth", lEarth.transform);
             Set(lObservationState, "ground", Rigs.Child(lRoot, "Ground"), "aurora", Rigs.Add<MeshRenderer>(lRoot, "Aurora"), "celestialSphere", m_Sky,
                 "poi", new List<PointOfInterestData> { Resources.Load<InfoPanelPOIData>("Skydome/Poi/Andromeda") });

@@ -162,7 +162,7 @@ namespace Tests
             Engine.SetField(lMinigames, "minigames", lMaps);
 
             SolarSystemViewerUi lViewerUi = Part<SolarSystemViewerUi>("ViewerUi");
-            PlateStateHandler lPlateHandler = lViewerUi.gameObject.AddComponent<PlateStateHandler>();
+            SolarSystem.PlateStateHandler lPlateHandler = lViewerUi.gameObject.AddComponent<SolarSystem.PlateStateHandler>();
             Engine.SetField(lPlateHandler, "minigames", lMinigames);
             Engine.SetField(lPlateHandler, "timeControllerUi", lTimeUi);
             Engine.SetField(lViewerUi, "plateHandler", lPlateHandler);
