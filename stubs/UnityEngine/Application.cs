@@ -42,15 +42,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
-        public static string version { get; set; } = "1.0";
-        public static string bundleIdentifier { get; set; } = "";
-        public static string productName { get; set; } = "";
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static bool isQuitting { get; private set; }
         public static string lastOpenedURL { get; private set; }
 
@@ -75,18 +68,12 @@ namespace UnityEngine
 
         public static string dataPath { get; set; } = AppContext.BaseDirectory;
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 
         #region Levels
 
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
         public static bool isLoadingLevel { get; internal set; }
-
-        public static int levelCount
-        {
-            get { return Engine.Scenes.Count; }
-        }
 
         public static void LoadLevel(int aIndex)
         {
@@ -96,11 +83,6 @@ namespace UnityEngine
         public static void LoadLevel(string aName)
         {
             Engine.RequestLevel(Engine.Scenes.IndexOf(aName), false, null);
-        }
-
-        public static void LoadLevelAdditive(string aName)
-        {
-            Engine.RequestLevel(Engine.Scenes.IndexOf(aName), true, null);
         }
 
         public static AsyncOperation LoadLevelAsync(int aIndex)
@@ -113,11 +95,6 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string aName)
         {
             return LoadLevelAsync(Engine.Scenes.IndexOf(aName));
-        }
-
-        public static bool CanStreamedLevelBeLoaded(string aName)
-        {
-            return Engine.Scenes.Contains(aName);
         }
 
         #endregion

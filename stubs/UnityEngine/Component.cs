@@ -26,12 +26,6 @@ namespace UnityEngine
             set { m_GameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         public bool CompareTag(string aTag)
         {
             return m_GameObject.CompareTag(aTag);
@@ -87,31 +81,16 @@ namespace UnityEngine
             return m_GameObject.GetComponentInParent<T>();
         }
 
-        public T[] GetComponentsInParent<T>(bool aIncludeInactive = false)
-        {
-            return m_GameObject.GetComponentsInParent<T>(aIncludeInactive);
-        }
-
         public void SendMessage(string aMethodName, object aValue = null,
             SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
         {
             m_GameObject.SendMessage(aMethodName, aValue, aOptions);
         }
 
-        public void SendMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            m_GameObject.SendMessage(aMethodName, null, aOptions);
-        }
-
         public void BroadcastMessage(string aMethodName, object aValue = null,
             SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
         {
             m_GameObject.BroadcastMessage(aMethodName, aValue, aOptions);
-        }
-
-        public void BroadcastMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            m_GameObject.BroadcastMessage(aMethodName, null, aOptions);
         }
     }
 
@@ -146,8 +125,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_OnEnableSent;
         [NonSerialized] internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<Engine.Invocation> m_Invocations = new List<Engine.Invocation>();
-
-        public bool useGUILayout { get; set; }
 
         #region Coroutines
 
@@ -214,34 +191,9 @@ namespace UnityEngine
 
         #region Invoke
 
-        public void Invoke(string aMethodName, float aTime)
-        {
-            m_Invocations.Add(new Engine.Invocation(aMethodName, Time.time + aTime, -1f));
-        }
-
-        public void InvokeRepeating(string aMethodName, float aTime, float aRepeatRate)
-        {
-            m_Invocations.Add(new Engine.Invocation(aMethodName, Time.time + aTime, aRepeatRate));
-        }
-
         public void CancelInvoke()
         {
             m_Invocations.Clear();
-        }
-
-        public void CancelInvoke(string aMethodName)
-        {
-            m_Invocations.RemoveAll(i => i.MethodName == aMethodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return m_Invocations.Count > 0;
-        }
-
-        public bool IsInvoking(string aMethodName)
-        {
-            return m_Invocations.Exists(i => i.MethodName == aMethodName);
         }
 
         #endregion
@@ -272,10 +224,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -292,36 +240,6 @@ namespace UnityEngine
 
         public void Reset()
         {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> aPredicate)
-        {
-            m_Predicate = aPredicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> aPredicate)
-        {
-            m_Predicate = aPredicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
         }
     }
 
@@ -355,8 +273,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
 
         public float progress { get; internal set; }
-
-        public int priority { get; set; }
 
         public bool allowSceneActivation { get; set; } = true;
     }

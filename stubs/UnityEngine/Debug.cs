@@ -19,9 +19,6 @@ namespace UnityEngine
         public static void LogWarning(object aMessage, Object aContext) { Write(LogType.Warning, aMessage, aContext); }
         public static void LogError(object aMessage) { Write(LogType.Error, aMessage, null); }
         public static void LogError(object aMessage, Object aContext) { Write(LogType.Error, aMessage, aContext); }
-        public static void LogFormat(string aFormat, params object[] aArgs) { Log(string.Format(aFormat, aArgs)); }
-        public static void LogWarningFormat(string aFormat, params object[] aArgs) { LogWarning(string.Format(aFormat, aArgs)); }
-        public static void LogErrorFormat(string aFormat, params object[] aArgs) { LogError(string.Format(aFormat, aArgs)); }
         public static void LogException(Exception aException) { LogException(aException, null); }
 
         public static void LogException(Exception aException, Object aContext)

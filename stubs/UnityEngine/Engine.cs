@@ -28,7 +28,6 @@ namespace UnityEngine
         private static int s_PendingLevel = -1;
         private static bool s_PendingAdditive;
         private static AsyncOperation s_PendingOperation;
-        private static bool s_InFrame;
         private static float s_FixedAccumulator;
 
         /// <summary>The build settings: the scene names in build-index order.</summary>
@@ -143,36 +142,28 @@ namespace UnityEngine
         /// <summary>Runs one frame of aDeltaTime seconds.</summary>
         public static void Step(float aDeltaTime = 1f / 60f)
         {
-            s_InFrame = true;
-            try
-            {
-                ProcessLevelLoad();
-                Time.Advance(aDeltaTime);
-                Input.BeginFrame();
-                FrameStart?.Invoke();
+            ProcessLevelLoad();
+            Time.Advance(aDeltaTime);
+            Input.BeginFrame();
+            FrameStart?.Invoke();
 
-                s_FixedAccumulator += Time.deltaTime;
-                while (s_FixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
-                {
-                    s_FixedAccumulator -= Time.fixedDeltaTime;
-                    Time.fixedTime += Time.fixedDeltaTime;
-                    ForEachActive(b => b.m_Started, b => SendMessageTo(b, "FixedUpdate"));
-                    FixedStep?.Invoke(Time.fixedDeltaTime);
-                }
-
-                ForEachActive(b => !b.m_Started, StartBehaviour);
-                ForEachActive(b => b.m_Started, b => SendMessageTo(b, "Update"));
-                RunInvocations();
-                RunCoroutines(false);
-                ForEachActive(b => b.m_Started, b => SendMessageTo(b, "LateUpdate"));
-                RunCoroutines(true);
-                ProcessDestroyQueue();
-                ProcessLevelLoad();
-            }
-            finally
+            s_FixedAccumulator += Time.deltaTime;
+            while (s_FixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
-                s_InFrame = false;
+                s_FixedAccumulator -= Time.fixedDeltaTime;
+                Time.fixedTime += Time.fixedDeltaTime;
+                ForEachActive(b => b.m_Started, b => SendMessageTo(b, "FixedUpdate"));
+                FixedStep?.Invoke(Time.fixedDeltaTime);
             }
+
+            ForEachActive(b => !b.m_Started, StartBehaviour);
+            ForEachActive(b => b.m_Started, b => SendMessageTo(b, "Update"));
+            RunInvocations();
+            RunCoroutines(false);
+            ForEachActive(b => b.m_Started, b => SendMessageTo(b, "LateUpdate"));
+            RunCoroutines(true);
+            ProcessDestroyQueue();
+            ProcessLevelLoad();
         }
 
         /// <summary>Runs frames of aDeltaTime until aSeconds have passed.</summary>
@@ -739,11 +730,6 @@ namespace UnityEngine
                 lOperation.isDone = true;
             }
             ForEachActive(b => true, b => SendMessageTo(b, "OnLevelWasLoaded", lIndex));
-        }
-
-        internal static bool InFrame
-        {
-            get { return s_InFrame; }
         }
 
         #endregion

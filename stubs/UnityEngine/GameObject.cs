@@ -44,8 +44,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -191,16 +189,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool aIncludeInactive = false)
-        {
-            List<T> lResult = new List<T>();
-            for (Transform lCurrent = transform; lCurrent != null; lCurrent = lCurrent.parent)
-            {
-                lResult.AddRange(lCurrent.gameObject.GetComponents<T>());
-            }
-            return lResult.ToArray();
-        }
-
         #endregion
 
         #region Messages
@@ -213,11 +201,6 @@ namespace UnityEngine
         public void SendMessage(string aMethodName, object aValue)
         {
             SendMessage(aMethodName, aValue, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            SendMessage(aMethodName, null, aOptions);
         }
 
         public void SendMessage(string aMethodName, object aValue, SendMessageOptions aOptions)
@@ -236,28 +219,9 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessageUpwards(string aMethodName, object aValue = null,
-            SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform lCurrent = transform; lCurrent != null; lCurrent = lCurrent.parent)
-            {
-                lCurrent.gameObject.SendMessage(aMethodName, aValue, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
         public void BroadcastMessage(string aMethodName)
         {
             BroadcastMessage(aMethodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string aMethodName, object aValue)
-        {
-            BroadcastMessage(aMethodName, aValue, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            BroadcastMessage(aMethodName, null, aOptions);
         }
 
         public void BroadcastMessage(string aMethodName, object aValue, SendMessageOptions aOptions)
@@ -301,27 +265,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string aTag)
-        {
-            return FindGameObjectWithTag(aTag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string aTag)
-        {
-            return FindGameObjectsWithTag(aTag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string aTag)
-        {
-            return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == aTag).ToArray();
-        }
-
         #endregion
-
-        public static GameObject CreatePrimitive(PrimitiveType aType)
-        {
-            return new GameObject(aType.ToString());
-        }
     }
 
     public enum SendMessageOptions

@@ -43,22 +43,8 @@ namespace UnityEngine
 
         public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.Portrait;
         public static Vector3 mousePosition { get; set; }
-        public static Vector3 acceleration { get; set; } = new Vector3(0f, -1f, 0f);
 
         #region Feeding the device
-
-        /// <summary>Holds or releases a key (or Mouse0-2) from the next frame on.</summary>
-        public static void SetKey(KeyCode aKey, bool aHeld)
-        {
-            if (aHeld)
-            {
-                s_Fed.Add(aKey);
-            }
-            else
-            {
-                s_Fed.Remove(aKey);
-            }
-        }
 
         internal static void BeginFrame()
         {
@@ -79,11 +65,8 @@ namespace UnityEngine
 
         #endregion
 
-        public static bool GetKey(KeyCode aKey) { return s_Held.Contains(aKey); }
         public static bool GetKeyDown(KeyCode aKey) { return s_Held.Contains(aKey) && !s_WasHeld.Contains(aKey); }
         public static bool GetKeyUp(KeyCode aKey) { return !s_Held.Contains(aKey) && s_WasHeld.Contains(aKey); }
-        public static bool GetMouseButton(int aButton) { return GetKey(KeyCode.Mouse0 + aButton); }
         public static bool GetMouseButtonDown(int aButton) { return GetKeyDown(KeyCode.Mouse0 + aButton); }
-        public static bool GetMouseButtonUp(int aButton) { return GetKeyUp(KeyCode.Mouse0 + aButton); }
     }
 }

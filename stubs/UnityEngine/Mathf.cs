@@ -6,8 +6,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
         public static readonly float Epsilon = float.Epsilon;
@@ -17,26 +15,18 @@ namespace UnityEngine
         public static float Tan(float f) { return (float)Math.Tan(f); }
         public static float Asin(float f) { return (float)Math.Asin(f); }
         public static float Acos(float f) { return (float)Math.Acos(f); }
-        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int f) { return Math.Abs(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Min(params float[] aValues) { float r = aValues[0]; foreach (float v in aValues) r = Math.Min(r, v); return r; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Max(params float[] aValues) { float r = aValues[0]; foreach (float v in aValues) r = Math.Max(r, v); return r; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Exp(float p) { return (float)Math.Exp(p); }
         public static float Log(float f) { return (float)Math.Log(f); }
-        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-        public static float Log10(float f) { return (float)Math.Log10(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -44,78 +34,13 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-        public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0f; }
         public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f); }
-        public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
-
-        public static float DeltaAngle(float current, float target)
-        {
-            float lDelta = Repeat(target - current, 360f);
-            return lDelta > 180f ? lDelta - 360f : lDelta;
-        }
-
-        public static float LerpAngle(float a, float b, float t)
-        {
-            return a + DeltaAngle(a, b) * Clamp01(t);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        }
-
-        public static float MoveTowardsAngle(float current, float target, float maxDelta)
-        {
-            float lDelta = DeltaAngle(current, target);
-            return -maxDelta < lDelta && lDelta < maxDelta ? target : MoveTowards(current, current + lDelta, maxDelta);
-        }
 
         public static float SmoothStep(float from, float to, float t)
         {
             t = Clamp01(t);
             t = -2f * t * t * t + 3f * t * t;
             return to * t + from * (1f - t);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime)
-        {
-            return SmoothDamp(current, target, ref velocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed,
-            float deltaTime)
-        {
-            // Critically damped spring towards the target.
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            float lOmega = 2f / smoothTime;
-            float lX = lOmega * deltaTime;
-            float lExp = 1f / (1f + lX + 0.48f * lX * lX + 0.235f * lX * lX * lX);
-            float lMaxChange = maxSpeed * smoothTime;
-            float lChange = Clamp(current - target, -lMaxChange, lMaxChange);
-            float lTarget = current - lChange;
-            float lTemp = (velocity + lOmega * lChange) * deltaTime;
-            velocity = (velocity - lOmega * lTemp) * lExp;
-            float lResult = lTarget + (lChange + lTemp) * lExp;
-            if (target - current > 0f == lResult > target)
-            {
-                lResult = target;
-                velocity = (lResult - target) / deltaTime;
-            }
-            return lResult;
-        }
-
-        public static bool IsPowerOfTwo(int v) { return v > 0 && (v & (v - 1)) == 0; }
-
-        public static int NextPowerOfTwo(int v)
-        {
-            int lResult = 1;
-            while (lResult < v)
-            {
-                lResult <<= 1;
-            }
-            return lResult;
         }
     }
 
@@ -135,26 +60,14 @@ namespace UnityEngine
             a = aA;
         }
 
-        public Color(float aR, float aG, float aB) : this(aR, aG, aB, 1f)
-        {
-        }
-
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return gray; } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-        public float this[int aIndex]
-        {
-            get { return aIndex == 0 ? r : aIndex == 1 ? g : aIndex == 2 ? b : aIndex == 3 ? a : throw new IndexOutOfRangeException(); }
-        }
 
         public static Color Lerp(Color aA, Color aB, float aT)
         {
@@ -163,46 +76,14 @@ namespace UnityEngine
                 aA.a + (aB.a - aA.a) * aT);
         }
 
-        public static Color operator +(Color aA, Color aB) { return new Color(aA.r + aB.r, aA.g + aB.g, aA.b + aB.b, aA.a + aB.a); }
-        public static Color operator -(Color aA, Color aB) { return new Color(aA.r - aB.r, aA.g - aB.g, aA.b - aB.b, aA.a - aB.a); }
-        public static Color operator *(Color aA, Color aB) { return new Color(aA.r * aB.r, aA.g * aB.g, aA.b * aB.b, aA.a * aB.a); }
-        public static Color operator *(Color aA, float aF) { return new Color(aA.r * aF, aA.g * aF, aA.b * aF, aA.a * aF); }
-        public static Color operator *(float aF, Color aA) { return aA * aF; }
-        public static Color operator /(Color aA, float aF) { return new Color(aA.r / aF, aA.g / aF, aA.b / aF, aA.a / aF); }
         public static bool operator ==(Color aA, Color aB) { return (Vector4)aA == (Vector4)aB; }
         public static bool operator !=(Color aA, Color aB) { return !(aA == aB); }
         public static implicit operator Vector4(Color aC) { return new Vector4(aC.r, aC.g, aC.b, aC.a); }
-        public static implicit operator Color(Vector4 aV) { return new Color(aV.x, aV.y, aV.z, aV.w); }
 
         public bool Equals(Color aOther) { return r.Equals(aOther.r) && g.Equals(aOther.g) && b.Equals(aOther.b) && a.Equals(aOther.a); }
         public override bool Equals(object aOther) { return aOther is Color lOther && Equals(lOther); }
         public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-    }
-
-    [Serializable]
-    public struct Color32
-    {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
-
-        public Color32(byte aR, byte aG, byte aB, byte aA)
-        {
-            r = aR;
-            g = aG;
-            b = aB;
-            a = aA;
-        }
-
-        public static implicit operator Color(Color32 aC) { return new Color(aC.r / 255f, aC.g / 255f, aC.b / 255f, aC.a / 255f); }
-
-        public static implicit operator Color32(Color aC)
-        {
-            return new Color32((byte)Mathf.RoundToInt(Mathf.Clamp01(aC.r) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(aC.g) * 255f),
-                (byte)Mathf.RoundToInt(Mathf.Clamp01(aC.b) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(aC.a) * 255f));
-        }
     }
 
     [Serializable]
@@ -221,10 +102,6 @@ namespace UnityEngine
             height = aHeight;
         }
 
-        public Rect(Vector2 aPosition, Vector2 aSize) : this(aPosition.x, aPosition.y, aSize.x, aSize.y)
-        {
-        }
-
         public float xMin { get { return x; } set { width += x - value; x = value; } }
         public float yMin { get { return y; } set { height += y - value; y = value; } }
         public float xMax { get { return x + width; } set { width = value - x; } }
@@ -232,22 +109,10 @@ namespace UnityEngine
         public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
         public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
         public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-        public Vector2 min { get { return new Vector2(xMin, yMin); } }
-        public Vector2 max { get { return new Vector2(xMax, yMax); } }
 
         public bool Contains(Vector2 aPoint)
         {
             return aPoint.x >= xMin && aPoint.x < xMax && aPoint.y >= yMin && aPoint.y < yMax;
-        }
-
-        public bool Contains(Vector3 aPoint)
-        {
-            return Contains((Vector2)aPoint);
-        }
-
-        public bool Overlaps(Rect aOther)
-        {
-            return aOther.xMax > xMin && aOther.xMin < xMax && aOther.yMax > yMin && aOther.yMin < yMax;
         }
     }
 
@@ -265,39 +130,18 @@ namespace UnityEngine
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
-
-        public bool Contains(Vector3 aPoint)
-        {
-            Vector3 lMin = min, lMax = max;
-            return aPoint.x >= lMin.x && aPoint.x <= lMax.x && aPoint.y >= lMin.y && aPoint.y <= lMax.y &&
-                   aPoint.z >= lMin.z && aPoint.z <= lMax.z;
-        }
 
         public void Encapsulate(Vector3 aPoint)
         {
             SetMinMax(Vector3.Min(min, aPoint), Vector3.Max(max, aPoint));
         }
 
-        public void Encapsulate(Bounds aBounds)
-        {
-            Encapsulate(aBounds.min);
-            Encapsulate(aBounds.max);
-        }
-
         public void SetMinMax(Vector3 aMin, Vector3 aMax)
         {
             m_Extents = (aMax - aMin) * 0.5f;
             m_Center = aMin + m_Extents;
-        }
-
-        public bool Intersects(Bounds aOther)
-        {
-            Vector3 lMin = min, lMax = max, oMin = aOther.min, oMax = aOther.max;
-            return lMin.x <= oMax.x && lMax.x >= oMin.x && lMin.y <= oMax.y && lMax.y >= oMin.y && lMin.z <= oMax.z &&
-                   lMax.z >= oMin.z;
         }
     }
 
@@ -376,16 +220,6 @@ namespace UnityEngine
         public static Vector3 insideUnitSphere
         {
             get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float lAngle = Range(0f, 2f * Mathf.PI);
-                float lRadius = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(lAngle) * lRadius, Mathf.Sin(lAngle) * lRadius);
-            }
         }
 
         public static Quaternion rotation

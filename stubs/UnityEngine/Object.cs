@@ -92,11 +92,6 @@ namespace UnityEngine
             return Engine.Clone(aOriginal, null, aPosition, aRotation);
         }
 
-        public static Object Instantiate(Object aOriginal, Transform aParent)
-        {
-            return Engine.Clone(aOriginal, aParent);
-        }
-
         public static T Instantiate<T>(T aOriginal) where T : Object
         {
             return (T)Engine.Clone(aOriginal, null);
@@ -105,11 +100,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T aOriginal, Transform aParent) where T : Object
         {
             return (T)Engine.Clone(aOriginal, aParent);
-        }
-
-        public static T Instantiate<T>(T aOriginal, Vector3 aPosition, Quaternion aRotation) where T : Object
-        {
-            return (T)Engine.Clone(aOriginal, null, aPosition, aRotation);
         }
 
         public static void Destroy(Object aObject)
@@ -131,11 +121,6 @@ namespace UnityEngine
             {
                 Engine.DestroyNow(aObject);
             }
-        }
-
-        public static void DestroyImmediate(Object aObject, bool aAllowDestroyingAssets)
-        {
-            DestroyImmediate(aObject);
         }
 
         public static void DontDestroyOnLoad(Object aObject)
@@ -205,48 +190,12 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     public class PropertyAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute : PropertyAttribute
-    {
-        public HeaderAttribute(string aHeader) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class SpaceAttribute : PropertyAttribute
-    {
-        public SpaceAttribute() { }
-        public SpaceAttribute(float aHeight) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : PropertyAttribute
-    {
-        public TooltipAttribute(string aTooltip) { }
-    }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : PropertyAttribute
     {
         public RangeAttribute(float aMin, float aMax) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public MultilineAttribute() { }
-        public MultilineAttribute(int aLines) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute() { }
-        public TextAreaAttribute(int aMin, int aMax) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -255,27 +204,6 @@ namespace UnityEngine
         internal readonly Type[] m_Types;
 
         public RequireComponent(Type aType) { m_Types = new[] { aType }; }
-        public RequireComponent(Type aType, Type aType2) { m_Types = new[] { aType, aType2 }; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string aMenu) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute
-    {
-        public string fileName { get; set; }
-        public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Method)]
@@ -283,9 +211,6 @@ namespace UnityEngine
     {
         public ContextMenu(string aName) { }
     }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
     #endregion
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
 
         public static void SetInt(string aKey, int aValue) { Set(aKey, aValue); }
         public static void SetFloat(string aKey, float aValue) { Set(aKey, aValue); }
-        public static void SetString(string aKey, string aValue) { Set(aKey, aValue); }
 
         public static int GetInt(string aKey, int aDefault = 0)
         {
@@ -53,23 +52,11 @@ namespace UnityEngine
                 ? lValue.GetSingle() : aDefault;
         }
 
-        public static string GetString(string aKey, string aDefault = "")
-        {
-            return Values.TryGetValue(aKey, out JsonElement lValue) && lValue.ValueKind == JsonValueKind.String
-                ? lValue.GetString() : aDefault;
-        }
-
         public static bool HasKey(string aKey) { return Values.ContainsKey(aKey); }
 
         public static void DeleteKey(string aKey)
         {
             Values.Remove(aKey);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
             Save();
         }
 

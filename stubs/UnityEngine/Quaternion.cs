@@ -83,14 +83,6 @@ namespace UnityEngine
             return new Quaternion(lAxis.x * lSin, lAxis.y * lSin, lAxis.z * lSin, (float)Math.Cos(lHalf));
         }
 
-        public void ToAngleAxis(out float aAngle, out Vector3 aAxis)
-        {
-            Quaternion q = normalized;
-            aAngle = 2f * (float)Math.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-            float lSin = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
-            aAxis = lSin < 1e-6f ? Vector3.right : new Vector3(q.x / lSin, q.y / lSin, q.z / lSin);
-        }
-
         public static Quaternion LookRotation(Vector3 aForward)
         {
             return LookRotation(aForward, Vector3.up);
@@ -159,16 +151,6 @@ namespace UnityEngine
             return new Quaternion(lCross.x, lCross.y, lCross.z, 1f + lDot).normalized;
         }
 
-        public void SetFromToRotation(Vector3 aFrom, Vector3 aTo)
-        {
-            this = FromToRotation(aFrom, aTo);
-        }
-
-        public void SetLookRotation(Vector3 aView, Vector3 aUp)
-        {
-            this = LookRotation(aView, aUp);
-        }
-
         public static Quaternion Inverse(Quaternion aRotation)
         {
             float lSqr = aRotation.x * aRotation.x + aRotation.y * aRotation.y + aRotation.z * aRotation.z +
@@ -189,11 +171,6 @@ namespace UnityEngine
         {
             float lDot = Math.Min(Math.Abs(Dot(aA.normalized, aB.normalized)), 1f);
             return lDot > 0.999999f ? 0f : (float)Math.Acos(lDot) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Slerp(Quaternion aA, Quaternion aB, float aT)
-        {
-            return SlerpUnclamped(aA, aB, Mathf.Clamp01(aT));
         }
 
         public static Quaternion SlerpUnclamped(Quaternion aA, Quaternion aB, float aT)
@@ -253,16 +230,6 @@ namespace UnityEngine
             return aPoint + aRotation.w * lT + Vector3.Cross(lQ, lT);
         }
 
-        public static bool operator ==(Quaternion aA, Quaternion aB)
-        {
-            return Dot(aA, aB) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion aA, Quaternion aB)
-        {
-            return !(aA == aB);
-        }
-
         public bool Equals(Quaternion aOther) { return x.Equals(aOther.x) && y.Equals(aOther.y) && z.Equals(aOther.z) && w.Equals(aOther.w); }
         public override bool Equals(object aOther) { return aOther is Quaternion lOther && Equals(lOther); }
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
@@ -316,45 +283,11 @@ namespace UnityEngine
             }
         }
 
-        public Vector4 GetColumn(int aIndex)
-        {
-            return new Vector4(this[0, aIndex], this[1, aIndex], this[2, aIndex], this[3, aIndex]);
-        }
-
-        public Vector4 GetRow(int aIndex)
-        {
-            return new Vector4(this[aIndex, 0], this[aIndex, 1], this[aIndex, 2], this[aIndex, 3]);
-        }
-
         public void SetColumn(int aIndex, Vector4 aColumn)
         {
             for (int i = 0; i < 4; i++)
             {
                 this[i, aIndex] = aColumn[i];
-            }
-        }
-
-        public void SetRow(int aIndex, Vector4 aRow)
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                this[aIndex, i] = aRow[i];
-            }
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 lResult = new Matrix4x4();
-                for (int r = 0; r < 4; r++)
-                {
-                    for (int c = 0; c < 4; c++)
-                    {
-                        lResult[r, c] = this[c, r];
-                    }
-                }
-                return lResult;
             }
         }
 
@@ -436,16 +369,6 @@ namespace UnityEngine
             return m;
         }
 
-        public void SetTRS(Vector3 aPosition, Quaternion aRotation, Vector3 aScale)
-        {
-            this = TRS(aPosition, aRotation, aScale);
-        }
-
-        public static Matrix4x4 Scale(Vector3 aScale)
-        {
-            return TRS(Vector3.zero, Quaternion.identity, aScale);
-        }
-
         public static Matrix4x4 operator *(Matrix4x4 aA, Matrix4x4 aB)
         {
             Matrix4x4 lResult = new Matrix4x4();
@@ -468,12 +391,6 @@ namespace UnityEngine
                 aM.m30 * aV.x + aM.m31 * aV.y + aM.m32 * aV.z + aM.m33 * aV.w);
         }
 
-        public Vector3 MultiplyPoint(Vector3 aPoint)
-        {
-            Vector4 lResult = this * new Vector4(aPoint.x, aPoint.y, aPoint.z, 1f);
-            return lResult.w == 0f ? (Vector3)lResult : (Vector3)lResult / lResult.w;
-        }
-
         public Vector3 MultiplyPoint3x4(Vector3 aPoint)
         {
             return this * new Vector4(aPoint.x, aPoint.y, aPoint.z, 1f);
@@ -483,9 +400,6 @@ namespace UnityEngine
         {
             return this * new Vector4(aVector.x, aVector.y, aVector.z, 0f);
         }
-
-        public static bool operator ==(Matrix4x4 aA, Matrix4x4 aB) { return aA.Equals(aB); }
-        public static bool operator !=(Matrix4x4 aA, Matrix4x4 aB) { return !aA.Equals(aB); }
 
         public bool Equals(Matrix4x4 aOther)
         {

@@ -22,11 +22,6 @@ namespace UnityEngine
 
         public string text { get; private set; } = "";
 
-        public byte[] bytes
-        {
-            get { return System.Text.Encoding.UTF8.GetBytes(text); }
-        }
-
         public override string ToString()
         {
             return text;
@@ -130,27 +125,9 @@ namespace UnityEngine
             }
         }
 
-        public static T[] LoadAll<T>(string aPath) where T : Object
-        {
-            string lFolder = Path.Combine(Root, aPath);
-            if (!Directory.Exists(lFolder))
-            {
-                return new T[0];
-            }
-            return Directory.GetFiles(lFolder)
-                .Select(f => Load<T>(Path.Combine(aPath, Path.GetFileNameWithoutExtension(f))))
-                .Where(a => a != null)
-                .Distinct()
-                .ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation { isDone = true, progress = 1f };
-        }
-
-        public static void UnloadAsset(Object aAsset)
-        {
         }
 
         internal static void ClearCache()

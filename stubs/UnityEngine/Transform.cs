@@ -82,11 +82,6 @@ namespace UnityEngine
             return aBy == 0f ? aValue : aValue / aBy;
         }
 
-        public Transform GetChild(int aIndex)
-        {
-            return m_Children[aIndex];
-        }
-
         public Transform Find(string aName)
         {
             Transform lCurrent = this;
@@ -99,55 +94,6 @@ namespace UnityEngine
                 }
             }
             return lCurrent;
-        }
-
-        public Transform FindChild(string aName)
-        {
-            return Find(aName);
-        }
-
-        public bool IsChildOf(Transform aParent)
-        {
-            for (Transform lCurrent = this; lCurrent != null; lCurrent = lCurrent.m_Parent)
-            {
-                if (lCurrent == aParent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform lChild in Children)
-            {
-                lChild.SetParent(null);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int aIndex)
-        {
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Insert(Mathf.Clamp(aIndex, 0, m_Parent.m_Children.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public IEnumerator GetEnumerator()
@@ -212,12 +158,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -247,11 +187,6 @@ namespace UnityEngine
             return localToWorldMatrix.MultiplyPoint3x4(aPoint);
         }
 
-        public Vector3 TransformPoint(float aX, float aY, float aZ)
-        {
-            return TransformPoint(new Vector3(aX, aY, aZ));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 aPoint)
         {
             return worldToLocalMatrix.MultiplyPoint3x4(aPoint);
@@ -260,21 +195,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 aDirection)
         {
             return rotation * aDirection;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 aDirection)
-        {
-            return Quaternion.Inverse(rotation) * aDirection;
-        }
-
-        public Vector3 TransformVector(Vector3 aVector)
-        {
-            return localToWorldMatrix.MultiplyVector(aVector);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 aVector)
-        {
-            return worldToLocalMatrix.MultiplyVector(aVector);
         }
 
         #endregion
@@ -296,11 +216,6 @@ namespace UnityEngine
             Translate(new Vector3(aX, aY, aZ), aRelativeTo);
         }
 
-        public void Translate(Vector3 aTranslation, Transform aRelativeTo)
-        {
-            position += aRelativeTo == null ? aTranslation : aRelativeTo.TransformDirection(aTranslation);
-        }
-
         public void Rotate(Vector3 aEulerAngles, Space aRelativeTo = Space.Self)
         {
             Quaternion lRotation = Quaternion.Euler(aEulerAngles);
@@ -312,11 +227,6 @@ namespace UnityEngine
             {
                 rotation = lRotation * rotation;
             }
-        }
-
-        public void Rotate(float aX, float aY, float aZ, Space aRelativeTo = Space.Self)
-        {
-            Rotate(new Vector3(aX, aY, aZ), aRelativeTo);
         }
 
         public void Rotate(Vector3 aAxis, float aAngle, Space aRelativeTo = Space.Self)
@@ -331,21 +241,9 @@ namespace UnityEngine
             }
         }
 
-        public void RotateAround(Vector3 aPoint, Vector3 aAxis, float aAngle)
-        {
-            Quaternion lRotation = Quaternion.AngleAxis(aAngle, aAxis);
-            position = aPoint + lRotation * (position - aPoint);
-            rotation = lRotation * rotation;
-        }
-
         public void LookAt(Transform aTarget)
         {
             LookAt(aTarget.position, Vector3.up);
-        }
-
-        public void LookAt(Transform aTarget, Vector3 aWorldUp)
-        {
-            LookAt(aTarget.position, aWorldUp);
         }
 
         public void LookAt(Vector3 aWorldPosition)
