@@ -124,7 +124,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Started;
         [NonSerialized] internal bool m_OnEnableSent;
         [NonSerialized] internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-        [NonSerialized] internal readonly List<Engine.Invocation> m_Invocations = new List<Engine.Invocation>();
 
         #region Coroutines
 
@@ -185,15 +184,6 @@ namespace UnityEngine
             {
                 lCoroutine.Stop();
             }
-        }
-
-        #endregion
-
-        #region Invoke
-
-        public void CancelInvoke()
-        {
-            m_Invocations.Clear();
         }
 
         #endregion

@@ -158,7 +158,6 @@ namespace UnityEngine
 
             ForEachActive(b => !b.m_Started, StartBehaviour);
             ForEachActive(b => b.m_Started, b => SendMessageTo(b, "Update"));
-            RunInvocations();
             RunCoroutines(false);
             ForEachActive(b => b.m_Started, b => SendMessageTo(b, "LateUpdate"));
             RunCoroutines(true);
@@ -191,47 +190,6 @@ namespace UnityEngine
         {
             aBehaviour.m_Started = true;
             SendMessageTo(aBehaviour, "Start");
-        }
-
-        private static void RunInvocations()
-        {
-            foreach (MonoBehaviour lBehaviour in s_Behaviours.ToArray())
-            {
-                if (lBehaviour == null || !lBehaviour.gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Invocation lInvocation in lBehaviour.m_Invocations.ToArray())
-                {
-                    if (lInvocation.Time > Time.time || !lBehaviour.m_Invocations.Contains(lInvocation))
-                    {
-                        continue;
-                    }
-                    if (lInvocation.Repeat > 0f)
-                    {
-                        lInvocation.Time += lInvocation.Repeat;
-                    }
-                    else
-                    {
-                        lBehaviour.m_Invocations.Remove(lInvocation);
-                    }
-                    SendMessageTo(lBehaviour, lInvocation.MethodName);
-                }
-            }
-        }
-
-        internal sealed class Invocation
-        {
-            public readonly string MethodName;
-            public float Time;
-            public readonly float Repeat;
-
-            public Invocation(string aMethodName, float aTime, float aRepeat)
-            {
-                MethodName = aMethodName;
-                Time = aTime;
-                Repeat = aRepeat;
-            }
         }
 
         #endregion
@@ -572,7 +530,6 @@ namespace UnityEngine
             if (aComponent is MonoBehaviour lBehaviour)
             {
                 Sleep(lBehaviour, true);
-                lBehaviour.CancelInvoke();
                 if (lBehaviour.m_Awoken)
                 {
                     SendMessageTo(lBehaviour, "OnDestroy");

@@ -46,6 +46,19 @@ namespace UnityEngine
 
         #region Feeding the device
 
+        /// <summary>Holds or releases a key (or Mouse0-2) from the next frame on.</summary>
+        public static void SetKey(KeyCode aKey, bool aHeld)
+        {
+            if (aHeld)
+            {
+                s_Fed.Add(aKey);
+            }
+            else
+            {
+                s_Fed.Remove(aKey);
+            }
+        }
+
         internal static void BeginFrame()
         {
             s_WasHeld.Clear();
