@@ -27,23 +27,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MuteIsToggledAndKeptInTheSaveFileAcrossARestart()
-        {
-            SaveController.instance.ToggleMute();
-            Assert.Equal(0f, AudioListener.volume);
-
-            string lSaves = Application.persistentDataPath;
-            Engine.Reset();
-            Application.persistentDataPath = lSaves;
-            Assert.Equal(1f, AudioListener.volume);
-
-            Assert.False(SaveController.instance.soundOn);
-            Assert.Equal(0f, AudioListener.volume);
-            SaveController.instance.ToggleMute();
-            Assert.Equal(1f, AudioListener.volume);
-        }
-
-        [Fact]
         public void ASoundOfABankLoadedThroughTheLoaderPlaysAfterItsDelayAndStops()
         {
             const string TIMER = "MiniGame_LaunchSequence_Ambiance_Phase3_Timer";

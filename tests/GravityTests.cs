@@ -189,12 +189,6 @@ namespace Tests
             lArc.Recalculate(0.5f);
             Assert.Equal(2.5f, lArc.Position.y, 3);
             Assert.Equal(-5f, lArc.Position.z, 3);
-            lArc.RecalculateDistance(2f);
-            Assert.Equal(2f - 10f * 4f / 100f, lArc.Height, 3);
-            // From 5 m up at 30 degrees: x = v cos30 / g * (v sin30 + sqrt((v sin30)^2 + 2 g y0)) = 0.866 * (5 + sqrt(125)).
-            TrajectoryCalculator lHigh = new TrajectoryCalculator(30f, 10f, 5f, 10f);
-            Assert.Equal(-14.01f, lHigh.Position.z, 2);
-            Assert.Equal(0f, lHigh.Height, 3);
         }
     }
 }

@@ -13,7 +13,18 @@ namespace Tests
 
         public LoggingTests()
         {
-            Application.logMessageReceived += (aCondition, aStack, aType) => m_Messages.Add(aType + ":" + aCondition);
+            Application.logMessageReceived += OnLog;
+        }
+
+        public override void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            base.Dispose();
+        }
+
+        private void OnLog(string aCondition, string aStack, LogType aType)
+        {
+            m_Messages.Add(aType + ":" + aCondition);
         }
 
         [Fact]

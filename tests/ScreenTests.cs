@@ -23,11 +23,13 @@ namespace Tests
             ScreenManager lManager = new GameObject("ScreenManager").AddComponent<UnityScreenManager>();
             RData lMenu = ScreenPrefab("Menu", typeof(UIScreen));
             List<string> lChanges = new List<string>();
-            ScreenManager.OnScreenChangeBegin += (aOld, aNew) => lChanges.Add(aOld + " > " + aNew.name);
+            System.Action<RData, RData> lOnChange = (aOld, aNew) => lChanges.Add(aOld + " > " + aNew.name);
+            ScreenManager.OnScreenChangeBegin += lOnChange;
 
             lManager.ChangeScreen(lMenu);
             GraphicRaycaster lMenuRaycaster = Object.FindObjectOfType<GraphicRaycaster>();
             UIScreen lDialog = lManager.ShowScreen(ScreenPrefab("Dialog", typeof(UIScreen)), null, lManager.GetLayerByName("Popup"));
+            ScreenManager.OnScreenChangeBegin -= lOnChange;
 
             Assert.Equal(new[] { " > Menu" }, lChanges);
             Assert.False(lMenuRaycaster.enabled);

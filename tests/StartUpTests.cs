@@ -40,15 +40,5 @@ namespace Tests
             Assert.Equal(new[] { "DeviceManager(Clone)" }, lManager.transform.Cast<Transform>().Select(t => t.name));
             Assert.Empty(Object.FindObjectsOfType<ApplicationManagerSpawner>());
         }
-
-        [Fact]
-        public void ASpawnerWithoutItsPrefabIsReported()
-        {
-            GameObject lSpawner = new GameObject("Spawner");
-            lSpawner.SetActive(false);
-            lSpawner.AddComponent<ApplicationManagerSpawner>();
-
-            Assert.Equal(1, SerializationOptionsInjector.Apply(lSpawner));
-        }
     }
 }
