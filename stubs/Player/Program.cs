@@ -41,7 +41,14 @@ namespace Player
                 Console.WriteLine("> " + lLine.Trim());
                 if (s_Commands.TryGetValue(lWords[0].ToLowerInvariant(), out Action<string[]> lCommand))
                 {
-                    lCommand(lWords.Skip(1).ToArray());
+                    try
+                    {
+                        lCommand(lWords.Skip(1).ToArray());
+                    }
+                    catch (FormatException)
+                    {
+                        Console.WriteLine("'" + lWords[0] + "' takes numbers, e.g. 'wait 2' or 'look 30 -10'.");
+                    }
                     Run(FRAME);
                 }
                 else
