@@ -140,6 +140,77 @@ namespace Tests
             Assert.True(GenericInformationPanel.IsDimissedForever(lHelp.Key));
         }
 
+        /// <summary>A scene with the panel and a scene help that shows itself the first time (the landing's tutorial).</summary>
+        private static void HelpScene()
+        {
+            Viewer lViewer = Rigs.Shell(out PlateAdapter _);
+            GameObject lRoot = new GameObject("Panel");
+            lRoot.SetActive(false);
+            Rigs.Panel(lRoot, lViewer);
+            SceneHelpSource lHelp = lRoot.AddComponent<SceneHelpSource>();
+            FirstTimeHelp lFirstTime = Engine.GetField<FirstTimeHelp>(lHelp, "firstTimeHelp");
+            Engine.SetField(lFirstTime, "ShowFirstTime", true);
+            Engine.SetField(lFirstTime, "PlayerPrefKey", FirstTimeHelp.FirstTimeHelpKey.LandingTutorial);
+            InformationPanelData lData = Engine.GetField<InformationPanelData>(lHelp, "panelData");
+            Engine.SetField(Engine.GetField<LocalizableString>(lData, "title"), "id", "PANEL_HELP_TITLE");
+            Engine.SetField(lData, "canBeDismissedForever", true);
+            lRoot.SetActive(true);
+        }
+
+        private static bool VisitShowsHelp()
+        {
+            Application.LoadLevel("Landing");
+            Engine.Run(0.6f);
+            return Object.FindObjectOfType<GenericInformationPanel>().IsShown;
+        }
+
+        [Fact]
+        public void FirstTimeHelpShowsOnEachVisitUntilDismissedForeverAndTheResetterBringsItBack()
+        {
+            Engine.RegisterScene("Landing", HelpScene);
+            Assert.True(VisitShowsHelp());
+            Object.FindObjectOfType<Toggle>().isOn = true; // don't show again
+            Rigs.Trigger();
+            Assert.False(Object.FindObjectOfType<GenericInformationPanel>().IsShown);
+
+            Assert.False(VisitShowsHelp());
+            new GameObject("Settings").AddComponent<TutorialsResetter>().ResetTutorials();
+            Assert.True(VisitShowsHelp());
+        }
+
+        [Fact]
+        public void TheArrowPointsAtATargetOutOfViewAndFadesOutOnceTheTargetIsInView()
+        {
+            Viewer lViewer = Rigs.Shell(out PlateAdapter _);
+            GameObject lUi = Rigs.Child(lViewer.gameObject, "Arrow");
+            lUi.SetActive(false);
+            lUi.transform.localPosition = new Vector3(0f, 0f, 1f);
+            MinigameAlignment.AlignmentArrow lArrow = lUi.AddComponent<MinigameAlignment.AlignmentArrow>();
+            ImageFader[] lHalves = { Rigs.Add<ImageFader>(lUi, "Left"), Rigs.Add<ImageFader>(lUi, "Right") };
+            foreach (ImageFader lHalf in lHalves)
+            {
+                Engine.SetField(lHalf, "image", lHalf.gameObject.AddComponent<Image>());
+            }
+            Engine.SetField(lArrow, "leftFader", lHalves[0]);
+            Engine.SetField(lArrow, "rightFader", lHalves[1]);
+            GameObject lLander = new GameObject("Lander");
+            MinigameAlignment.ExteriorModule lModule = lLander.AddComponent<MinigameAlignment.ExteriorModule>();
+            Engine.SetField(lModule, "animations", lLander.AddComponent<MinigameAlignment.ExteriorModuleAnimations>());
+            Engine.SetField(lModule, "parts", new List<MinigameAlignment.ExteriorModulePart>());
+            Engine.SetField(lModule, "arrowFollowTarget", Rigs.Child(lLander, "ArrowPoint"));
+            lLander.transform.position = new Vector3(-10f, 10f, 0f); // up and to the left
+            lUi.SetActive(true);
+
+            lArrow.AddTarget(lModule);
+            Engine.Run(0.6f);
+            Assert.Equal(new[] { 1f, 1f }, new[] { lHalves[0].GetFloat(), lHalves[1].GetFloat() });
+            Assert.Equal(135f, lHalves[0].transform.localRotation.eulerAngles.z, 2);
+
+            Rigs.Look(-90f, 45f);
+            Engine.Run(0.6f);
+            Assert.Equal(new[] { 0f, 0f }, new[] { lHalves[0].GetFloat(), lHalves[1].GetFloat() });
+        }
+
         [Fact]
         public void FadesReachTheirValuesAndCallBack()
         {

@@ -112,6 +112,21 @@ namespace Tests
             Assert.Equal(1.99, Upsight.Records.Last(r => r.call == "recordMonetizationEvent").args["totalPrice"]);
         }
 
+        [Fact]
+        public void EachScreenArrivalIsReportedByItsNameAndTheStoreAlsoAsABrowse()
+        {
+            MenuManager lMenu = Menu2DScene.Compose();
+            Engine.Step();
+            lMenu.onStartBtn();
+            Engine.Run(1.5f);
+            GameObject.Find("10.StoreScreen").SendMessage("slideIn");
+            Engine.Run(1.5f);
+
+            Assert.Equal(new[] { "screen_arrive.unlockscreen", "purchase.browse_store", "screen_arrive.storescreen" },
+                Upsight.Records.Where(r => r.call == "recordCustomEvent").Select(r => (string)r.args["eventName"]));
+            Assert.All(Upsight.Records.Where(r => r.call == "recordCustomEvent"), r => Assert.Null(r.args["properties"]));
+        }
+
         private static TouchCodeReader Reader(out Button aUnlockButton)
         {
             new GameObject("SoundsPool").AddComponent<SoundsPool>();
