@@ -8,19 +8,6 @@ namespace Tests
 {
     public class AudioTests : EngineTest
     {
-        private static T Compose<T>(string aName, params (string, object)[] aFields) where T : Component
-        {
-            GameObject lObject = new GameObject(aName);
-            lObject.SetActive(false);
-            T lComponent = lObject.AddComponent<T>();
-            foreach ((string lField, object lValue) in aFields)
-            {
-                Engine.SetField(lComponent, lField, lValue);
-            }
-            lObject.SetActive(true);
-            return lComponent;
-        }
-
         private static AudioSource Source(string aClip)
         {
             return AudioManager.Instance.GetComponents<AudioSource>().Single(s => s.clip != null && s.clip.name == aClip);
@@ -52,7 +39,7 @@ namespace Tests
         [Fact]
         public void AmbienceMusicPlaysItsSceneMusicWhichFadesOutOnStop()
         {
-            Compose<AmbienceMusic>("Ambience", ("m_SoundBank", SoundBank.Music),
+            Rigs.Compose<AmbienceMusic>("Ambience", ("m_SoundBank", SoundBank.Music),
                 ("m_AmbianceMusic", EMusicAmbiance.General_SolarSystem_Music));
             Engine.Run(0.1f);
             AudioSource lMusic = Source("General_SolarSystem_Music");
@@ -72,7 +59,7 @@ namespace Tests
             GameObject lPrefab = Engine.CreatePrefab("SoundsPool");
             lPrefab.AddComponent<SoundsPool>();
             Engine.RegisterResource("SoundsPool", lPrefab);
-            Compose<MenuButtonClick>("Button").GetComponent<Button>().onClick.Invoke();
+            Rigs.Compose<MenuButtonClick>("Button").GetComponent<Button>().onClick.Invoke();
 
             AudioSource lPlaying = SoundsPool.instance.GetComponents<AudioSource>().Single(s => s.isPlaying);
             Assert.StartsWith("confirm - button clicked_0", lPlaying.clip.name);
@@ -84,11 +71,11 @@ namespace Tests
         {
             LocalizableString lString = new LocalizableString();
             Engine.SetField(lString, "id", "SEQUENCE_TOOLTIP_PHASE1_SUCCESS");
-            GameObject lLabel = Compose<Text>("Label").gameObject;
+            GameObject lLabel = Rigs.Compose<Text>("Label").gameObject;
             lLabel.SetActive(false);
             Engine.SetField(lLabel.AddComponent<LocalizedText>(), "localizableString", lString);
             lLabel.SetActive(true);
-            Text lVersion = Compose<DisplayAppVersion>("Version").GetComponent<Text>();
+            Text lVersion = Rigs.Compose<DisplayAppVersion>("Version").GetComponent<Text>();
             Engine.Step();
 
             Assert.Equal("Engines started!", lLabel.GetComponent<Text>().text);

@@ -41,6 +41,20 @@ namespace Tests
             return lUi;
         }
 
+        /// <summary>An object with one component, its fields set before it wakes.</summary>
+        public static T Compose<T>(string aName, params (string, object)[] aFields) where T : Component
+        {
+            GameObject lObject = new GameObject(aName);
+            lObject.SetActive(false);
+            T lComponent = lObject.AddComponent<T>();
+            foreach ((string lField, object lValue) in aFields)
+            {
+                Engine.SetField(lComponent, lField, lValue);
+            }
+            lObject.SetActive(true);
+            return lComponent;
+        }
+
         /// <summary>The VR rig (head, gaze, viewer) and its plate (floor plate, 6 buttons), as a scene holds them.</summary>
         public static Viewer Shell(out PlateAdapter aPlate)
         {

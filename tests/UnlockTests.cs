@@ -37,19 +37,6 @@ namespace Tests
             Application.persistentDataPath = lSaves;
         }
 
-        private static T Compose<T>(string aName, params (string, object)[] aFields) where T : Component
-        {
-            GameObject lObject = new GameObject(aName);
-            lObject.SetActive(false);
-            T lComponent = lObject.AddComponent<T>();
-            foreach ((string lField, object lValue) in aFields)
-            {
-                Engine.SetField(lComponent, lField, lValue);
-            }
-            lObject.SetActive(true);
-            return lComponent;
-        }
-
         [Fact]
         public void UnlocksAndSoundAreReadBackAndATemporaryUnlockIsRevertedByANewBundleVersion()
         {
@@ -83,7 +70,7 @@ namespace Tests
             MenuManager lMenu = Menu2DScene.Compose();
             Button lBuy = GameObject.Find("BuyContent").GetComponent<Button>();
             lBuy.gameObject.AddComponent<ButtonIapPurchaseState>();
-            Compose<IAP_Manager>("IAP_Manager", ("menuManager", lMenu.gameObject), ("buyContentButton", lBuy.gameObject),
+            Rigs.Compose<IAP_Manager>("IAP_Manager", ("menuManager", lMenu.gameObject), ("buyContentButton", lBuy.gameObject),
                 ("storeButton", GameObject.Find("StoreBtn")), ("productID", "content_pack"));
             Engine.Run(0.1f);
             Assert.True(MelteviaBillingManager.isInited);
@@ -131,10 +118,10 @@ namespace Tests
         {
             new GameObject("SoundsPool").AddComponent<SoundsPool>();
             new GameObject(TouchCodeDevice.ResponderName).AddComponent<TouchDecode>();
-            aUnlockButton = Compose<Button>("TouchCodeBtn");
-            TouchCodeReader lReader = Compose<TouchCodeReader>("TouchCodeReader",
+            aUnlockButton = Rigs.Compose<Button>("TouchCodeBtn");
+            TouchCodeReader lReader = Rigs.Compose<TouchCodeReader>("TouchCodeReader",
                 ("dataset", Resources.Load<TouchCodeDataSet>("TouchCodeDataSet")),
-                ("outputText", Compose<Text>("Instructions")), ("touchCodeBtn", aUnlockButton.gameObject));
+                ("outputText", Rigs.Compose<Text>("Instructions")), ("touchCodeBtn", aUnlockButton.gameObject));
             Engine.Step();
             lReader.EnableTouchCode();
             return lReader;
@@ -182,7 +169,7 @@ namespace Tests
         {
             Random.InitState(7);
             TouchCodeReader lReader = Reader(out Button lUnlock);
-            Button lToggle = Compose<Button>("ToggleLogic");
+            Button lToggle = Rigs.Compose<Button>("ToggleLogic");
             Text lLabel = new GameObject("Label").AddComponent<Text>();
             lLabel.text = "Alternative logic";
             lLabel.transform.SetParent(lToggle.transform);
