@@ -15,7 +15,7 @@ namespace Tests
     {
         public static MenuManager Compose()
         {
-            MenuManager lMenu = Build(new GameObject("MenuManager"), g =>
+            MenuManager lMenu = Player.Scenes.Compose(new GameObject("MenuManager"), g =>
             {
                 g.AddComponent<SaveController>();
                 g.AddComponent<CardboardTriggerHandler>();
@@ -36,31 +36,31 @@ namespace Tests
             lSound.defaultText = "SOUND_ON";
             lSound.toggleText = "SOUND_OFF";
             lMenu.soundBtn = lSound;
-            Build(new GameObject("12.RemoveScreen"), g =>
+            Player.Scenes.Compose(new GameObject("12.RemoveScreen"), g =>
             {
                 g.AddComponent<Canvas>();
                 RemoveScreen lRemove = g.AddComponent<RemoveScreen>();
                 lRemove.me = g.AddComponent<CanvasGroup>();
-                lRemove.group = Child<CanvasGroup>(g, "Content");
-                lRemove.black = Child<Image>(g, "Black");
+                lRemove.group = Player.Scenes.Child<CanvasGroup>(g, "Content");
+                lRemove.black = Player.Scenes.Child<Image>(g, "Black");
             });
-            lMenu.rotateScreen = Build(new GameObject("RotateScreen"), g =>
+            lMenu.rotateScreen = Player.Scenes.Compose(new GameObject("RotateScreen"), g =>
             {
                 g.AddComponent<Canvas>();
                 RotateScreen lRotate = g.AddComponent<RotateScreen>();
                 lRotate.group = g.AddComponent<CanvasGroup>();
-                lRotate.eyeLeft = Child<CanvasGroup>(g, "SpinnerLeft");
-                lRotate.eyeRight = Child<CanvasGroup>(g, "SpinnerRight");
-                lRotate.blackBg = Child<Image>(g, "Black");
-                lRotate.dividerLine = Child<Image>(g, "Divider");
-                lRotate.animLeft = Child<CanvasGroup>(g, "AnimLeft");
-                lRotate.animRight = Child<CanvasGroup>(g, "AnimRight");
-                Child<LeverAnim>(lRotate.animLeft.gameObject, "Lever").gameObject.AddComponent<RectTransform>();
-                Child<LeverAnim>(lRotate.animRight.gameObject, "Lever").gameObject.AddComponent<RectTransform>();
-                lRotate.text1 = Child<Text>(g, "Text1");
-                lRotate.text2 = Child<Text>(g, "Text2");
+                lRotate.eyeLeft = Player.Scenes.Child<CanvasGroup>(g, "SpinnerLeft");
+                lRotate.eyeRight = Player.Scenes.Child<CanvasGroup>(g, "SpinnerRight");
+                lRotate.blackBg = Player.Scenes.Child<Image>(g, "Black");
+                lRotate.dividerLine = Player.Scenes.Child<Image>(g, "Divider");
+                lRotate.animLeft = Player.Scenes.Child<CanvasGroup>(g, "AnimLeft");
+                lRotate.animRight = Player.Scenes.Child<CanvasGroup>(g, "AnimRight");
+                Player.Scenes.Child<LeverAnim>(lRotate.animLeft.gameObject, "Lever").gameObject.AddComponent<RectTransform>();
+                Player.Scenes.Child<LeverAnim>(lRotate.animRight.gameObject, "Lever").gameObject.AddComponent<RectTransform>();
+                lRotate.text1 = Player.Scenes.Child<Text>(g, "Text1");
+                lRotate.text2 = Player.Scenes.Child<Text>(g, "Text2");
             });
-            Build(new GameObject("SwipeDetector"), g =>
+            Player.Scenes.Compose(new GameObject("SwipeDetector"), g =>
             {
                 g.AddComponent<Text>();
                 g.AddComponent<Swiper>();
@@ -70,7 +70,7 @@ namespace Tests
 
         private static MenuScreen Screen(string aName, TweenDirection aDirection, bool aActive, params string[] aButtons)
         {
-            return Build(new GameObject(aName), g =>
+            return Player.Scenes.Compose(new GameObject(aName), g =>
             {
                 g.AddComponent<Canvas>();
                 g.AddComponent<CanvasGroup>();
@@ -79,27 +79,12 @@ namespace Tests
                 lScreen.tweenDirection = aDirection;
                 for (int i = 0; i < aButtons.Length; i++)
                 {
-                    Button lButton = Child<Button>(g, aButtons[i]);
+                    Button lButton = Player.Scenes.Child<Button>(g, aButtons[i]);
                     lButton.transform.localPosition = new Vector3(0f, 300f * i, 0f);
-                    Child<Text>(lButton.gameObject, "Label").gameObject.AddComponent<VMTextFieldLocalizer>();
+                    Player.Scenes.Child<Text>(lButton.gameObject, "Label").gameObject.AddComponent<VMTextFieldLocalizer>();
                     lButton.gameObject.AddComponent<MenuButton>();
                 }
             }).GetComponent<MenuScreen>();
-        }
-
-        private static GameObject Build(GameObject aRoot, System.Action<GameObject> aBuild)
-        {
-            aRoot.SetActive(false);
-            aBuild(aRoot);
-            aRoot.SetActive(true);
-            return aRoot;
-        }
-
-        private static T Child<T>(GameObject aParent, string aName) where T : Component
-        {
-            GameObject lChild = new GameObject(aName);
-            lChild.transform.SetParent(aParent.transform, false);
-            return lChild.AddComponent<T>();
         }
     }
 

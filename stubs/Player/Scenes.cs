@@ -88,7 +88,7 @@ namespace Player
         }
 
         /// <summary>Builds an object inactive, fills its injected fields, then activates it, as a scene load does.</summary>
-        private static GameObject Compose(GameObject aRoot, System.Action<GameObject> aBuild)
+        public static GameObject Compose(GameObject aRoot, System.Action<GameObject> aBuild)
         {
             aRoot.SetActive(false);
             aBuild(aRoot);
@@ -97,7 +97,7 @@ namespace Player
             return aRoot;
         }
 
-        private static T Child<T>(GameObject aParent, string aName) where T : Component
+        public static T Child<T>(GameObject aParent, string aName) where T : Component
         {
             GameObject lChild = new GameObject(aName);
             lChild.transform.SetParent(aParent.transform, false);
