@@ -14,7 +14,7 @@ namespace Tests
         [Fact]
         public void TheMenusTriggerInLandscapeLoadsTheChosenSceneBehindTheLoadingScreen()
         {
-            Application.LoadLevel("MainMenu");
+            Application.LoadLevel("MenuV2");
             Engine.Step();
             Object.FindObjectOfType<MainMenu>().OnMuseumClicked();
             Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
@@ -25,7 +25,7 @@ namespace Tests
             Cardboard.SDK.PressTrigger();
             Engine.Run(1f);
             Assert.NotNull(Object.FindObjectOfType<Loading>());
-            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.Equal("MenuV2", Application.loadedLevelName);
             Engine.Run(5f);
 
             Assert.Equal("Museum", Application.loadedLevelName);
@@ -51,9 +51,31 @@ namespace Tests
             Engine.Run(6f);
             NavigationManager.Instance.GoHome();
             Engine.Run(6f);
-            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.Equal("MenuV2", Application.loadedLevelName);
             Assert.True(DeviceManager.Instance.IsPortrait);
             Assert.False(NavigationManager.Instance.CanGoBack);
+        }
+
+        [Fact]
+        public void HomeOnThePlateInDemoModeLoadsTheMainMenu()
+        {
+            Application.LoadLevel("Museum");
+            Engine.Step();
+            Rigs.Shell(out Plate.PlateAdapter lPlate);
+            Engine.Step();
+            DemoManager.IsInDemo = true;
+            try
+            {
+                Rigs.Press(lPlate, Plate.ButtonType.Home);
+                Engine.Run(6f);
+            }
+            finally
+            {
+                DemoManager.IsInDemo = false;
+            }
+
+            Assert.Equal("MenuV2", Application.loadedLevelName);
+            Assert.NotNull(Object.FindObjectOfType<MainMenu>());
         }
     }
 }

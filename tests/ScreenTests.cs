@@ -45,14 +45,10 @@ namespace Tests
         [Fact]
         public void PopupsShowByPriorityThenInTheOrderQueued()
         {
-            new GameObject("ScreenManager").AddComponent<UnityScreenManager>();
-            PopupManager lPopups = new GameObject("PopupManager").AddComponent<PopupManager>();
-            GameObject lPrefab = Engine.CreatePrefab("Popup");
-            PopupScreen lScreen = lPrefab.AddComponent<PopupScreen>();
-            lScreen.m_Title = lPrefab.AddComponent<UILabel>();
-            lScreen.m_ButtonList = new List<UIButton>();
-            Engine.RegisterResource("Screens/Popup", lPrefab);
-            lPopups.m_PopupPrefab = new RData("Screens", "Popup", typeof(GameObject));
+            Player.Scenes.Register();
+            Application.LoadLevel("MenuV2");
+            Engine.Step();
+            PopupManager lPopups = PopupManager.Instance;
             List<string> lShown = new List<string>();
             lPopups.PopupChanged += aPopup => lShown.Add(aPopup == null ? "none" : aPopup.Title);
 
@@ -77,7 +73,7 @@ namespace Tests
             Application.LoadLevel(0);
             Engine.Run(Player.Scenes.SPLASH_VIDEO_LENGTH + 0.5f);
 
-            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.Equal("MenuV2", Application.loadedLevelName);
             Canvas lCurtain = Object.FindObjectOfType<SplashCurtain>().GetComponent<Canvas>();
             Assert.True(lCurtain.enabled);
             Assert.Null(Object.FindObjectOfType<SplashManager>());
@@ -110,7 +106,7 @@ namespace Tests
                 lRig.SetActive(true);
             });
 
-            Application.LoadLevel("MainMenu");
+            Application.LoadLevel("MenuV2");
             Engine.Step();
             Assert.True(DeviceManager.Instance.IsPortrait);
             Application.LoadLevel("Themed");

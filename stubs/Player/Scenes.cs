@@ -18,7 +18,7 @@ namespace Player
         {
             s_ManagerPrefab = null;
             Engine.RegisterScene("Splash", ComposeSplash);
-            Engine.RegisterScene("MainMenu", ComposeMainMenu);
+            Engine.RegisterScene("MenuV2", ComposeMainMenu);
             foreach (EScene lScene in System.Enum.GetValues(typeof(EScene)))
             {
                 Engine.RegisterScene(lScene.ToString(), Spawner);
