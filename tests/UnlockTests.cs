@@ -100,6 +100,32 @@ namespace Tests
         }
 
         [Fact]
+        public void OnlyAPurchaseTheIosStoreCompletesUnlocksTheContentAndIsSaved()
+        {
+            EasyStoreKit.AddStoreProduct(new StoreKitProduct { identifier = "content_pack", localPrice = "1.99" });
+            Menu2DScene.Compose();
+            Player.Scenes.Child<Button>(GameObject.Find("StoreBackBtn"), "StoreBackBtnBtn");
+            MenuButton lBuy = GameObject.Find("BuyContent").GetComponent<MenuButton>();
+            Rigs.Compose<MelteviaPurchaseManager>("MelteviaPurchaseManager",
+                ("productIdentifiers", new[] { "content_pack" }), ("buyContentButton", lBuy));
+            Engine.Run(0.1f);
+            Assert.False(Save.contentUnlocked);
+
+            Assert.True(EasyStoreKit.BuyProductWithIdentifier("content_pack", 1));
+            EasyStoreKit.CancelPendingPurchase();
+            Engine.Step();
+            Assert.False(Save.contentUnlocked);
+            Assert.True(lBuy.GetComponent<Button>().interactable);
+
+            EasyStoreKit.BuyProductWithIdentifier("content_pack", 1);
+            EasyStoreKit.CompletePendingPurchase();
+            Engine.Run(0.1f);
+            Assert.False(lBuy.GetComponent<Button>().interactable);
+            Restart();
+            Assert.True(Save.contentUnlocked && Save.iapPurchased);
+        }
+
+        [Fact]
         public void EachScreenArrivalIsReportedByItsNameAndTheStoreAlsoAsABrowse()
         {
             MenuManager lMenu = Menu2DScene.Compose();

@@ -25,6 +25,15 @@ public class MelteviaPurchaseManager : MonoBehaviour
 
     public virtual void Start()
     {
+        EasyStoreKit.productsLoadedEvent += this.ProductsLoaded;
+        EasyStoreKit.transactionPurchasedEvent += this.TransactionPurchased;
+        EasyStoreKit.transactionFailedEvent += this.TransactionFailed;
+        EasyStoreKit.transactionRestoredEvent += this.TransactionRestored;
+        EasyStoreKit.transactionCancelledEvent += this.TransactionCancelled;
+        EasyStoreKit.restoreCompletedEvent += this.RestoreCompleted;
+        EasyStoreKit.restoreFailedEvent += this.RestoreFailed;
+        EasyStoreKit.AssignIdentifiers(this.productIdentifiers);
+        EasyStoreKit.LoadProducts();
     }
 
     public virtual void Update()
