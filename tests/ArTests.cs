@@ -79,7 +79,6 @@ namespace Tests
             Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.focusMode);
             Assert.Same(lMask, lMaskOut.GetComponent<Renderer>().sharedMaterial);
 
-            lTrackable.FeedStatus(TrackableBehaviour.Status.UNKNOWN);
             Assert.False(Shown(lOverlay));
             lTrackable.FeedStatus(TrackableBehaviour.Status.DETECTED);
             lTrackable.FeedStatus(TrackableBehaviour.Status.EXTENDED_TRACKED);

@@ -115,6 +115,7 @@ namespace Tests
             TogglableHelpSource lHelp = lRoot.AddComponent<TogglableHelpSource>();
             ModelSelection lSelection = Rigs.Add<ModelSelection>(lRoot, "Selection");
             ModelExamination lExamination = Rigs.Add<ModelExamination>(lRoot, "Examination");
+            GenericInformationPanel lPanel = Rigs.Panel(Rigs.Child(lRoot, "InformationPanel"), lViewer);
             m_Models = new ExaminableModel[3];
             m_Items = new SelectionItem[3];
             for (int i = 0; i < 3; i++)
@@ -126,7 +127,8 @@ namespace Tests
                 lSocket.transform.localPosition = new Vector3(0f, 0f, -5f);
                 Set(m_Models[i].GetComponent<ExaminableObject>(), "rotator", Rigs.Child(m_Models[i].gameObject, "Rotator").transform,
                     "socket", lSocket.transform, "delta", m_Models[i].gameObject.AddComponent<HeadRotationDelta>());
-                Set(m_Models[i], "startViewTarget", m_Models[i].transform, "settings", lSettings, "modelType", (ArModelType)i);
+                Set(m_Models[i], "startViewTarget", m_Models[i].transform, "settings", lSettings, "modelType", (ArModelType)i,
+                    "infoPanel", lPanel);
                 m_Items[i] = Place<SelectionItem>(lSelection.gameObject, lName, Vector3.zero);
                 Set(m_Items[i], "model", m_Models[i], "modelExamination", lExamination, "museum", lMuseum,
                     "text", Rigs.Add<Text>(m_Items[i].gameObject, "Label"), "settings", lSettings);
@@ -185,6 +187,24 @@ namespace Tests
             Rigs.Press(m_Plate, ButtonType.Minigame);
             Engine.Run(6f);
             Assert.Equal("MinigameAlignment", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void TheInformationButtonThenATriggerAtTheExaminedModelOpensItsPanel()
+        {
+            ComposeMuseum();
+            Rigs.Trigger();
+            Engine.Run(1f);
+
+            Rigs.Press(m_Plate, ButtonType.Information);
+            Rigs.Trigger();
+            Engine.Run(1f);
+
+            GenericInformationPanel lPanel = Object.FindObjectOfType<GenericInformationPanel>();
+            Assert.True(lPanel.IsShown);
+            Assert.Equal("Apollo command module", lPanel.transform.Find("Canvas/Title").GetComponent<Text>().text);
+            Assert.Equal("The capsule that carried three astronauts to the Moon and back.",
+                lPanel.transform.Find("Canvas/Content").GetComponent<Text>().text);
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Tests
             CrosshairAdapter lAdapter = aRoot.AddComponent<CrosshairAdapter>();
             CrosshairUi lUi = Add<CrosshairUi>(aRoot, "Reticle");
             Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
-            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
+            Engine.SetField(lUi, "animator", ReticleAnimator(lUi.gameObject));
             Engine.SetField(lAdapter, "crosshairUi", new List<CrosshairUi> { lUi });
             Engine.SetField(lAdapter, "palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes"));
             Engine.SetField(lAdapter, "viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>
@@ -39,6 +39,14 @@ namespace Tests
                 new ViewerInteractionCrosshairType { InteractionType = ViewerInteractionType.Information, CrosshairType = CrosshairType.Eye }
             });
             return lUi;
+        }
+
+        /// <summary>The reticle's Animator, with the controller whose change clip swaps the sprite.</summary>
+        public static Animator ReticleAnimator(GameObject aReticle)
+        {
+            Animator lAnimator = aReticle.AddComponent<Animator>();
+            lAnimator.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Crosshair/ReticleController");
+            return lAnimator;
         }
 
         /// <summary>An object with one component, its fields set before it wakes.</summary>
@@ -80,6 +88,9 @@ namespace Tests
             {
                 AlphaButton lButton = Add<AlphaButton>(lPlate, "Button" + i);
                 lButton.targetGraphic = lButton.GetComponent<Image>();
+                int lIndex = i;
+                PlateAdapter lAdapter = aPlate;
+                lButton.onClick.AddListener(() => lAdapter.OnButtonPressed(lIndex));
                 PlateButton lPlateButton = new PlateButton { Icon = Add<Image>(lButton.gameObject, "Icon") };
                 Engine.SetField(lPlateButton, "button", lButton);
                 lButtons.Add(lPlateButton);

@@ -80,7 +80,7 @@ namespace Tests
             m_Transition = On<SequenceTransition>(lRoot, ("m_FadeSpeed", 2f), ("m_Image", Rigs.Add<RawImage>(lRoot, "Fade")));
             CrosshairUi lUi = Rigs.Add<CrosshairUi>(lRoot, "Reticle");
             Engine.SetField(lUi.GetComponent<ImageFader>(), "image", lUi.gameObject.AddComponent<Image>());
-            Engine.SetField(lUi, "animator", lUi.gameObject.AddComponent<Animator>());
+            Engine.SetField(lUi, "animator", Rigs.ReticleAnimator(lUi.gameObject));
             CrosshairAdapter lReticle = On<CrosshairAdapter>(lRoot, ("crosshairUi", new List<CrosshairUi> { lUi }),
                 ("palettes", Resources.Load<CrosshairPalettes>("Crosshair/Palettes")), ("useCrosshairVisibilityInterface", false),
                 ("viewerCrosshairTypes", new List<ViewerInteractionCrosshairType>()));

@@ -38,29 +38,22 @@ namespace Tests
             CrosshairUi lUi = Rigs.Crosshair(lRoot);
             lRoot.SetActive(true);
             Image lImage = lUi.GetComponent<Image>();
-            Animator lAnimator = lUi.GetComponent<Animator>();
 
             Engine.Run(0.6f);
             Assert.Equal("Crosshair", lImage.sprite.name);
             Assert.Equal(1f, lImage.color.a);
 
             lViewer.InteractionType = ViewerInteractionType.Information;
-            Engine.Step();
-            Assert.True(lAnimator.GetBool("Change"));
-            lUi.ChangeSprite(); // the change clip's animation events
-            lUi.OnAnimationFinished();
+            Engine.Run(0.1f);
+            Assert.Equal("Crosshair", lImage.sprite.name); // the change clip swaps it midway
+            Engine.Run(0.3f);
             Assert.Equal("Eye", lImage.sprite.name);
 
             lViewer.InteractionType = ViewerInteractionType.Viewing; // no type of its own: Eye stays
             lFeedback.Pending = new TemporaryCrosshair { CrosshairType = CrosshairType.PositiveFeedback, Time = 1f };
-            Engine.Step();
-            lUi.ChangeSprite();
-            lUi.OnAnimationFinished();
+            Engine.Run(0.4f);
             Assert.Equal("PositiveFeedback", lImage.sprite.name);
-            lAnimator.ResetTrigger("Change");
-            Engine.Run(1.1f);
-            Assert.True(lAnimator.GetBool("Change"));
-            lUi.ChangeSprite();
+            Engine.Run(1.2f);
             Assert.Equal("Eye", lImage.sprite.name);
         }
 
@@ -138,6 +131,35 @@ namespace Tests
             Assert.False(lPanel.IsShown);
             Assert.False(lCanvas.gameObject.activeSelf);
             Assert.True(GenericInformationPanel.IsDimissedForever(lHelp.Key));
+        }
+
+        [Fact]
+        public void HelpPressedOnThePlateByGazeAndTriggerStaysOpen()
+        {
+            Viewer lViewer = Rigs.Shell(out PlateAdapter lPlate);
+            GameObject lRoot = new GameObject("Panel");
+            lRoot.SetActive(false);
+            GenericInformationPanel lPanel = Rigs.Panel(lRoot, lViewer);
+            InformationPanelData lData = Engine.GetField<InformationPanelData>(lRoot.AddComponent<SceneHelpSource>(), "panelData");
+            Engine.SetField(Engine.GetField<LocalizableString>(lData, "title"), "id", "PANEL_HELP_TITLE");
+            lRoot.SetActive(true);
+            lPlate.gameObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            lPlate.gameObject.AddComponent<GraphicRaycaster>();
+            lPlate.transform.position = new Vector3(0f, -1f, 1f);
+            lPlate.transform.localScale = Vector3.one * 0.002f;
+            for (int i = 0; i < PlateUi.QtyButtonPerPage; i++)
+            {
+                lPlate.transform.Find("Button" + i).localPosition = new Vector3((i - 2.5f) * 120f, 150f, 0f);
+            }
+            Engine.Step();
+
+            Vector3 lToHelp = lPlate.transform.Find("Button1").position - lViewer.transform.position;
+            Rigs.Look(Mathf.Atan2(lToHelp.x, lToHelp.z) * Mathf.Rad2Deg,
+                Mathf.Atan2(lToHelp.y, new Vector2(lToHelp.x, lToHelp.z).magnitude) * Mathf.Rad2Deg);
+            Rigs.Trigger();
+            Engine.Run(0.6f);
+
+            Assert.True(lPanel.IsShown);
         }
 
         /// <summary>A scene with the panel and a scene help that shows itself the first time (the landing's tutorial).</summary>

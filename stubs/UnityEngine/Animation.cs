@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's Animation, AnimationClip, AnimationState, Animator and ParticleSystem:
-// they keep what is played and set on them and time it with Time; nothing moves or is drawn.
+// Stand-in for the Unity engine's Animation, AnimationClip, AnimationState, Animator (with its controller's
+// clip events) and ParticleSystem: they keep what is played and set on them and time it with Time; nothing
+// moves or is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -111,10 +112,38 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its parameters (bools and triggers) by their hash.</summary>
+    /// <summary>An event of a clip: the message sent to the animated object, at its time in the clip.</summary>
+    [Serializable]
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    /// <summary>An Animator's controller, as a data asset: for each trigger, the events of the clip it starts.</summary>
+    public class RuntimeAnimatorController : ScriptableObject
+    {
+        [Serializable]
+        public class TriggeredClip
+        {
+            public string trigger;
+            public List<AnimationEvent> events;
+        }
+
+        public List<TriggeredClip> clips;
+    }
+
+    /// <summary>
+    /// Keeps its parameters (bools and triggers) by their hash. A trigger that starts a clip of its
+    /// controller is taken, and the clip's events are sent to its object at their times.
+    /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
+        [NonSerialized] private List<AnimationEvent> m_Pending = new List<AnimationEvent>();
+        [NonSerialized] private float m_ClipStart;
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>A stable hash of the name (FNV-1a).</summary>
         public static int StringToHash(string aName)
@@ -136,8 +165,42 @@ namespace UnityEngine
         public bool GetBool(int aId) { return m_Bools.TryGetValue(aId, out bool lValue) && lValue; }
 
         /// <summary>A trigger is a bool that stays set until reset; GetBool reads it.</summary>
-        public void SetTrigger(string aName) { SetBool(aName, true); }
+        public void SetTrigger(string aName)
+        {
+            SetBool(aName, true);
+            RuntimeAnimatorController.TriggeredClip lClip = runtimeAnimatorController?.clips?.Find(c => c.trigger == aName);
+            if (lClip != null)
+            {
+                ResetTrigger(aName);
+                if (m_Pending.Count == 0)
+                {
+                    Engine.FrameStart += PlayEvents;
+                }
+                m_Pending = new List<AnimationEvent>(lClip.events);
+                m_Pending.Sort((a, b) => a.time.CompareTo(b.time));
+                m_ClipStart = Time.time;
+            }
+        }
+
         public void ResetTrigger(string aName) { SetBool(aName, false); }
+
+        private void PlayEvents()
+        {
+            if (this != null && !isActiveAndEnabled)
+            {
+                return;
+            }
+            while (this != null && m_Pending.Count > 0 && Time.time - m_ClipStart >= m_Pending[0].time)
+            {
+                AnimationEvent lEvent = m_Pending[0];
+                m_Pending.RemoveAt(0);
+                gameObject.SendMessage(lEvent.functionName);
+            }
+            if (this == null || m_Pending.Count == 0)
+            {
+                Engine.FrameStart -= PlayEvents;
+            }
+        }
 
         /// <summary>Sets the parameters back to their defaults.</summary>
         public void Rebind()

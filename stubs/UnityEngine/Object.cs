@@ -178,6 +178,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type aType)
         {
             ScriptableObject lObject = (ScriptableObject)Activator.CreateInstance(aType, true);
+            Engine.CreateSerializedDefaults(lObject, 0);
             lObject.name = aType.Name;
             Engine.SendMessageTo(lObject, "Awake");
             Engine.SendMessageTo(lObject, "OnEnable");

@@ -1,6 +1,6 @@
 // Stand-in for the Google Cardboard SDK's GazeInputModule: the pointer is the centre of the view
 // (where the head looks); the UI object the event system's raycasters find there gets pointer
-// enter and exit, and the Cardboard trigger clicks it.
+// enter and exit, and the Cardboard trigger selects and clicks it (the selection goes with the gaze).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -28,10 +28,15 @@ public class GazeInputModule : BaseInputModule
         {
             Send(m_Gazed, ExecuteEvents.pointerExitHandler);
             Send(lGazed, ExecuteEvents.pointerEnterHandler);
+            if (eventSystem.currentSelectedGameObject == m_Gazed)
+            {
+                eventSystem.SetSelectedGameObject(null);
+            }
             m_Gazed = lGazed;
         }
         if (m_Gazed != null && Cardboard.SDK.Triggered)
         {
+            eventSystem.SetSelectedGameObject(m_Gazed);
             Send(m_Gazed, ExecuteEvents.pointerClickHandler);
         }
     }

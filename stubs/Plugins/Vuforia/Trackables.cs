@@ -1,5 +1,6 @@
 // Stand-in for the Vuforia SDK's trackables (image, marker, cylinder, multi and object targets):
-// nothing is seen; a trackable reports the tracking status the start program or a test feeds it.
+// nothing is seen; a trackable reports the tracking status the start program or a test feeds it,
+// to a handler also when it registers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -39,6 +40,7 @@ namespace Vuforia
             if (!m_Handlers.Contains(aHandler))
             {
                 m_Handlers.Add(aHandler);
+                aHandler.OnTrackableStateChanged(CurrentStatus, CurrentStatus);
             }
         }
 
