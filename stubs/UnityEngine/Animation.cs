@@ -186,11 +186,7 @@ namespace UnityEngine
 
         private void PlayEvents()
         {
-            if (this != null && !isActiveAndEnabled)
-            {
-                return;
-            }
-            while (this != null && m_Pending.Count > 0 && Time.time - m_ClipStart >= m_Pending[0].time)
+            while (this != null && isActiveAndEnabled && m_Pending.Count > 0 && Time.time - m_ClipStart >= m_Pending[0].time)
             {
                 AnimationEvent lEvent = m_Pending[0];
                 m_Pending.RemoveAt(0);
