@@ -18,7 +18,7 @@ namespace BelmeZa
                 rRetVal = true;
                 foreach (object kvp in (IEnumerable)aLogEvt.Properties)
                 {
-                    rRetVal = rRetVal && (kvp is IFixingRequired);
+                    rRetVal = rRetVal && (((DictionaryEntry)kvp).Value is IFixingRequired);
                 }
             }
             return rRetVal;
