@@ -24,7 +24,7 @@ namespace BelmeZa
         {
             m_Target = aTarget;
             m_Strength = aStrength;
-            m_Threshold = 0f;
+            m_Threshold = -1f;
             enabled = true;
         }
 
@@ -33,7 +33,7 @@ namespace BelmeZa
             float deltaTime = Time.deltaTime;
             // The stop threshold is fixed on the first frame as 1e-5 of the squared starting
             // distance, so the snap distance scales with how far the list has to travel.
-            if (System.Math.Abs(m_Threshold) < 0.0001f)
+            if (m_Threshold < 0f)
                 m_Threshold = (m_Target - m_Container.LocalPosition).sqrMagnitude * 1E-05f;
             Vector2 springedPosition = SpringLerp(m_Container.LocalPosition, m_Target, m_Strength, deltaTime);
             m_Container.TranslateTo(springedPosition);
