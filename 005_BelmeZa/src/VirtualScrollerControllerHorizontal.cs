@@ -79,7 +79,7 @@ namespace BelmeZa
 			if (m_Scrollbar == null && IsScrolling)
 				return;
 
-			float _Distance = m_Viewport.Left + m_ItemContainer.MaxLeft - m_ItemContainer.LocalPosition.x;
+			float _Distance = m_Viewport.Left - m_ItemContainer.MaxLeft - m_ItemContainer.LocalPosition.x;
 			float _MaxDistance = m_ItemContainer.MaxWidth - m_Viewport.Width;
 			// Clamped to 0..1; when the content is no wider than the viewport the divisor is zero
 			// or negative.
