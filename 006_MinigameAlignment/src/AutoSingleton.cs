@@ -24,18 +24,21 @@ public class AutoSingleton<T> : UnityBehaviour where T : Component
     {
         base.OnDestroy();
 
-        // Any destroyed instance clears the static reference, so the next GetInstance creates a
+        // The destroyed live instance clears the static reference, so the next GetInstance creates a
         // new one.
-        instance = null;
+        if (instance == this as T)
+        {
+            instance = null;
+        }
     }
 
     protected virtual void Awake()
     {
-        // A second instance destroys its own GameObject, but still overwrites the static reference
-        // below.
+        // A second instance destroys its own GameObject and leaves the static reference as it is.
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this as T;
