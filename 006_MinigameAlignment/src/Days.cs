@@ -21,11 +21,11 @@ public struct Days
     }
 
     /// <summary>
-    /// Converts to the same unit as Hours.GetAsUnityTime, dividing by 24 rather than multiplying.
+    /// Converts to the same unit as Hours.GetAsUnityTime, multiplying by 24.
     /// </summary>
     public float GetAsUnityTime()
     {
-        return days/24f;
+        return days*24f;
     }
 
     public float GetDays()
