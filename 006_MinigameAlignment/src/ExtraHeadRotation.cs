@@ -28,7 +28,7 @@ public class ExtraHeadRotation : MonoBehaviour
         // parent so the tracked head stays untouched.
         var rotationChange = referenceRotation * Quaternion.Inverse(originalRotation);
 
-        this.transform.rotation *= rotationChange;
+        this.transform.rotation = rotationChange * this.transform.rotation;
 
         SetRotation(this.transform.rotation, removeX);
 
