@@ -58,7 +58,7 @@ public class GenericInformationPanelArrow : UnityBehaviour
     {
         button.interactable = isEnabled;
 
-        button.gameObject.SetActive(isEnabled);
+        button.gameObject.SetActive(true);
         // Dimmed with the button's own disabled color so it matches the Unity button style.
         image.color = isEnabled ? Color.white : button.colors.disabledColor;
     }
