@@ -277,6 +277,21 @@ namespace Tests
         }
 
         [Fact]
+        public void EachSequenceShowsTheConfiguredNumberOfPadsUpToTheLast()
+        {
+            BelmeZa.MonoSingleton<SequenceConfig>.Instance.InputNbInEachSequence = 3;
+            Compose(true);
+            MovieLeadsTo(m_Memory);
+            for (int i = 0; i < 4; i++)
+            {
+                List<TakeoffPad> lShown = Learn();
+                Assert.Equal(3, lShown.Count);
+                Enter(lShown);
+            }
+            Assert.Equal(ModeState.FEEDBACK, m_Memory.ModeState);
+        }
+
+        [Fact]
         public void EachWrongPadCostsATryAndTheLastTryShowsTheFailPanelWhoseTriggerLeadsToTheMuseum()
         {
             Compose(true);

@@ -193,11 +193,10 @@ namespace LaunchMinigame {
         }
 
         /// <summary>
-        /// The fixed offset of 3 makes this the fourth input, so it only matches the real end when
-        /// InputNbInEachSequence is 4.
+        /// The last input of the current sequence, for example index 11 for sequence 2 with 4 inputs.
         /// </summary>
         int LastPadIdOfSequence() {
-            return m_CurrentSequenceId * MonoSingleton<SequenceConfig>.Instance.InputNbInEachSequence + 3;
+            return (m_CurrentSequenceId + 1) * MonoSingleton<SequenceConfig>.Instance.InputNbInEachSequence - 1;
         }
 
         /// <summary>
@@ -442,6 +441,7 @@ namespace LaunchMinigame {
             yield return new WaitForSeconds(MonoSingleton<MinigameConfig>.Instance.StateHelpTimer);
 
             m_InfoPanel.Hide();
+            StopCoroutine("LearnSequence");
             ChangeModeState(ModeState.LEARN_SEQUENCE);
         }
     }
