@@ -46,7 +46,7 @@ using UnityEngine;
         }
         if (constraintY)
         {
-            newRotation.y = oldRotation.y;
+            newRotation.y = oldRotation.y - offsetY;
         }
         if (constraintZ)
         {
