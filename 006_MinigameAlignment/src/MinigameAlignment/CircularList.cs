@@ -40,9 +40,9 @@ namespace MinigameAlignment
                 hasDoneCycle = true;
             }
 
-            // maxIndex records the highest filled slot index and bounds how many items
+            // maxIndex records how many slots are filled and bounds how many items
             // GetLinearList returns.
-            maxIndex = Mathf.Max(currentIndex - 1, maxIndex);
+            maxIndex = hasDoneCycle ? list.Count : Mathf.Max(currentIndex, maxIndex);
         }
 
         public T GetFirstPoint()
@@ -50,9 +50,8 @@ namespace MinigameAlignment
             if (!hasDoneCycle)
                 return list[0];
 
-            // After a wrap, the slot after currentIndex is returned. currentIndex is itself the
-            // oldest slot.
-            return list[Index(currentIndex + 1)];
+            // After a wrap, currentIndex is the oldest slot.
+            return list[Index(currentIndex)];
         }
 
         private int Index(int index)
@@ -74,15 +73,14 @@ namespace MinigameAlignment
             if (!hasDoneCycle)
                 index = 0;
 
-            // The index is advanced before reading, so the walk starts one slot after the start
-            // index.
+            // The index is advanced after reading, so the walk starts at the start index.
             for (int i = 0; i < maxIndex; i++)
             {
+                linearList.Add(list[index]);
+
                 index++;
                 if (index >= list.Count)
                     index = 0;
-
-                linearList.Add(list[index]);
             }
 
             return linearList.GetEnumerator();
