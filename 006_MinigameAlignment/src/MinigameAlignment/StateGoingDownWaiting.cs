@@ -74,19 +74,14 @@ namespace MinigameAlignment
 		{
 			gameObject.SetActive(true);
 			waitingForAutomaticState = false;
+			targetTiltLeft = null;
+			targetTiltRight = null;
 
 			// Targets and countdown are created only when the angle is off; otherwise they stay
-			// null and the perfect-angle branch has to run first.
+			// null until the angle drifts off during the update.
 			if (tiltController.IsPerfectAngle == false)
 			{
-				tooltip.SetText(instruction.LocalizedString);
-
-				targetTiltLeft = spawner.SpawnTiltLeftObjective();
-				targetTiltRight = spawner.SpawnTiltRightObjective();
-
-				timeoutToCheck = Time.time + timeoutTime;
-				SetTimeDisplay();
-				timeoutText.enabled = true;
+				SpawnTiltTargets();
 			}
 
 			interiorModuleWarningLight.SetWarningLight(tiltController.IsDangerZone);
@@ -123,6 +118,10 @@ namespace MinigameAlignment
 					StartCoroutine(WaitingToAutomaticState(minigame));
 				}
 			}
+			else if (targetTiltLeft == null)
+			{
+				SpawnTiltTargets();
+			}
 			else if (targetTiltLeft.IsDone)
 			{
 				minigame.ChangeState(tiltLeftState, false);
@@ -135,6 +134,18 @@ namespace MinigameAlignment
 			{
 				minigame.ChangeState(tiltAutomaticState, false);
 			}
+		}
+
+		private void SpawnTiltTargets()
+		{
+			tooltip.SetText(instruction.LocalizedString);
+
+			targetTiltLeft = spawner.SpawnTiltLeftObjective();
+			targetTiltRight = spawner.SpawnTiltRightObjective();
+
+			timeoutToCheck = Time.time + timeoutTime;
+			SetTimeDisplay();
+			timeoutText.enabled = true;
 		}
 
 		/// <summary>
