@@ -171,7 +171,7 @@ namespace MinigameAssembly
             }
             moduleToAdd.Root = root;
             moduleToAdd.UpdateChildrenRoot();
-            UpdateViewpoints();
+            root.UpdateViewpoints();
         }
 
         private void UpdateChildrenRoot()
