@@ -12,6 +12,7 @@ namespace MinigameGravity
         // State
         private Vector3 lastFrameEuler;
         private Vector3 deltaEuler;
+        private int lastUpdateFrame = int.MinValue;
 
         // BindRotation
         protected override float GetDelta(Axis axis)
@@ -33,10 +34,16 @@ namespace MinigameGravity
         // Handlers
         private void Update()
         {
+            // Start from the current rotation when the previous frame was not tracked
+            if (lastUpdateFrame != Time.frameCount - 1)
+            {
+                lastFrameEuler = otherObject.transform.eulerAngles;
+            }
+            lastUpdateFrame = Time.frameCount;
+
             // Calculate the delta rotation
             deltaEuler = otherObject.transform.eulerAngles - lastFrameEuler;
-            // The first frame measures against zero, so the first delta equals the object's whole
-            // rotation.
+            // The first tracked frame measures against the current rotation, so the first delta is zero.
             lastFrameEuler = otherObject.transform.eulerAngles;
 
             // Normalize the angle to be -180 to 180
