@@ -53,8 +53,8 @@ namespace MinigameGravity
                     currentOffset = Random.insideUnitSphere;
 
                     // Amplitude falls from full to zero, e.g. shakeExp 2 at half time gives 0.75
-                    // of the amplitude. A zero duration divides by zero.
-                    float factor = (1 - Mathf.Pow(time/actualDuration, shakeExp))*amplitude;
+                    // of the amplitude. A zero duration gives zero amplitude.
+                    float factor = (1 - Mathf.Pow(actualDuration > 0 ? time/actualDuration : 1f, shakeExp))*amplitude;
                     currentOffset *= factor;
                 }
 
