@@ -178,9 +178,9 @@ namespace MinigameGravity {
          FillTargets(); // for when we skip simulation states
          FunctionUtil.SafeInvoke(RemainingTargetCountChanged, TotalRemainingTargetCount);
 
-         // Zero live after the refill means the pool is also exhausted, since otherwise
-         // FillTargets would have added one while spawning.
-         if (liveTargets.Count == 0) {
+         // Zero total after the refill means no live targets remain and the pool is also
+         // exhausted.
+         if (TotalRemainingTargetCount == 0) {
             FunctionUtil.SafeInvoke(ObjectiveTargetHitReached);
          }
       }
