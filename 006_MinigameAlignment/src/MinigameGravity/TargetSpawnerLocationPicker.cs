@@ -47,7 +47,10 @@ namespace MinigameGravity {
          // When no unused spot passes, the whole list is restored and tried once more.
          Reset();
          location = TryPickLocation(target, cannonTransform, configuration);
-         // If the retry also fails, location is null and reading its transform throws.
+         // If the retry also fails, a random spot from the full list is used regardless of the check.
+         if (!location) {
+            location = unusedLocations[Random.Range(0, unusedLocations.Count)];
+         }
          unusedLocations.Remove(location);
          return location.transform.position;
       }
