@@ -23,6 +23,7 @@ namespace MinigameGravity
 
         public TrajectoryCalculator(float angle, float velocity, float y0, float gravity)
         {
+            this = default(TrajectoryCalculator);
             theta = angle;
             v = velocity;
             this.y0 = y0;
