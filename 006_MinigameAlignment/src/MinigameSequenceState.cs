@@ -132,7 +132,10 @@ public abstract class MinigameSequenceState : UnityBehaviour
         }
 
         ShowTooltip(string.Empty);
-		m_InfoPanel.Hide();
+		if (m_InfoPanel != null)
+		{
+			m_InfoPanel.Hide();
+		}
         MonoSingleton<MinigameSequence>.Instance.Arrow.RemoveTarget(this.Target);
     }
 
