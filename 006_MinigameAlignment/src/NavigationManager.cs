@@ -124,6 +124,7 @@ public class NavigationManager : MonoSingleton<NavigationManager> {
     public void GoHome() {
         IsNavigating = true;
         ResetHistory();
+        mIsGoingBack = true;
         DeviceManager.Instance.SetScreenToPortrait();
         ScreenManager.Instance.ChangeScreen(
             EScreenMap.Value[EScreen.MainMenu].m_Screen
