@@ -80,9 +80,9 @@ public class PopupManager : MonoSingleton<PopupManager>
     {
         if (mCurrentPopup != null)
         {
-            if (mCurrentPopup.CommandList != null)
+            if ((mCurrentPopup.CommandList != null) && mCurrentPopup.CommandList.Exists(a => a.Tag == aTag))
             {
-                // Find returns null for an unknown tag, so the tag must exist in CommandList.
+                // A tag not found in CommandList falls through to closing the popup.
                 mCurrentPopup.CommandList.Find(a => a.Tag == aTag).Command();
             }
             else
