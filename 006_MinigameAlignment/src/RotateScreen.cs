@@ -33,11 +33,12 @@ public class RotateScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only group tweens are killed, so a pending blackBg fade from hide can still disable the
+	/// Kills group and blackBg tweens, so a pending blackBg fade from hide cannot disable the
 	/// canvas after show runs.
 	/// </summary>
 	private void cancelTweens() {
 		group.DOKill();
+		blackBg.DOKill();
 	}
 
 	private void show() {
