@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>Sequence movie player</summary>
 public class SequenceMovie : UnityBehaviour {
    /// <summary>
-   /// Not required, but LateUpdate reads it without a check.
+   /// Not required; LateUpdate checks it before reading it.
    /// </summary>
    [SerializationOptions(RequireNotNull = false)]
    [SerializeField]
@@ -24,7 +24,7 @@ public class SequenceMovie : UnityBehaviour {
           MonoSingleton<MinigameSequence>.Instance.CurrentState.ModeState == ModeState.IDLE) {
          // Requires the movie to have shown at least one frame, so a trigger press before it
          // starts is ignored.
-         if (this.MoviePlayer.videoFrame > 0 && Cardboard.SDK.Triggered) {
+         if (this.MoviePlayer != null && this.MoviePlayer.videoFrame > 0 && Cardboard.SDK.Triggered) {
             m_MoviePlayer.play = false;
          }
       }
