@@ -82,7 +82,7 @@ namespace Skydome
         /// </summary>
         public void RemoveAllPoi()
         {
-            for (int i = pointsOfInterest.Count - 1; i >= 0; i--)
+            for (int i = pointsOfInterest.Count - 1; i >= 0; i = Math.Min(i, pointsOfInterest.Count) - 1)
             {
                 RemovePoi(pointsOfInterest[i].Data);
             }
