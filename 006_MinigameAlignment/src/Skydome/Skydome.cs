@@ -75,8 +75,8 @@ namespace Skydome {
          // before switching.
          Action<Fading.Fader> preFadeAction = _ => {
             currentTransition = default(Optional<SkydomeSceneState>);
-            // Passing false skips ActivateState, so the new state is not activated by this path.
-            ChangeState(newState, false);
+            // The default isInstant activates the new state while the screen is black.
+            ChangeState(newState);
          };
          
          fader.FadeInThenFadeOut(FadeValues.Instance.FadeToBlackTime, null, preFadeAction);
