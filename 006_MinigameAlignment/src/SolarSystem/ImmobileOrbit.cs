@@ -52,9 +52,9 @@ namespace SolarSystem
         // Event receiver 
         public void OnCameraMoved(Vector3 offset, Vector3 totalOffset)
         {
-            // Accumulates totalOffset, not offset, so each call adds the running total onto the
+            // Accumulates offset, the movement of this call, onto the
             // stored value.
-            this.floatingCameraOffset += totalOffset;
+            this.floatingCameraOffset += offset;
         }
 
         #endregion
