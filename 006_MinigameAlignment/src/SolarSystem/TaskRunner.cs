@@ -50,19 +50,26 @@ namespace SolarSystem
         {
             if (this.actions.Count > 0)
             {
-                // Runs in dictionary enumeration order, which is not sorted by key, so lower order
-                // numbers are not guaranteed to run first.
-                foreach(var action in this.actions)
+                // Runs in ascending key order, so lower order numbers run first.
+                var keys = new List<int>(this.actions.Keys);
+                keys.Sort();
+                var queued = new List<List<Action>>();
+                foreach (var key in keys)
                 {
-                    for (int i = 0; i < action.Value.Count; i++)
+                    queued.Add(this.actions[key]);
+                }
+
+                // All actions are dropped after one run; callers must re-add to run again.
+                this.actions.Clear();
+
+                foreach(var action in queued)
+                {
+                    for (int i = 0; i < action.Count; i++)
                     {
-                        action.Value[i].Invoke();
+                        action[i].Invoke();
                     }
                 }
             }
-
-            // All actions are dropped after one run; callers must re-add to run again.
-            this.actions.Clear();
         }
         #endregion
     }
