@@ -75,9 +75,9 @@ namespace SolarSystem
 
         public void StartOverview()
         {
-            // Observation calls StartTransition and overview does not, but isStarted stays true
-            // once set, so the first switch to overview never advances the timer.
+            // Both switches set up and start the shared timer.
             this.transitionTime.SetupTransition(this.toOverviewTransitionTime);
+            this.transitionTime.StartTransition();
            
             this.previousViewMode = this.currentViewMode;
             this.currentViewMode = this.overviewViewMode;
@@ -98,8 +98,7 @@ namespace SolarSystem
         }
 
         /// <summary>
-        /// Overview entered before any observation leaves time at 0, so this stays false unless the
-        /// total time is 0 or less.
+        /// True once the time of the current transition has elapsed.
         /// </summary>
         public bool IsTransitionDone()
         {
