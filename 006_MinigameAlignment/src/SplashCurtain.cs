@@ -41,7 +41,7 @@ public class SplashCurtain : MonoBehaviour {
 	}
 
 	private void HideMainCanvas() {
-		var controller = GetComponentInParent<Canvas>();
+		var controller = transform.parent.GetComponentInParent<Canvas>();
 		controller.enabled = false;
 	}
 
@@ -54,7 +54,7 @@ public class SplashCurtain : MonoBehaviour {
 		//otherwise it flickers overlapping
 		yield return new WaitForSeconds(0.1f); 
 
-		Canvas mainCanvas = GetComponentInParent<Canvas>();
+		Canvas mainCanvas = transform.parent.GetComponentInParent<Canvas>();
 
 		CanvasGroup gr = mainCanvas.GetComponent<CanvasGroup>();
 		// Alpha is zeroed before the canvas is enabled so it fades in from transparent.
