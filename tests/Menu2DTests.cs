@@ -126,6 +126,9 @@ namespace Tests
             Assert.False(GameObject.Find("StoreBtn").GetComponent<Button>().interactable);
             Assert.True(Shown("1.HomeScreen") && !Shown("10.StoreScreen") && !Shown("12.RemoveScreen"));
             Assert.Equal(new Vector3(1620f, 300f, 0f), At("StoreBackBtn"));
+            Screen("2.UnlockScreen").slideIn();
+            Assert.Equal("3.LaunchScreen", Engine.GetField<GameObject>(lMenu, "currentScreen").name);
+            Assert.False(Shown("2.UnlockScreen"));
 
             lMenu.toggleSound(lMenu.soundBtn);
             Assert.Equal("SOUND_ON", GameObject.Find("SoundBtn/Label").GetComponent<Text>().text);

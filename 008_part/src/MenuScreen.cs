@@ -103,6 +103,7 @@ public partial class MenuScreen : MonoBehaviour
         if (flag)
         {
             ((MenuScreen)this.bypassToScreen.GetComponent(typeof(MenuScreen))).slideIn();
+            return;
         }
         else
         {
