@@ -2,7 +2,7 @@
 // purchase stays pending until a test's own call completes, fails or cancels it.
 //
 // The plug-in's StoreKitProduct and event delegates are declared by the game
-// (007_part/src/KenPlugin.cs), so this file cannot build in the Plugins project: it is left out of
+// (src/KenPlugin.cs), so this file cannot build in the Plugins project: it is left out of
 // it and must be compiled with the game, e.g. <Compile Include="stubs/Plugins/EasyStoreKit/*.cs" />
 // in Assembly-CSharp.csproj, when a file that calls EasyStoreKit comes into the build.
 using System;

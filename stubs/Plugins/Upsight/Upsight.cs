@@ -1,6 +1,6 @@
 // Stand-in for the Upsight analytics SDK: keeps every call it is sent, in order, so code and tests
 // read it back; nothing leaves the device. The SDK's enums (UpsightLoggerLevel,
-// UpsightPurchaseResolution) are declared by the game (007_part/src/UpsightiOS.cs), so they are
+// UpsightPurchaseResolution) are declared by the game (src/UpsightiOS.cs), so they are
 // taken here as System.Enum.
 using System;
 using System.Collections.Generic;
