@@ -82,41 +82,32 @@ public class MenuManager : MonoBehaviour
 
     public virtual void findScreens()
     {
-        MenuScreen[] array = UnityEngine.Object.FindObjectsOfType(typeof(MenuScreen)) as MenuScreen[];
-        MenuScreen[] array2 = array;
-        int i;
-        for (i = 0; i < ((System.Array)array2).Length; i++)
+        MenuScreen[] screens = UnityEngine.Object.FindObjectsOfType(typeof(MenuScreen)) as MenuScreen[];
+        for (int i = 0; i < screens.Length; i++)
         {
-            bool flag = SaveController.GoToStore;
-            if (flag)
+            if (SaveController.GoToStore)
             {
-                if (((UnityEngine.Component)array2[i]).gameObject.name == "10.StoreScreen") array2[i].activeOnStart = true;
-                else array2[i].activeOnStart = false;
+                if (screens[i].gameObject.name == "10.StoreScreen") screens[i].activeOnStart = true;
+                else screens[i].activeOnStart = false;
             }
-            array2[i].buttonStack = new UnityScript.Lang.Array(new object[0]);
-            int num = (int)array2[i].tweenDirection;
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((UnityEngine.Component)array2[i]).transform);
+            screens[i].buttonStack = new UnityScript.Lang.Array(new object[0]);
+            int tweenDirection = (int)screens[i].tweenDirection;
+            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(screens[i].transform);
             while (enumerator.MoveNext())
             {
-                object item = enumerator.Current;
-                bool flag2 = !(item is Transform);
-                object obj;
-                if (flag2) obj = RuntimeServices.Coerce(item, typeof(Transform));
-                else obj = item;
-                Transform transform = (Transform)obj;
-                MenuButton menuButton = (MenuButton)((UnityEngine.Component)transform).GetComponent(typeof(MenuButton));
+                Transform transform = (Transform)enumerator.Current;
+                MenuButton menuButton = (MenuButton)transform.GetComponent(typeof(MenuButton));
                 UnityRuntimeServices.Update(enumerator, transform);
-                flag2 = !!(UnityEngine.Object)menuButton;
-                if (flag2)
+                if (menuButton)
                 {
-                    menuButton.tweenDirection = num;
-                    array2[i].buttonStack.push(menuButton);
+                    menuButton.tweenDirection = tweenDirection;
+                    screens[i].buttonStack.push(menuButton);
                 }
             }
-            array2[i].processButtons();
+            screens[i].processButtons();
         }
         SaveController.GoToStore = false;
-        this.saveController = (SaveController)((UnityEngine.Component)this).GetComponent(typeof(SaveController));
+        this.saveController = (SaveController)this.GetComponent(typeof(SaveController));
         bool touchcodeScanned = this.saveController.touchcodeScanned;
         bool iapPurchased = this.saveController.iapPurchased;
         bool soundOn = this.saveController.soundOn;
@@ -127,28 +118,22 @@ public class MenuManager : MonoBehaviour
         bool flag5 = !soundOn;
         if (flag5) this.toggleSound(this.soundBtn);
         this.warningScreen = GameObject.Find("12.RemoveScreen");
-        bool flag6 = Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.Unknown;
-        if (flag6)
+        if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.Unknown)
         {
-            flag6 = (Input.deviceOrientation == DeviceOrientation.LandscapeLeft);
-            if (flag6)
+            if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft)
             {
                 this.showRemoveScreen();
                 Screen.orientation = ScreenOrientation.LandscapeLeft;
             }
+            else if (Input.deviceOrientation == DeviceOrientation.LandscapeRight)
+            {
+                this.showRemoveScreen();
+                Screen.orientation = ScreenOrientation.LandscapeRight;
+            }
             else
             {
-                flag6 = (Input.deviceOrientation == DeviceOrientation.LandscapeRight);
-                if (flag6)
-                {
-                    this.showRemoveScreen();
-                    Screen.orientation = ScreenOrientation.LandscapeRight;
-                }
-                else
-                {
-                    this.hideRemoveScreen();
-                    Screen.orientation = ScreenOrientation.Portrait;
-                }
+                this.hideRemoveScreen();
+                Screen.orientation = ScreenOrientation.Portrait;
             }
         }
         else
@@ -160,53 +145,36 @@ public class MenuManager : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
-        bool flag2 = this.checkForLandscape;
-        if (flag2)
+        if (this.checkForLandscape)
         {
-            flag2 = (Input.deviceOrientation == DeviceOrientation.LandscapeLeft && !this.rotateScreenOn);
-            if (flag2)
+            if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft && !this.rotateScreenOn)
             {
                 Screen.orientation = ScreenOrientation.LandscapeLeft;
                 this.rotateScreen.SendMessage("show");
                 this.rotateScreenOn = true;
             }
-            else
+            else if (Input.deviceOrientation == DeviceOrientation.Portrait && this.rotateScreenOn)
             {
-                flag2 = (Input.deviceOrientation == DeviceOrientation.Portrait && this.rotateScreenOn);
-                if (flag2)
-                {
-                    this.rotateScreen.SendMessage("hide");
-                    Screen.orientation = ScreenOrientation.Portrait;
-                    this.rotateScreenOn = false;
-                }
-                else
-                {
-                    bool flag3 = this.skipInsert;
-                    if (flag3)
-                    {
-                        Screen.orientation = ScreenOrientation.LandscapeLeft;
-                        this.rotateScreen.SendMessage("show");
-                        this.rotateScreenOn = true;
-                        this.skipInsert = false;
-                    }
-                }
-            }
-        }
-        else
-        {
-            flag2 = (Input.deviceOrientation == DeviceOrientation.Portrait && this.removeScreenOn == flag);
-            if (flag2)
-            {
-                this.hideRemoveScreen();
+                this.rotateScreen.SendMessage("hide");
                 Screen.orientation = ScreenOrientation.Portrait;
+                this.rotateScreenOn = false;
+            }
+            else if (this.skipInsert)
+            {
+                Screen.orientation = ScreenOrientation.LandscapeLeft;
+                this.rotateScreen.SendMessage("show");
+                this.rotateScreenOn = true;
+                this.skipInsert = false;
             }
         }
-        bool flag4 = this.rotateScreenOn && !this.arSceneCalled;
-        if (flag4)
+        else if (Input.deviceOrientation == DeviceOrientation.Portrait && this.removeScreenOn)
         {
-            flag4 = (Input.touchCount > 0 || Input.GetMouseButtonDown(0) || this.cardboardTriggered);
-            if (flag4) this.StartCoroutine_Auto(this.headsetReadyAndActive());
+            this.hideRemoveScreen();
+            Screen.orientation = ScreenOrientation.Portrait;
+        }
+        if (this.rotateScreenOn && !this.arSceneCalled)
+        {
+            if (Input.touchCount > 0 || Input.GetMouseButtonDown(0) || this.cardboardTriggered) this.StartCoroutine_Auto(this.headsetReadyAndActive());
         }
         this.cardboardTriggered = false;
     }
@@ -237,7 +205,7 @@ public class MenuManager : MonoBehaviour
     public virtual IEnumerator headsetReadyAndActive()
     {
         rotateScreen.SendMessage("showSpinners");
-        yield return (object)new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         arSceneCalled = true;
         Application.LoadLevel(sceneToCall);
     }
@@ -269,10 +237,8 @@ public class MenuManager : MonoBehaviour
 
     public virtual void showLaunchScreenMessage()
     {
-        GameObject gameObject = default(GameObject);
-        gameObject = GameObject.Find("3.LaunchScreen");
-        bool flag = !!(UnityEngine.Object)gameObject;
-        if (flag) gameObject.BroadcastMessage("showUnlockMessage");
+        GameObject gameObject = GameObject.Find("3.LaunchScreen");
+        if (gameObject) gameObject.BroadcastMessage("showUnlockMessage");
     }
 
     public virtual void debugSkipInsert()
@@ -371,8 +337,7 @@ public class MenuManager : MonoBehaviour
 
     public virtual void dismissUrlOpen()
     {
-        bool flag = this.urlToOpen != default(string);
-        if (!flag) return;
+        if (this.urlToOpen == default(string)) return;
         this.slideInLastScreen();
         GameObject.Find("7.BumperScreen").SendMessage("slideOut");
         this.urlToOpen = default(string);
@@ -385,7 +350,7 @@ public class MenuManager : MonoBehaviour
 
     private IEnumerator doOpenURL(string url)
     {
-        yield return (object)new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(0.5f);
         Debug.Log(RuntimeServices.op_Addition("openurl - ", url));
         Application.OpenURL(url);
     }
@@ -397,15 +362,10 @@ public class MenuManager : MonoBehaviour
 
     public virtual void setCurrentScreen(object currentScreenToUse)
     {
-        MenuManager menuManager = this;
-        object obj = currentScreenToUse;
-        bool flag = !(obj is GameObject);
-        if (flag) obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-        menuManager.currentScreen = (GameObject)obj;
-        string text = ((UnityEngine.Object)currentScreen).name;
+        this.currentScreen = (GameObject)currentScreenToUse;
+        string text = currentScreen.name;
         text = text.Trim(" .0123456789".ToCharArray()).ToLower();
-        bool flag2 = text == "storescreen";
-        if (flag2) MelteViaAnalytics.ReportEvent("purchase.browse_store");
+        if (text == "storescreen") MelteViaAnalytics.ReportEvent("purchase.browse_store");
         string eventName = RuntimeServices.op_Addition("screen_arrive.", text);
         MelteViaAnalytics.ReportEvent(eventName);
     }
@@ -419,16 +379,14 @@ public class MenuManager : MonoBehaviour
 
     public virtual void toggleSound(MenuButton btn)
     {
-        bool flag = btn.toggleState == 0;
-        if (flag)
+        if (btn.toggleState == 0)
         {
             btn.toggleState = 1;
             btn.setText(btn.defaultText);
             this.saveController.SetSoundOn(true);
             return;
         }
-        flag = btn.toggleState == 1;
-        if (flag)
+        if (btn.toggleState == 1)
         {
             btn.toggleState = 0;
             btn.setText(btn.toggleText);

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -38,8 +37,7 @@ public partial class MenuScreen : MonoBehaviour
     public virtual void findComponents()
     {
         GameObject gameObject = GameObject.Find("MenuManager");
-        bool flag = (bool)(UnityEngine.Object)gameObject;
-        if (!flag) return;
+        if (!gameObject) return;
         this.menuManager = (MenuManager)gameObject.GetComponent(typeof(MenuManager));
     }
 
@@ -51,98 +49,64 @@ public partial class MenuScreen : MonoBehaviour
     {
         this.screenWidth = 1080;
         this.screenHeight = 1920;
-        int num = 0;
-        int num2 = buttonStack.length;
-        while (num < num2)
+        int i = 0;
+        while (i < buttonStack.length)
         {
-            object obj = buttonStack[num];
-            bool flag = !(obj is MenuButton);
-            object obj2;
-            if (flag) obj2 = RuntimeServices.Coerce(obj, typeof(MenuButton));
-            else obj2 = obj;
-            MenuButton menuButton = (MenuButton)obj2;
-            RectTransform rectTransform = (RectTransform)((UnityEngine.Component)menuButton).GetComponent(typeof(RectTransform));
-            Vector3 localPosition = ((Transform)rectTransform).localPosition;
-            bool flag2 = tweenDirection == TweenDirection.UP;
-            if (flag2) localPosition.y = localPosition.y + screenHeight;
-            else
-            {
-                flag2 = tweenDirection == TweenDirection.DOWN;
-                if (flag2) localPosition.y = localPosition.y - screenHeight;
-                else
-                {
-                    flag2 = tweenDirection == TweenDirection.LEFT;
-                    if (flag2) localPosition.x = localPosition.x - screenWidth * 1.5f;
-                    else
-                    {
-                        flag2 = tweenDirection == TweenDirection.RIGHT;
-                        if (flag2) localPosition.x = localPosition.x + screenWidth * 1.5f;
-                    }
-                }
-            }
+            MenuButton menuButton = (MenuButton)buttonStack[i];
+            RectTransform rectTransform = (RectTransform)menuButton.GetComponent(typeof(RectTransform));
+            Vector3 localPosition = rectTransform.localPosition;
+            if (tweenDirection == TweenDirection.UP) localPosition.y = localPosition.y + screenHeight;
+            else if (tweenDirection == TweenDirection.DOWN) localPosition.y = localPosition.y - screenHeight;
+            else if (tweenDirection == TweenDirection.LEFT) localPosition.x = localPosition.x - screenWidth * 1.5f;
+            else if (tweenDirection == TweenDirection.RIGHT) localPosition.x = localPosition.x + screenWidth * 1.5f;
             menuButton.endPos = localPosition;
-            bool flag3 = !this.activeOnStart;
-            if (flag3)
+            if (!this.activeOnStart)
             {
                 menuButton.jumpToEndPos();
                 menuButton.disableButton();
             }
-            else
+            else if (!menuButton.isDisabled())
             {
-                bool flag4 = !menuButton.isDisabled();
-                if (flag4) menuButton.enableButton();
+                menuButton.enableButton();
             }
-            num++;
+            i++;
         }
         this.setCanvasState(this.activeOnStart);
     }
 
     public virtual void slideIn()
     {
-        bool flag = (bool)(UnityEngine.Object)this.bypassToScreen;
-        if (flag)
+        if (this.bypassToScreen)
         {
             ((MenuScreen)this.bypassToScreen.GetComponent(typeof(MenuScreen))).slideIn();
             return;
         }
         else
         {
-            int num = 0;
-            while (num < this.buttonStack.length)
+            int i = 0;
+            while (i < this.buttonStack.length)
             {
-                object obj = this.buttonStack[num];
-                bool flag2 = !(obj is MenuButton);
-                object obj2;
-                if (flag2) obj2 = RuntimeServices.Coerce(obj, typeof(MenuButton));
-                else obj2 = obj;
-                MenuButton menuButton = (MenuButton)obj2;
-                flag2 = menuButton.slideInOnStart;
-                if (flag2) this.StartCoroutine_Auto(menuButton.slideIn());
-                num++;
+                MenuButton menuButton = (MenuButton)this.buttonStack[i];
+                if (menuButton.slideInOnStart) this.StartCoroutine_Auto(menuButton.slideIn());
+                i++;
             }
-            bool flag3 = (bool)(UnityEngine.Object)this.onSlideInObject;
-            if (flag3) this.onSlideInObject.SendMessage(this.onSlideInMessage);
+            if (this.onSlideInObject) this.onSlideInObject.SendMessage(this.onSlideInMessage);
         }
-        this.menuManager.setCurrentScreen(((UnityEngine.Component)this).gameObject);
+        this.menuManager.setCurrentScreen(this.gameObject);
         this.enableVisibility();
     }
 
     public virtual void slideOut()
     {
-        int num = 0;
-        while (num < this.buttonStack.length)
+        int i = 0;
+        while (i < this.buttonStack.length)
         {
-            object obj = this.buttonStack[num];
-            bool flag = !(obj is MenuButton);
-            object obj2;
-            if (flag) obj2 = RuntimeServices.Coerce(obj, typeof(MenuButton));
-            else obj2 = obj;
-            MenuButton menuButton = (MenuButton)obj2;
+            MenuButton menuButton = (MenuButton)this.buttonStack[i];
             menuButton.slideOut();
-            ((UnityEngine.Component)menuButton).BroadcastMessage("hideUnlockMessage", string.Empty, SendMessageOptions.DontRequireReceiver);
-            num++;
+            menuButton.BroadcastMessage("hideUnlockMessage", string.Empty, SendMessageOptions.DontRequireReceiver);
+            i++;
         }
-        this.menuManager.setLastScreen(((UnityEngine.Component)this).gameObject);
+        this.menuManager.setLastScreen(this.gameObject);
         this.disableVisibility();
     }
 
@@ -150,18 +114,18 @@ public partial class MenuScreen : MonoBehaviour
     {
         this.StopCoroutine("fadeOutCanvas");
         this.setCanvasState(true);
-        ((CanvasGroup)((UnityEngine.Component)this).GetComponent(typeof(CanvasGroup))).blocksRaycasts = true;
+        ((CanvasGroup)this.GetComponent(typeof(CanvasGroup))).blocksRaycasts = true;
     }
 
     public virtual void disableVisibility()
     {
         this.StartCoroutine("fadeOutCanvas");
-        ((CanvasGroup)((UnityEngine.Component)this).GetComponent(typeof(CanvasGroup))).blocksRaycasts = false;
+        ((CanvasGroup)this.GetComponent(typeof(CanvasGroup))).blocksRaycasts = false;
     }
 
     public virtual IEnumerator fadeOutCanvas()
     {
-        yield return (object)new WaitForSeconds(1f);
+        yield return new WaitForSeconds(1f);
         this.setCanvasState(false);
     }
 }
