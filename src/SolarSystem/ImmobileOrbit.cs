@@ -52,8 +52,7 @@ namespace SolarSystem
         // Event receiver 
         public void OnCameraMoved(Vector3 offset, Vector3 totalOffset)
         {
-            // Accumulates offset, the movement of this call, onto the
-            // stored value.
+            // Accumulates offset, the movement of this call, onto the stored value.
             this.floatingCameraOffset += offset;
         }
 
