@@ -25,9 +25,7 @@ public struct LazyComponent<T> where T:class
 
     public T Component(GameObject getFrom)
     {
-        // Assigning here makes the source comparison below always equal, so a new GameObject
-        // reuses a cached component.
-        getFromGameObject = getFrom;
+        // Looks up again when the cache is empty or the source GameObject changes.
         if (component == null || getFromGameObject != getFrom)
         {
             getFromGameObject = getFrom;

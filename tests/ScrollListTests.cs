@@ -119,6 +119,8 @@ namespace Tests
         [Fact]
         public void OnlyAWindowOfItemsIsShownAndTheRestPooled()
         {
+            // A preload and the first add ask for the item's size in the same frame.
+            m_List.PreloadRData(new List<RData> { m_ItemRData });
             Fill(20);
             Assert.Equal(20, m_List.Count);
             Assert.Equal("0,1,2,3,4,5,6,7", Shown());

@@ -259,7 +259,7 @@ namespace BelmeZa
             }
 
             Vector2 targetSize = rootItem.Size;
-            m_SizeByRData.Add(aRData, targetSize);
+            m_SizeByRData[aRData] = targetSize;
             aRData.Dispose();
 
             // Every item waiting on this GUID gets the real size now; entries are removed so later

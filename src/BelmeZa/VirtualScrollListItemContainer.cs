@@ -152,12 +152,16 @@ namespace BelmeZa
         }
 
         /// <summary>
-        /// Unlike Height, this is the configured max bound span, not the measured child extent.
+        /// Like Height, the measured child extent; 0 when there are no children.
         /// </summary>
         public virtual float Width
         {
             get{
-                return MaxRight - MaxLeft;
+                if (m_Children.Count == 0)
+                    return 0f;
+                if (m_InvalidSize)
+                    RecalculateSize();
+                return m_Width;
             }
         }
 
